@@ -1,0 +1,59 @@
+using System;
+using System.Windows.Data;
+using BrideMex;
+using System.Globalization;
+
+namespace ChordMate
+{
+    [ValueConversion(typeof(ChordRuleChoice), typeof(String))]
+    public class ChordOrderConverter : IValueConverter
+    {
+        /// <summary>
+        /// Maps a ChordOrder to a zero-based index, e.g. Third to 2. Any other type or value
+        /// converts to null.
+        /// </summary>
+        public object Convert(object value, Type targetType, 
+            object parameter, CultureInfo culture)
+        {
+            if (value.GetType() != typeof(ChordOrder))
+                return null;
+
+            ChordOrder order = (ChordOrder)value;
+
+            switch (order)
+            {
+                case ChordOrder.First:
+                    return 0;
+                case ChordOrder.Second:
+                    return 1;
+                case ChordOrder.Third:
+                    return 2;
+                default:
+                    return null;
+            }
+        }
+
+        public object ConvertBack(object value, Type targetType,
+            object parameter, CultureInfo culture)
+        {
+            // Only a boxed int converts back; other numeric types and indexes outside 0 to 2 give
+            // null.
+            if (value.GetType() != typeof(int))
+                return null;
+
+            int index = (int)value;
+
+            switch (index)
+            {
+                case 0:
+                    return ChordOrder.First;
+                case 1:
+                    return ChordOrder.Second;
+                case 2:
+                    return ChordOrder.Third;
+                default:
+                    return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,380 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+
+namespace BrideMex
+{
+    /// <summary>
+    /// ChordRule is the base of the rules that filter voicings. Each property setter raises
+    /// PropertyChanged so that bound views and the owner can react.
+    /// </summary>
+    [Serializable]
+    public class ChordRule : INotifyPropertyChanged
+    {
+        protected void OnPropertyChanged(string info)
+        {
+            // The handler is copied first, so a subscriber leaving between the check and the call
+            // cannot cause a null call.
+            PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new PropertyChangedEventArgs(info));
+        }
+        public virtual event PropertyChangedEventHandler PropertyChanged;
+        /// <summary>
+        /// By default a rule adds nothing to the native collection. Subclasses that filter can
+        /// override this.
+        /// </summary>
+        internal virtual unsafe void SetRuleInternal(int idx,Guitar_chord_coln* chord_coln) { }
+
+    }
+    [Serializable]
+    public class InversionChordRule : ChordRule
+    {
+        InversionChoice _inversion;
+        public InversionChordRule(InversionChoice val)
+        {
+            _inversion = val;
+        }
+        public InversionChordRule()
+        {
+            _inversion = InversionChoice.Any;
+        }
+
+        public InversionChoice Inversion
+        {
+            get
+            {
+                return _inversion;
+            }
+            set
+            {
+                _inversion = value;
+                OnPropertyChanged("Inversion");
+            }
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Equals(object obj)
+        {
+            InversionChordRule other = obj as InversionChordRule;
+            // Rules are equal when they are the same type and have the same inversion. GetHashCode
+            // is not overridden, so these rules should not be used as hash keys.
+            return other != null && other.Inversion == this.Inversion;
+        }
+    }
+
+    [Serializable]
+    public class CompleteChordRule : ChordRule
+    {
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Equals(object obj)
+        {
+            CompleteChordRule other = obj as CompleteChordRule;
+            // This rule has no settings, so any two instances are equal.
+            return other != null;
+        }    
+    }
+
+    [Serializable]
+    public class SilentStringsChordRule : ChordRule
+    {
+        SilentStringsChoice _silentStrings;
+        public SilentStringsChordRule(SilentStringsChoice val)
+        {
+            _silentStrings = val;
+        }
+        public SilentStringsChordRule()
+        {
+            _silentStrings = SilentStringsChoice.BetweenForefingerAndThumb;
+        }
+
+        public SilentStringsChoice SilentStrings
+        {
+            get
+            {
+                return _silentStrings;
+            }
+            set
+            {
+                _silentStrings = value;
+                OnPropertyChanged("SilentStrings");
+            }
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Equals(object obj)
+        {
+            SilentStringsChordRule other = obj as SilentStringsChordRule;
+            return other != null && other.SilentStrings == this.SilentStrings;
+        }
+    }
+
+    [Serializable]
+    public class NumberOfNotesChordRule : ChordRule
+    {
+        NumberOfNotesChoice _numberOfNotes;
+        public NumberOfNotesChordRule(NumberOfNotesChoice val)
+        {
+            _numberOfNotes = val;
+        }
+        public NumberOfNotesChordRule()
+        {
+            _numberOfNotes = NumberOfNotesChoice.Four;
+        }
+
+        public NumberOfNotesChoice NumberOfNotes
+        {
+            get
+            {
+                return _numberOfNotes;
+            }
+            set
+            {
+                _numberOfNotes = value;
+                OnPropertyChanged("NumberOfNotes");
+            }
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Equals(object obj)
+        {
+            NumberOfNotesChordRule other = obj as NumberOfNotesChordRule;
+            return other != null && other.NumberOfNotes == this.NumberOfNotes;
+        }
+    }
+
+    [Serializable]
+    public class TopNoteDegreeChordRule : ChordRule
+    {
+        int _degree;
+        public TopNoteDegreeChordRule(int degree)
+        {
+            // This goes through the property, so the event is raised even during construction.
+            // Nobody can be subscribed yet, so no handler runs.
+            TopNoteDegree = degree;
+        }
+        public TopNoteDegreeChordRule()
+        {
+            _degree = 1;
+        }
+
+        public int TopNoteDegree
+        {
+            get
+            {
+                return _degree;
+            }
+            set
+            {
+                _degree = value;
+                OnPropertyChanged("TopNoteDegree");
+            }
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Equals(object obj)
+        {
+            TopNoteDegreeChordRule other = obj as TopNoteDegreeChordRule;
+            return other != null && other.TopNoteDegree == this.TopNoteDegree;
+        }
+    }
+    
+    [Serializable]
+    public class NotePitchChordRule : ChordRule
+    {
+        PitchComparisonChoice _pitchComparison;
+        int _pitch;
+        public NotePitchChordRule(PitchComparisonChoice mode,int pitch)
+        {
+            _pitchComparison = mode;
+            _pitch = pitch;
+        }
+        public NotePitchChordRule()
+        {
+            _pitchComparison = PitchComparisonChoice.NotLowerThan;
+            // By default the rule keeps voicings whose pitch is not lower than 12.
+            _pitch = 12;
+        }
+
+        public PitchComparisonChoice PitchComparison
+        {
+            get
+            {
+                return _pitchComparison;
+            }
+            set
+            {
+                _pitchComparison = value;
+                OnPropertyChanged("PitchComparison");
+            }
+        }
+
+        public int Pitch
+        {
+            get
+            {
+                return _pitch;
+            }
+            set
+            {
+                _pitch = value;
+                OnPropertyChanged("Pitch");
+            }
+        }
+        /// <summary>
+        /// This pushes the current mode and pitch into the native predicate. It must be called
+        /// again after either property changes, or the predicate keeps the old values.
+        /// </summary>
+        internal unsafe void UpdateRuleInternal(Note_pitch_predicate* predicate)
+        {
+            // The cast relies on PitchComparisonChoice and Note_pitch_predicate.Mode having the
+            // same numeric values.
+            Module1.ani(predicate, (Note_pitch_predicate.Mode)this.PitchComparison);
+            Module1.ank(predicate, this.Pitch);
+        }
+        
+    }
+
+    [Serializable]
+    public class NoteClassChordRule : ChordRule
+    {
+        NoteClassChoice _note;
+        public NoteClassChordRule(int val)
+        {
+            // The int is cast without a range check, so a value outside NoteClassChoice is stored
+            // as it is.
+            this.Note = (NoteClassChoice)(val);
+        }
+        public NoteClassChordRule()
+        {
+            _note = NoteClassChoice.Any;
+        }
+
+        public NoteClassChoice Note
+        {
+            get
+            {
+                return _note;
+            }
+            set
+            {
+                _note = value;
+                OnPropertyChanged("Note");
+            }
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Equals(object obj)
+        {
+            bool result=false;
+            // The exact type is compared, so a TopNoteClassChordRule never equals a
+            // BassNoteClassChordRule with the same note.
+            if (obj == null || obj.GetType() != this.GetType())
+                result = false;
+            else
+            {
+                NoteClassChordRule other = obj as NoteClassChordRule;
+                if (other==null)
+                    result =false;
+                else
+                    result=other.Note == this.Note;
+            }
+            return result;
+        }
+    }
+    [Serializable]
+    public class TopNoteClassChordRule : NoteClassChordRule
+    {
+        public TopNoteClassChordRule(int val) : base(val) { }
+        public TopNoteClassChordRule() : base() { }
+    }
+
+    [Serializable]
+    public class BassNoteClassChordRule : NoteClassChordRule
+    {
+        public BassNoteClassChordRule(int val) : base(val) { }
+        public BassNoteClassChordRule() : base() { }
+    }
+	
+    [Serializable]
+    public class FretChordRule : ChordRule
+    {
+        FretComparisonChoice _fretComparison;
+        int _fret;
+        public FretChordRule(FretComparisonChoice mode,int fret)
+        {
+            this.FretComparison = mode;
+            this.Fret = fret;
+        }
+        public FretChordRule()
+        {
+            _fretComparison = FretComparisonChoice.NotLessThan;
+            _fret = 0;
+        }
+
+        public FretComparisonChoice FretComparison
+        {
+            get
+            {
+                return _fretComparison;
+            }
+            set
+            {
+                _fretComparison = value;
+                OnPropertyChanged("FretComparison");
+            }
+        }
+
+        public int Fret
+        {
+            get
+            {
+                return _fret;
+            }
+            set
+            {
+                _fret = value;
+                OnPropertyChanged("Fret");
+            }
+        }
+        internal unsafe void UpdateRuleInternal(Fret_predicate* predicate)
+        {
+            // The cast relies on FretComparisonChoice and Fret_predicate.Mode having the same
+            // numeric values.
+            Module1.aot(predicate, (Fret_predicate.Mode)this.FretComparison);
+            Module1.aov(predicate, this.Fret);
+        }
+        
+    }
+
+    [Serializable]
+    public class NoBarreChordRule : ChordRule
+    {
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool Equals(object obj)
+        {
+            NoBarreChordRule other = obj as NoBarreChordRule;
+            return other != null;
+        }    
+    }  
+
+    public class ChordTypeInfo
+    {
+        string _Name;
+        string _Symbol;
+        string _Formula;
+
+        public string Name
+        {
+            get { return _Name; }
+            set { _Name = value; }
+        }
+
+        public string Symbol
+        {
+            get { return _Symbol; }
+            set { _Symbol = value; }
+        }
+
+        public string Formula
+        {
+            get { return _Formula; }
+            set { _Formula = value; }
+        }
+    }
+}

@@ -1,0 +1,274 @@
+using BrideMex;
+using std;
+
+partial class Module1
+{
+    internal static unsafe int* bxn(Guitar_chord** first)
+    {
+        int* result = null;
+        return result;
+    }
+
+    internal static unsafe Guitar_chord** bxo(Guitar_chord** first)
+    {
+        Guitar_chord** result = null;
+        return result;
+    }
+
+    internal static unsafe void bxp(Guitar_chord** _First, Guitar_chord** _Last, Less_by_pl_score _Pred, int* distanceType, Guitar_chord** valueType)
+    {
+        // The byte distance is shifted right by 2 to count elements, so this assumes 4-byte
+        // pointers. For example, 40 bytes apart gives 10 chords.
+        int count = (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2);
+        // The holes start at count / 2 because slots from there to the end have no children and
+        // are already trivial heaps. For 10 chords, the holes run 4, 3, 2, 1, 0.
+        int hole = count / 2;
+        while (0 < hole)
+        {
+            hole--;
+            // Each parent is sifted down only after its subtrees are heaps, which is why the holes
+            // go downward to index 0.
+            byp(_First, hole, count, *(_First + hole), _Pred);
+        }
+    }
+
+    internal static unsafe void bxq(Guitar_chord** _First, Guitar_chord** _Last, Less_by_pl_score _Pred)
+    {
+        // The loop stops when one element is left, because a single element is already in place.
+        while (1 < (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2))
+        {
+            // This moves the current top to _Last - 1, and the next step shrinks the range so the
+            // sorted tail is left alone.
+            byq(_First, _Last, _Pred);
+            _Last = _Last - 1;
+        }
+    }
+
+    internal static unsafe void bxs(Guitar_chord** _First, Guitar_chord** _Mid, Guitar_chord** _Last, Less_by_mus_score _Pred)
+    {
+        // Ranges of 40 chords or fewer take a single median of three, and larger ranges take a
+        // median of nine.
+        if (40 >= (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2))
+        {
+            bys(_First, _Mid, _Last, _Pred);
+        }
+        else
+        {
+            // The step is (count + 1) / 8. For 81 chords that gives 10, so the samples are spread
+            // about a tenth of the range apart.
+            uint num = checked((uint)((int)(checked(unchecked((long)(unchecked((long)_Last) - unchecked((long)_First)) >> 2) + 1L) / 8L)));
+            // The expression (num * 4) / 4 turns a byte offset back into an element count, so the
+            // pointer moves num elements.
+            bys(_First, _First + (int)(num * 4u) / 4L, _First + (int)(num * 2u * 4u) / 4L, _Pred);
+            bys(_Mid - (int)(num * 4u) / 4L, _Mid, _Mid + (int)(num * 4u) / 4L, _Pred);
+            bys(_Last - (int)(num * 2u * 4u) / 4L, _Last - (int)(num * 4u) / 4L, _Last, _Pred);
+            // This last call takes the median of the three medians, which leaves the pivot
+            // candidate at _Mid.
+            bys(_First + (int)(num * 4u) / 4L, _Mid, _Last - (int)(num * 4u) / 4L, _Pred);
+        }
+    }
+
+    internal static unsafe void bxt(Guitar_chord** _First, Guitar_chord** _Last, Less_by_mus_score _Pred, int* distanceType, Guitar_chord** valueType)
+    {
+        // This builds the heap in the same way as bxp, but with the mus-score ordering.
+        int count = (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2);
+        int hole = count / 2;
+        while (0 < hole)
+        {
+            hole--;
+            byt(_First, hole, count, *(_First + hole), _Pred);
+        }
+    }
+
+    internal static unsafe void bxu(Guitar_chord** _First, Guitar_chord** _Last, Less_by_mus_score _Pred)
+    {
+        while (1 < (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2))
+        {
+            byu(_First, _Last, _Pred);
+            _Last = _Last - 1;
+        }
+    }
+
+    internal static unsafe void bxw(Guitar_chord** _First, Guitar_chord** _Mid, Guitar_chord** _Last, Less_by_fret _Pred)
+    {
+        // This follows the same pivot rule as bxs, but orders by fret.
+        if (40 >= (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2))
+        {
+            byv(_First, _Mid, _Last, _Pred);
+        }
+        else
+        {
+            uint num = checked((uint)((int)(checked(unchecked((long)(unchecked((long)_Last) - unchecked((long)_First)) >> 2) + 1L) / 8L)));
+            byv(_First, _First + (int)(num * 4u) / 4L, _First + (int)(num * 2u * 4u) / 4L, _Pred);
+            byv(_Mid - (int)(num * 4u) / 4L, _Mid, _Mid + (int)(num * 4u) / 4L, _Pred);
+            byv(_Last - (int)(num * 2u * 4u) / 4L, _Last - (int)(num * 4u) / 4L, _Last, _Pred);
+            byv(_First + (int)(num * 4u) / 4L, _Mid, _Last - (int)(num * 4u) / 4L, _Pred);
+        }
+    }
+
+    internal static unsafe void bxx(Guitar_chord** _First, Guitar_chord** _Last, Less_by_fret _Pred, int* distanceType, Guitar_chord** valueType)
+    {
+        // This builds the heap in the same way as bxp, but with the fret ordering.
+        int count = (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2);
+        int hole = count / 2;
+        while (0 < hole)
+        {
+            hole--;
+            byw(_First, hole, count, *(_First + hole), _Pred);
+        }
+    }
+
+    internal static unsafe void bxy(Guitar_chord** _First, Guitar_chord** _Last, Less_by_fret _Pred)
+    {
+        while (1 < (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2))
+        {
+            byx(_First, _Last, _Pred);
+            _Last = _Last - 1;
+        }
+    }
+
+    internal static unsafe random_access_iterator_tag* bya(random_access_iterator_tag* tag, Guitar_chord*** iterator)
+    {
+        random_access_iterator_tag* result = tag;
+        return result;
+    }
+
+    internal static unsafe random_access_iterator_tag* byc(random_access_iterator_tag* tag, std.ga*** iterator)
+    {
+        random_access_iterator_tag* result = tag;
+        return result;
+    }
+
+    internal static unsafe void byf(cy* _First, cy* _Mid, cy* _Last)
+    {
+        // These are three compare-and-swap steps. They leave the median of the three at _Mid, with
+        // the smallest at _First and the largest at _Last.
+        if (bgd(_Mid, _First))
+        {
+            bxb(_Mid, _First);
+        }
+        if (bgd(_Last, _Mid))
+        {
+            bxb(_Last, _Mid);
+        }
+        // _First is checked again because the second swap may have moved a smaller value into
+        // _Mid.
+        if (bgd(_Mid, _First))
+        {
+            bxb(_Mid, _First);
+        }
+    }
+
+    internal static unsafe void byo(Guitar_chord** _Left, Guitar_chord** _Right)
+    {
+        // Swapping a slot with itself is skipped.
+        if ((long)_Left != (long)_Right)
+        {
+            Guitar_chord* guitar_chord = *_Left;
+            *_Left = *_Right;
+            *_Right = guitar_chord;
+        }
+    }
+
+    /// <summary>
+    /// This writes *_Val into _Count slots starting at _First. A count of 0 writes nothing.
+    /// </summary>
+    internal static unsafe void byb(Guitar_chord** _First, uint _Count, Guitar_chord** _Val, _Range_checked_iterator_tag rangeCheck)
+    {
+        while (0u < _Count)
+        {
+            _Count -= 1u;
+            *_First = *_Val;
+            _First += 1L;
+        }
+    }
+
+    internal static unsafe void byd(std.ga** _First, uint _Count, std.ga** _Val, _Range_checked_iterator_tag rangeCheck)
+    {
+        while (0u < _Count)
+        {
+            _Count -= 1u;
+            *_First = *_Val;
+            _First += 1L;
+        }
+    }
+
+    internal static unsafe Guitar_chord** byy(Guitar_chord** _First, Guitar_chord** _Last, Guitar_chord** _Dest, el* valueType, _Scalar_ptr_iterator_tag ptrCategory, _Range_checked_iterator_tag rangeCheck)
+    {
+        // The count is checked to be non-negative, so a _Last before _First throws instead of
+        // copying.
+        uint num = checked((uint)((int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2)));
+        Guitar_chord** result = _Dest + num;
+        // memmove_s is used because the source and destination may overlap. An empty range skips
+        // the call.
+        if (num > 0u)
+        {
+            memmove_s(_Dest, num * 4u, _First, num * 4u);
+        }
+        return result;
+    }
+
+    internal static unsafe random_access_iterator_tag* bzb(random_access_iterator_tag* tag, cy** first, cy** last)
+    {
+        random_access_iterator_tag* result = tag;
+        return result;
+    }
+
+    internal static unsafe _Nonscalar_ptr_iterator_tag bzc(cy** first, cy** last)
+    {
+        _Nonscalar_ptr_iterator_tag result = default(_Nonscalar_ptr_iterator_tag);
+        return result;
+    }
+
+    internal static unsafe void bzh(Guitar_chord** _First, Guitar_chord** _Last, Less_by_pl_score _Pred, Guitar_chord** valueType)
+    {
+        // The last element is saved as _Val before its slot is overwritten, and the heap range
+        // then becomes [_First, _Last - 1).
+        bzp(_First, _Last - 1, _Last - 1, *(_Last - 1), _Pred, bxn(_First));
+    }
+
+    internal static unsafe void bzj(Guitar_chord** _First, Guitar_chord** _Last, Less_by_mus_score _Pred, Guitar_chord** valueType)
+    {
+        bzq(_First, _Last - 1, _Last - 1, *(_Last - 1), _Pred, bxn(_First));
+    }
+
+    internal static unsafe void bzl(Guitar_chord** _First, Guitar_chord** _Last, Less_by_fret _Pred, Guitar_chord** valueType)
+    {
+        bzr(_First, _Last - 1, _Last - 1, *(_Last - 1), _Pred, bxn(_First));
+    }
+
+    /// <summary>
+    /// This copies backward from _Last into the space ending at _Dest, so an overlapping range
+    /// moved to the right is read before it is overwritten. It returns the new start of the
+    /// destination.
+    /// </summary>
+    internal static unsafe cy* bzn(cy* _First, cy* _Last, cy* _Dest, forward_iterator_tag iteratorCategory, _Nonscalar_ptr_iterator_tag ptrCategory, _Range_checked_iterator_tag rangeCheck)
+    {
+        while ((long)_First != (long)_Last)
+        {
+            _Dest = _Dest - 1;
+            _Last = _Last - 1;
+            bol(_Dest, _Last);
+        }
+        cy* result = _Dest;
+        return result;
+    }
+
+    internal static unsafe void bzp(Guitar_chord** _First, Guitar_chord** _Last, Guitar_chord** _Dest, Guitar_chord* _Val, Less_by_pl_score _Pred, int* distanceType)
+    {
+        *(int*)_Dest = *(int*)_First;
+        byp(_First, 0, (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2), _Val, _Pred);
+    }
+
+    internal static unsafe void bzq(Guitar_chord** _First, Guitar_chord** _Last, Guitar_chord** _Dest, Guitar_chord* _Val, Less_by_mus_score _Pred, int* distanceType)
+    {
+        *(int*)_Dest = *(int*)_First;
+        byt(_First, 0, (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2), _Val, _Pred);
+    }
+
+    internal static unsafe void bzr(Guitar_chord** _First, Guitar_chord** _Last, Guitar_chord** _Dest, Guitar_chord* _Val, Less_by_fret _Pred, int* distanceType)
+    {
+        *(int*)_Dest = *(int*)_First;
+        byw(_First, 0, (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2), _Val, _Pred);
+    }
+}

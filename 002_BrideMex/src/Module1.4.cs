@@ -1,4 +1,3 @@
-using Impl;
 using System;
 using System.Runtime.InteropServices;
 

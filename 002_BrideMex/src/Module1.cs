@@ -47,7 +47,7 @@ internal partial class Module1
 	[FixedAddressValueType]
 	internal static int handleCount;
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void* _getFiberPtrId();
 
@@ -55,8 +55,7 @@ internal partial class Module1
 	/// SetLastError makes the marshaler capture the thread's last error right after the call. Read
 	/// it with Marshal.GetLastWin32Error before the next interop call replaces it.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void _amsg_exit(int p0);
 
@@ -64,7 +63,7 @@ internal partial class Module1
 	/// __security_init_cookie must run before any function whose frame checks the stack cookie.
 	/// Changing the cookie under a live frame makes that frame's check fail on return.
 	/// </summary>
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void __security_init_cookie();
 
@@ -72,54 +71,45 @@ internal partial class Module1
 	/// Sleep takes milliseconds, and Sleep(0) only gives up the rest of the current time slice.
 	/// StdCall matches the Win32 API.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("kernel32.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void Sleep(uint p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void WriteLog(string p0, Exception p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void WriteLog(string p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void FlushLog();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void ReportExceptions(Exception p0, Exception p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void RegisterHandler(EventHandler p0);
 
 	/// <summary>
 	/// _cexit runs the registered exit-time cleanup but, unlike exit, leaves the process running.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void _cexit();
 
 	/// <summary>
 	/// terminate does not return, so nothing after the call runs.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void terminate();
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe locale.facet* FacetDecref(locale.facet* p0);
 
@@ -128,65 +118,49 @@ internal partial class Module1
 	/// object, and the constructor returns that same pointer. Each constructed object needs exactly
 	/// one matching destroy call.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe ag* StringConstruct(ag* p0, ag* p1);
+	public static unsafe partial ag* StringConstruct(ag* p0, ag* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void StringDestroy(ag* p0);
+	public static unsafe partial void StringDestroy(ag* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe sbyte* StringCStr(ag* p0);
+	public static unsafe partial sbyte* StringCStr(ag* p0);
 
 	/// <summary>
 	/// uint stands in for a 32-bit size_t here and in the other size parameters, and ThisCall only
 	/// has meaning on x86. These signatures therefore match only a 32-bit process.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void* @new(uint p0);
+	public static unsafe partial void* @new(uint p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void delete(void* p0);
+	public static unsafe partial void delete(void* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void DeleteArray(void* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void HandleCode(int p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void HandleCodeEx(int p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe exception* ExceptionConstruct(exception* p0, exception* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void ExceptionDestroy(exception* p0);
 
 	/// <summary>
 	/// abort does not return and skips exit-time cleanup.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern void abort();
 
@@ -195,83 +169,62 @@ internal partial class Module1
 	/// encoded slot against _encoded_null() rather than against null, because null does not encode
 	/// to zero.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void* _encode_pointer(void* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void* _decode_pointer(void* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void* _encoded_null();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe ag* StringConstruct(ag* p0);
+	public static unsafe partial ag* StringConstruct(ag* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe ag* StringConstruct(ag* p0, sbyte* p1);
+	public static unsafe partial ag* StringConstruct(ag* p0, sbyte* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe dd* WideStringConstruct(dd* p0, dd* p1);
+	public static unsafe partial dd* WideStringConstruct(dd* p0, dd* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void WideStringDestroy(dd* p0);
+	public static unsafe partial void WideStringDestroy(dd* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe char* WideStringCStr(dd* p0);
+	public static unsafe partial char* WideStringCStr(dd* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe bb* BufferConstruct(bb* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe dz* CopyConstruct(dz* p0, dz* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void BufferAssign(bb* p0, sbyte* p1, uint p2);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe sbyte* BufferAt(bb* p0, uint p1);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe uint BufferSize(bb* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern int __CxxQueryExceptionSize();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int __CxxDetectRethrow(void* p0);
 
@@ -281,8 +234,7 @@ internal partial class Module1
 	/// character yields (size_t)-1, which arrives here as 4294967295. With p0 null it returns the
 	/// needed byte count and writes nothing.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe uint wcstombs(sbyte* p0, char* p1, uint p2);
 
@@ -290,13 +242,11 @@ internal partial class Module1
 	/// _CxxThrowException raises a native C++ exception and never returns. It is StdCall, unlike
 	/// the Cdecl helpers around it, and a mismatched convention would unbalance the stack on x86.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.StdCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void __CxxUnregisterExceptionObject(void* p0, int p1);
 
@@ -304,13 +254,11 @@ internal partial class Module1
 	/// _purecall runs when a pure virtual function is reached, for example through an object under
 	/// construction or destruction. By default it ends the process.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern int _purecall();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
 
@@ -318,13 +266,10 @@ internal partial class Module1
 	/// This calls the current invalid-parameter handler, and with the default handler the process
 	/// ends.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern void _invalid_parameter_noinfo();
+	public static partial void _invalid_parameter_noinfo();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int __CxxRegisterExceptionObject(void* p0, void* p1);
 
@@ -332,23 +277,19 @@ internal partial class Module1
 	/// __RTDynamicCast returns null for a failed pointer cast when p4 is zero. When p4 is nonzero,
 	/// a reference cast, it throws std::bad_cast instead.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void* __RTDynamicCast(void* p0, int p1, void* p2, void* p3, int p4);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe exception* ExceptionConstruct(exception* p0, sbyte** p1);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe exception* ExceptionConstruct(exception* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe sbyte* ExceptionWhat(exception* p0);
 
@@ -357,107 +298,76 @@ internal partial class Module1
 	/// returns zero on success and a nonzero error code when p3 exceeds p1 or a pointer is null, so
 	/// check the result before using the destination.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe int memmove_s(void* p0, uint p1, void* p2, uint p3);
+	public static unsafe partial int memmove_s(void* p0, uint p1, void* p2, uint p3);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void FileStreamDestroy(ii* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe ag* StringAppend(ag* p0, sbyte* p1);
+	public static unsafe partial ag* StringAppend(ag* p0, sbyte* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe sbyte* StringAt(ag* p0, uint p1);
+	public static unsafe partial sbyte* StringAt(ag* p0, uint p1);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe uint StringLength(ag* p0);
+	public static unsafe partial uint StringLength(ag* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe dd* WideStringConstruct(dd* p0);
+	public static unsafe partial dd* WideStringConstruct(dd* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe dd* WideStringAppend(dd* p0, char* p1);
+	public static unsafe partial dd* WideStringAppend(dd* p0, char* p1);
 
 	/// <summary>
 	/// U2 sends the char as one 16-bit unit, matching wchar_t. The other overload appends a
 	/// zero-terminated wide string instead.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe dd* WideStringAppend(dd* p0, [MarshalAs(UnmanagedType.U2)] char p1);
+	public static unsafe partial dd* WideStringAppend(dd* p0, [MarshalAs(UnmanagedType.U2)] char p1);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void WideStringClear(dd* p0);
+	public static unsafe partial void WideStringClear(dd* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe ii* FileStreamConstruct(ii* p0, sbyte* p1, int p2, int p3, int p4);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe dd* WideStringAssign(dd* p0, dd* p1);
+	public static unsafe partial dd* WideStringAssign(dd* p0, dd* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void WideStringSwap(dd* p0, dd* p1);
+	public static unsafe partial void WideStringSwap(dd* p0, dd* p1);
 
 	/// <summary>
 	/// The 16-bit parameter matches wchar_t on Windows. A nonzero result means a decimal digit.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern int iswdigit(ushort p0);
+	public static partial int iswdigit(ushort p0);
 
 	/// <summary>
 	/// abs(int.MinValue), -2147483648, has no positive int counterpart, and C leaves that result
 	/// undefined.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern int abs(int p0);
+	public static partial int abs(int p0);
 
 	/// <summary>
 	/// isdigit and isspace expect a value in 0 to 255 or EOF. A sign-extended sbyte such as -23
 	/// falls outside that range and is undefined in C, so widen the character through byte first.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern int isdigit(int p0);
+	public static partial int isdigit(int p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern int isspace(int p0);
+	public static partial int isspace(int p0);
 
 	/// <summary>
 	/// The native function returns a one-byte bool, so U1 marshaling is required. The default
 	/// four-byte BOOL would also read three bytes the callee never set.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static extern unsafe bool StringEquals(ag* p0, sbyte* p1);
@@ -465,39 +375,31 @@ internal partial class Module1
 	/// <summary>
 	/// U1 for the same one-byte native bool as the other comparison.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static extern unsafe bool StringNotEquals(ag* p0, sbyte* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe ag* StringAssign(ag* p0, sbyte* p1);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe ag* StringAppend(ag* p0, sbyte p1);
+	public static unsafe partial ag* StringAppend(ag* p0, sbyte p1);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void StringClear(ag* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void* StreamState(ios_base* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int StreamStatus(an* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe an* StreamPut(an* p0, sbyte p1);
 
@@ -505,16 +407,14 @@ internal partial class Module1
 	/// This and the Cdecl StringEquals overloads are non-member functions, so both operands go on
 	/// the stack. Declaring them ThisCall would move p0 into the object-pointer register.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	public static extern unsafe an* StreamWriteString(an* p0, ag* p1);
 
 	/// <summary>
 	/// U1 for the same one-byte native bool as the other comparison.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static extern unsafe bool StringEquals(ag* p0, ag* p1);

@@ -1,0 +1,44 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+// The C++/CLI start-up details the module's boilerplate names (Module1.2.cs).
+internal static class f
+{
+	internal static class Progress
+	{
+		internal enum State
+		{
+			NotStarted,
+			Started,
+			Finished
+		}
+	}
+
+	// Holds the handle slot (an i) that keeps the message of a failed module load.
+	[StructLayout(LayoutKind.Sequential, Size = 4)]
+	[NativeCppClass]
+	internal struct LanguageSupport { }
+
+	// Names this module for typeof(f.ThisModule).Module.
+	internal class ThisModule { }
+}
+
+// A 4-byte slot holding a GCHandle (ajx to aka).
+[StructLayout(LayoutKind.Sequential, Size = 4)]
+[NativeCppClass]
+internal struct i { }
+
+internal enum __enative_startup_state
+{
+	__uninitialized,
+	__initializing,
+	__initialized
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 8)]
+[NativeCppClass]
+internal struct _EXCEPTION_POINTERS { }
+
+[StructLayout(LayoutKind.Sequential, Size = 16)]
+[NativeCppClass]
+internal struct _s__ThrowInfo { }

@@ -80,37 +80,37 @@ internal partial class Module1
 
     internal unsafe static void ajb()
     {
-        lr = 0;
+        counter = 0;
     }
 
     internal unsafe static void ajc()
     {
-        lh = 0;
+        value = 0;
     }
 
     internal static void ajd()
     {
-        lm = false;
+        flag = false;
     }
 
     internal unsafe static void aje()
     {
-        lu = (f.Progress.State)0;
+        firstState = (f.Progress.State)0;
     }
 
     internal unsafe static void ajf()
     {
-        lp = (f.Progress.State)0;
+        secondState = (f.Progress.State)0;
     }
 
     internal unsafe static void ajg()
     {
-        lx = (f.Progress.State)0;
+        thirdState = (f.Progress.State)0;
     }
 
     internal unsafe static void ajh()
     {
-        lk = (f.Progress.State)0;
+        fourthState = (f.Progress.State)0;
     }
 
     internal unsafe static void ajj(f.LanguageSupport* a)
@@ -152,9 +152,9 @@ internal partial class Module1
     [PrePrepareMethod]
     internal static void ajs(object source, EventArgs arguments)
     {
-        // Runs the app-exit callback at most once: lr must be set and the exchange lets only the
+        // Runs the app-exit callback at most once: counter must be set and the exchange lets only the
         // first caller through. The last module instance, by counter mc, also runs ajr.
-        if (lr != 0 && Interlocked.Exchange(ref lh, 1) == 0)
+        if (counter != 0 && Interlocked.Exchange(ref value, 1) == 0)
         {
             bool num = Interlocked.Decrement(ref mc) == 0;
             _app_exit_callback();
@@ -414,9 +414,9 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static ValueType akz()
     {
-        if (px != null)
+        if (handle != null)
         {
-            IntPtr value = new IntPtr(px);
+            IntPtr value = new IntPtr(handle);
             return GCHandle.FromIntPtr(value);
         }
 
@@ -426,7 +426,7 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal unsafe static void ala(object value)
     {
-        px = null;
+        handle = null;
         alb(value);
     }
 
@@ -446,21 +446,21 @@ internal partial class Module1
         {
             object value = new object();
 
-            px = null;
+            handle = null;
             alb(value);
 
-            py = 0;
+            handleCount = 0;
         }
 
-        py++;
+        handleCount++;
     }
 
     [DebuggerStepThrough]
     internal static void alg()
     {
-        py--;
+        handleCount--;
         // The lock object is dropped when the last reference is released.
-        if (py == 0)
+        if (handleCount == 0)
         {
             ald();
         }
@@ -517,8 +517,8 @@ internal partial class Module1
     [DebuggerStepThrough]
     internal static void alm()
     {
-        py--;
-        if (py == 0)
+        handleCount--;
+        if (handleCount == 0)
         {
             ald();
         }

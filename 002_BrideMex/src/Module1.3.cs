@@ -921,7 +921,7 @@ internal partial class Module1 {
 
     internal static unsafe std.ie.const_iterator* IntSetConstIterator_Increment(std.ie.const_iterator* a)
     {
-        bcw(a);
+        bcu(a);
         return a;
     }
 

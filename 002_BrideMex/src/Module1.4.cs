@@ -27,37 +27,37 @@ internal partial class Module1
     // Steps backward: from the end sentinel it moves to the node returned by bak. From a node with
     // a non-sentinel left subtree, it takes that subtree's rightmost node. Otherwise it climbs
     // while it is its parent's left child. Stepping before the first element is rejected.
-    if (*bah(*(int*)((nint)self + 4)) != 0)
+    if (*bah((std.jc._Node*)*(int*)((nint)self + 4)) != 0)
     {
-      *(int*)((nint)self + 4) = *(int*)bak(*(int*)((nint)self + 4));
-      if (*bah(*(int*)((nint)self + 4)) != 0)
+      *(int*)((nint)self + 4) = *(int*)bak((std.jc._Node*)*(int*)((nint)self + 4));
+      if (*bah((std.jc._Node*)*(int*)((nint)self + 4)) != 0)
       {
         _invalid_parameter_noinfo();
       }
     }
-    else if (*bah(*(int*)baj(*(int*)((nint)self + 4))) == 0)
+    else if (*bah((std.jc._Node*)*(int*)baj((std.jc._Node*)*(int*)((nint)self + 4))) == 0)
     {
-      *(int*)((nint)self + 4) = bde(*(int*)baj(*(int*)((nint)self + 4)));
+      *(int*)((nint)self + 4) = (int)bde((std.jc._Node*)*(int*)baj((std.jc._Node*)*(int*)((nint)self + 4)));
     }
     else
     {
       std.jc._Node* parent;
       while (true)
       {
-        parent = *(int*)bbn(*(int*)((nint)self + 4));
+        parent = (std.jc._Node*)*(int*)bbn((std.jc._Node*)*(int*)((nint)self + 4));
         if (*bah(parent) != 0 || *(int*)((nint)self + 4) != *(int*)baj(parent))
         {
           break;
         }
-        *(int*)((nint)self + 4) = parent;
+        *(int*)((nint)self + 4) = (int)parent;
       }
-      if (*bah(*(int*)((nint)self + 4)) != 0)
+      if (*bah((std.jc._Node*)*(int*)((nint)self + 4)) != 0)
       {
         _invalid_parameter_noinfo();
       }
       else
       {
-        *(int*)((nint)self + 4) = parent;
+        *(int*)((nint)self + 4) = (int)parent;
       }
     }
   }
@@ -83,14 +83,14 @@ internal partial class Module1
       _invalid_parameter_noinfo();
     }
     alt((std._Iterator_base_aux*)self, _Pvector);
-    *(int*)((nint)self + 4) = _Ptr;
+    *(int*)((nint)self + 4) = (int)_Ptr;
     return self;
   }
   internal static unsafe std.jc._Node* bda(std.jc._Node* self, std.jc._Node* _Larg, std.jc._Node* _Parg, std.jc._Node* _Rarg, int* _Val, sbyte _Carg)
   {
-    *(int*)self = _Larg;
-    *(int*)((nint)self + 4) = _Parg;
-    *(int*)((nint)self + 8) = _Rarg;
+    *(int*)self = (int)_Larg;
+    *(int*)((nint)self + 4) = (int)_Parg;
+    *(int*)((nint)self + 8) = (int)_Rarg;
     *(int*)((nint)self + 12) = *_Val;
     *(sbyte*)((nint)self + 16) = _Carg;
     *(sbyte*)((nint)self + 17) = 0;
@@ -113,8 +113,8 @@ internal partial class Module1
     // bounded by right-spine height. Each node is released after its children are read.
     while (*bah(node) == 0)
     {
-      bdd(self, *(int*)bak(node));
-      node = *(int*)baj(node);
+      bdd(self, (std.jc._Node*)*(int*)bak(node));
+      node = (std.jc._Node*)*(int*)baj(node);
       bdh((std.ji*)((nint)self + 12), _Rootnode);
       bbz((std.ji*)((nint)self + 12), _Rootnode, 1u);
       _Rootnode = node;
@@ -122,21 +122,21 @@ internal partial class Module1
   }
   internal static unsafe std.jc._Node* bde(std.jc._Node* _Pnode)
   {
-    // Descends left until the next left link is a sentinel; this yields the minimum of the
-    // subtree.
-    while (*bah(*(int*)bak(_Pnode)) == 0)
+    // Descends right to the subtree maximum.
+    while (*bah((std.jc._Node*)*(int*)bak(_Pnode)) == 0)
     {
-      _Pnode = *(int*)bak(_Pnode);
+      _Pnode = (std.jc._Node*)*(int*)bak(_Pnode);
     }
     std.jc._Node* result = _Pnode;
     return result;
   }
   internal static unsafe std.jc._Node* bdf(std.jc._Node* _Pnode)
   {
-    // Descends right to the subtree maximum.
-    while (*bah(*(int*)baj(_Pnode)) == 0)
+    // Descends left until the next left link is a sentinel; this yields the minimum of the
+    // subtree.
+    while (*bah((std.jc._Node*)*(int*)baj(_Pnode)) == 0)
     {
-      _Pnode = *(int*)baj(_Pnode);
+      _Pnode = (std.jc._Node*)*(int*)baj(_Pnode);
     }
     std.jc._Node* result = _Pnode;
     return result;
@@ -194,27 +194,27 @@ internal partial class Module1
     }
     // Steps forward: the end sentinel cannot be advanced. A right subtree yields its leftmost
     // node; otherwise it climbs while it is its parent's right child.
-    if (*bah(*(int*)((nint)self + 4)) != 0)
+    if (*bah((std.jc._Node*)*(int*)((nint)self + 4)) != 0)
     {
       _invalid_parameter_noinfo();
     }
-    else if (*bah(*(int*)bak(*(int*)((nint)self + 4))) == 0)
+    else if (*bah((std.jc._Node*)*(int*)bak((std.jc._Node*)*(int*)((nint)self + 4))) == 0)
     {
-      *(int*)((nint)self + 4) = bdf(*(int*)bak(*(int*)((nint)self + 4)));
+      *(int*)((nint)self + 4) = (int)bdf((std.jc._Node*)*(int*)bak((std.jc._Node*)*(int*)((nint)self + 4)));
     }
     else
     {
       std.jc._Node* parent;
       while (true)
       {
-        parent = *(int*)bbn(*(int*)((nint)self + 4));
+        parent = (std.jc._Node*)*(int*)bbn((std.jc._Node*)*(int*)((nint)self + 4));
         if (*bah(parent) != 0 || *(int*)((nint)self + 4) != *(int*)bak(parent))
         {
           break;
         }
-        *(int*)((nint)self + 4) = parent;
+        *(int*)((nint)self + 4) = (int)parent;
       }
-      *(int*)((nint)self + 4) = parent;
+      *(int*)((nint)self + 4) = (int)parent;
     }
   }
   internal static unsafe std.dd* bdo(std.dn* self, std.cq _First, std.cq _Last, std.dd* _Ptr)
@@ -383,7 +383,7 @@ internal partial class Module1
   }
   internal static unsafe std.dd* beq(std.dd** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
   {
-    std.dd* result = *(int*)_It;
+    std.dd* result = (std.dd*)*(int*)_It;
     return result;
   }
   internal static unsafe std.dd* bfj(std.dd* _First, std.dd* _Last, std.dd* _Dest, std.forward_iterator_tag iteratorTag, std._Swap_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
@@ -407,7 +407,7 @@ internal partial class Module1
   }
   internal static unsafe BrideMex.cm* bew(BrideMex.cm** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
   {
-    BrideMex.cm* result = *(int*)_It;
+    BrideMex.cm* result = (BrideMex.cm*)*(int*)_It;
     return result;
   }
   internal static unsafe void bfn(std.dd* _Ptr)
@@ -463,7 +463,7 @@ internal partial class Module1
   }
   internal static unsafe std.dd* bfw(std.cq* self)
   {
-    std.dd* result = *(int*)((nint)self + 4);
+    std.dd* result = (std.dd*)*(int*)((nint)self + 4);
     return result;
   }
   [return: MarshalAs(UnmanagedType.U1)]
@@ -512,12 +512,12 @@ internal partial class Module1
   }
   internal static unsafe void bgc(BrideMex.Chord_note* self, BrideMex.Chord_shape_note* chord_info_val, int pitch_val)
   {
-    *(int*)self = chord_info_val;
+    *(int*)self = (int)chord_info_val;
     *(int*)((nint)self + 4) = pitch_val;
   }
   internal static unsafe BrideMex.Chord_note* bgb(BrideMex.Chord_note* self, BrideMex.Chord_shape_note* chord_info_val, int pitch_val)
   {
-    *(int*)self = chord_info_val;
+    *(int*)self = (int)chord_info_val;
     *(int*)((nint)self + 4) = pitch_val;
     return self;
   }
@@ -975,7 +975,7 @@ internal partial class Module1
   }
   internal static unsafe void biu(BrideMex.Chord_generator* self, BrideMex.Guitar* val)
   {
-    *(int*)self = val;
+    *(int*)self = (int)val;
     bod(self);
   }
   internal static unsafe void* biv(std.cz* self, uint flags)

@@ -770,7 +770,7 @@ internal partial class Module1
         {
             _invalid_parameter_noinfo();
         }
-        BrideMex.Guitar_chord** element = (BrideMex.Guitar_chord**)(*(int*)((nint)vec + 12) + (int)(_Pos * 4u));
+        BrideMex.Guitar_chord** element = (BrideMex.Guitar_chord**)(*(int*)((nint)vec + 12) + (int)(_Pos * (uint)sizeof(BrideMex.Guitar_chord*)));
         return element;
     }
     internal static unsafe BrideMex.Chord_predicate** ccw(std.dt* vec, uint _Pos)

@@ -17,9 +17,9 @@ partial class Module1
 
     internal static unsafe void bxp(Guitar_chord** _First, Guitar_chord** _Last, Less_by_pl_score _Pred, int* distanceType, Guitar_chord** valueType)
     {
-        // The byte distance is shifted right by 2 to count elements, so this assumes 4-byte
-        // pointers. For example, 40 bytes apart gives 10 chords.
-        int count = (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2);
+        // The byte distance divided by the pointer size counts elements. For example, 40 bytes
+        // apart gives 10 chords with 4-byte pointers.
+        int count = (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*));
         // The holes start at count / 2 because slots from there to the end have no children and
         // are already trivial heaps. For 10 chords, the holes run 4, 3, 2, 1, 0.
         int hole = count / 2;
@@ -35,7 +35,7 @@ partial class Module1
     internal static unsafe void bxq(Guitar_chord** _First, Guitar_chord** _Last, Less_by_pl_score _Pred)
     {
         // The loop stops when one element is left, because a single element is already in place.
-        while (1 < (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2))
+        while (1 < (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)))
         {
             // This moves the current top to _Last - 1, and the next step shrinks the range so the
             // sorted tail is left alone.
@@ -48,7 +48,7 @@ partial class Module1
     {
         // Ranges of 40 chords or fewer take a single median of three, and larger ranges take a
         // median of nine.
-        if (40 >= (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2))
+        if (40 >= (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)))
         {
             bys(_First, _Mid, _Last, _Pred);
         }
@@ -56,7 +56,7 @@ partial class Module1
         {
             // The step is (count + 1) / 8. For 81 chords that gives 10, so the samples are spread
             // about a tenth of the range apart.
-            uint num = checked((uint)((int)(checked(unchecked((long)(unchecked((long)_Last) - unchecked((long)_First)) >> 2) + 1L) / 8L)));
+            uint num = checked((uint)((int)(checked(unchecked((long)(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)) + 1L) / 8L)));
             // The expression (num * 4) / 4 turns a byte offset back into an element count, so the
             // pointer moves num elements.
             bys(_First, _First + (int)(num * 4u) / 4L, _First + (int)(num * 2u * 4u) / 4L, _Pred);
@@ -71,7 +71,7 @@ partial class Module1
     internal static unsafe void bxt(Guitar_chord** _First, Guitar_chord** _Last, Less_by_mus_score _Pred, int* distanceType, Guitar_chord** valueType)
     {
         // This builds the heap in the same way as bxp, but with the mus-score ordering.
-        int count = (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2);
+        int count = (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*));
         int hole = count / 2;
         while (0 < hole)
         {
@@ -82,7 +82,7 @@ partial class Module1
 
     internal static unsafe void bxu(Guitar_chord** _First, Guitar_chord** _Last, Less_by_mus_score _Pred)
     {
-        while (1 < (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2))
+        while (1 < (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)))
         {
             byu(_First, _Last, _Pred);
             _Last = _Last - 1;
@@ -92,13 +92,13 @@ partial class Module1
     internal static unsafe void bxw(Guitar_chord** _First, Guitar_chord** _Mid, Guitar_chord** _Last, Less_by_fret _Pred)
     {
         // This follows the same pivot rule as bxs, but orders by fret.
-        if (40 >= (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2))
+        if (40 >= (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)))
         {
             byv(_First, _Mid, _Last, _Pred);
         }
         else
         {
-            uint num = checked((uint)((int)(checked(unchecked((long)(unchecked((long)_Last) - unchecked((long)_First)) >> 2) + 1L) / 8L)));
+            uint num = checked((uint)((int)(checked(unchecked((long)(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)) + 1L) / 8L)));
             byv(_First, _First + (int)(num * 4u) / 4L, _First + (int)(num * 2u * 4u) / 4L, _Pred);
             byv(_Mid - (int)(num * 4u) / 4L, _Mid, _Mid + (int)(num * 4u) / 4L, _Pred);
             byv(_Last - (int)(num * 2u * 4u) / 4L, _Last - (int)(num * 4u) / 4L, _Last, _Pred);
@@ -109,7 +109,7 @@ partial class Module1
     internal static unsafe void bxx(Guitar_chord** _First, Guitar_chord** _Last, Less_by_fret _Pred, int* distanceType, Guitar_chord** valueType)
     {
         // This builds the heap in the same way as bxp, but with the fret ordering.
-        int count = (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2);
+        int count = (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*));
         int hole = count / 2;
         while (0 < hole)
         {
@@ -120,7 +120,7 @@ partial class Module1
 
     internal static unsafe void bxy(Guitar_chord** _First, Guitar_chord** _Last, Less_by_fret _Pred)
     {
-        while (1 < (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2))
+        while (1 < (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)))
         {
             byx(_First, _Last, _Pred);
             _Last = _Last - 1;
@@ -197,13 +197,13 @@ partial class Module1
     {
         // The count is checked to be non-negative, so a _Last before _First throws instead of
         // copying.
-        uint num = checked((uint)((int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2)));
+        uint num = checked((uint)((int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*))));
         Guitar_chord** result = _Dest + num;
         // memmove_s is used because the source and destination may overlap. An empty range skips
         // the call.
         if (num > 0u)
         {
-            memmove_s(_Dest, num * 4u, _First, num * 4u);
+            memmove_s(_Dest, num * (uint)sizeof(Guitar_chord*), _First, num * (uint)sizeof(Guitar_chord*));
         }
         return result;
     }
@@ -256,19 +256,19 @@ partial class Module1
 
     internal static unsafe void bzp(Guitar_chord** _First, Guitar_chord** _Last, Guitar_chord** _Dest, Guitar_chord* _Val, Less_by_pl_score _Pred, int* distanceType)
     {
-        *(int*)_Dest = *(int*)_First;
-        byp(_First, 0, (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2), _Val, _Pred);
+        *_Dest = *_First;
+        byp(_First, 0, (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)), _Val, _Pred);
     }
 
     internal static unsafe void bzq(Guitar_chord** _First, Guitar_chord** _Last, Guitar_chord** _Dest, Guitar_chord* _Val, Less_by_mus_score _Pred, int* distanceType)
     {
-        *(int*)_Dest = *(int*)_First;
-        byt(_First, 0, (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2), _Val, _Pred);
+        *_Dest = *_First;
+        byt(_First, 0, (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)), _Val, _Pred);
     }
 
     internal static unsafe void bzr(Guitar_chord** _First, Guitar_chord** _Last, Guitar_chord** _Dest, Guitar_chord* _Val, Less_by_fret _Pred, int* distanceType)
     {
-        *(int*)_Dest = *(int*)_First;
-        byw(_First, 0, (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) >> 2), _Val, _Pred);
+        *_Dest = *_First;
+        byw(_First, 0, (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)), _Val, _Pred);
     }
 }

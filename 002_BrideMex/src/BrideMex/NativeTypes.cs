@@ -41,16 +41,16 @@ namespace BrideMex
 	[StructLayout(LayoutKind.Sequential, Size = 48)]
 	[NativeCppClass]
 	internal struct Guitar { }
-	[StructLayout(LayoutKind.Sequential, Size = 52)]
+	[StructLayout(LayoutKind.Sequential, Size = 76)]
 	[NativeCppClass]
 	internal struct Classical_guitar { }
-	[StructLayout(LayoutKind.Sequential, Size = 52)]
+	[StructLayout(LayoutKind.Sequential, Size = 76)]
 	[NativeCppClass]
 	internal struct Acoustic_guitar { }
-	[StructLayout(LayoutKind.Sequential, Size = 52)]
+	[StructLayout(LayoutKind.Sequential, Size = 76)]
 	[NativeCppClass]
 	internal struct Jazz_guitar { }
-	[StructLayout(LayoutKind.Sequential, Size = 52)]
+	[StructLayout(LayoutKind.Sequential, Size = 76)]
 	[NativeCppClass]
 	internal struct Electric_guitar { }
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
@@ -59,7 +59,7 @@ namespace BrideMex
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
 	internal struct Chord_shape_mgr { }
-	[StructLayout(LayoutKind.Sequential, Size = 68)]
+	[StructLayout(LayoutKind.Sequential, Size = 72)]
 	[NativeCppClass]
 	internal struct Guitar_chord_coln { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)]

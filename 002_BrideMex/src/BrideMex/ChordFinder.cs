@@ -1,0 +1,320 @@
+using System;
+using System.Collections.Generic;
+
+namespace BrideMex
+{
+    /// <summary>
+    /// The message says what in the chord name could not be read.
+    /// </summary>
+    [Serializable]
+    public class InvalidChordSpecException : Exception
+    {
+        public InvalidChordSpecException(string message) : base(message) { }
+    }
+
+    /// <summary>
+    /// Finds the guitar voicings of a chord name on a guitar: the chord types (Chord_shape_mgr),
+    /// the guitar, the generator and the collection of the chords found, which filters them by
+    /// the rules and keeps them in the chosen order.
+    /// </summary>
+    public unsafe class ChordFinder
+    {
+        static readonly string[] pitch_names = { "C", "D♭", "D", "E♭", "E", "F", "G♭", "G", "A♭", "A", "B♭", "B" };
+
+        Chord_shape_mgr* _shapeMgr;
+        Classical_guitar* _guitar;
+        Guitar_chord_coln* _chordColn;
+        Chord_generator* _generator;
+        string _chordSpec = "";
+        List<ChordTypeInfo> _chordTypes;
+        readonly ObservableCollectionEx<GuitarChord> _searchResults = new ObservableCollectionEx<GuitarChord>();
+
+        public ChordFinder()
+        {
+            _shapeMgr = Module1.Chord_shape_mgr_construct((Chord_shape_mgr*)Module1.@new(24u));
+            _guitar = Module1.Classical_guitar_construct((Classical_guitar*)Module1.@new(76u));
+            _chordColn = Module1.Guitar_chord_coln_construct((Guitar_chord_coln*)Module1.@new(72u));
+            _generator = Module1.Chord_generator_construct((Chord_generator*)Module1.@new(8u), (Guitar*)_guitar, _chordColn);
+        }
+
+        public string ChordSpec
+        {
+            get { return _chordSpec; }
+            set { _chordSpec = value ?? ""; }
+        }
+
+        public ObservableCollectionEx<GuitarChord> SearchResults
+        {
+            get { return _searchResults; }
+        }
+
+        /// <summary>
+        /// The chord types, in the order of the table, with the formula in ♯ and ♭.
+        /// </summary>
+        public IList<ChordTypeInfo> ChordTypes
+        {
+            get
+            {
+                if (_chordTypes == null)
+                {
+                    _chordTypes = new List<ChordTypeInfo>();
+                    for (int i = 0; i < Module1.amg(_shapeMgr); i++)
+                    {
+                        Chord_shape* shape = Module1.ark(Module1.amh(_shapeMgr, i));
+                        ChordTypeInfo info = new ChordTypeInfo();
+                        info.Name = new string(Module1.Chord_shape_get_shape_str(shape));
+                        info.Symbol = new string(Module1.amf(shape));
+                        info.Formula = new string(Module1.amd(shape));
+                        _chordTypes.Add(info);
+                    }
+                }
+                return _chordTypes;
+            }
+        }
+
+        public static List<int> GetStandardTuning()
+        {
+            Classical_guitar* guitar = Module1.Classical_guitar_construct((Classical_guitar*)Module1.@new(76u));
+            int* tuning = null;
+            Module1.aps(guitar, &tuning);
+            List<int> result = new List<int>();
+            for (int i = 0; i < Module1.apk((Guitar*)guitar); i++)
+            {
+                result.Add(tuning[i]);
+            }
+            Module1.bij(guitar);
+            Module1.delete(guitar);
+            return result;
+        }
+
+        /// <summary>
+        /// Sets the open-string pitches, the number of frets, the capo's fret and the largest
+        /// number of frets a chord may span; the chords of the current search are made again.
+        /// </summary>
+        public void SetGuitar(List<int> pitches, int numberOfFrets, int capoFret, int chordMaxNumberOfFrets)
+        {
+            int* values = stackalloc int[7];
+            bool changed = pitches.Count != Module1.apk((Guitar*)_guitar);
+            for (int i = 0; i < pitches.Count && i < 7; i++)
+            {
+                changed = changed || ((int*)_guitar)[3 + i] != pitches[i];
+                values[i] = pitches[i];
+            }
+            Module1.apl((Guitar*)_guitar, values, Math.Min(pitches.Count, 7));
+            Module1.apu(_generator, numberOfFrets);
+            Module1.apv(_generator, capoFret);
+            Module1.apy(_generator, chordMaxNumberOfFrets);
+            if (changed)
+            {
+                Module1.bod(_generator);
+            }
+            UpdateSearchResults();
+        }
+
+        /// <summary>
+        /// Searches the voicings of ChordSpec: a root note, a chord type's symbol, pitch shifts
+        /// such as "+5" or "♭9", and a bass note after "/".
+        /// </summary>
+        public void Search()
+        {
+            string spec = _chordSpec.Trim();
+            fixed (char* text = (spec + "\0").ToCharArray())
+            {
+                Module1.Chord_shape_preprocess_formula_str(text, false);
+                int root, length;
+                if (!Module1.Chord_shape_parse_note(&root, text, false, &length, false))
+                {
+                    throw new InvalidChordSpecException(string.Format("\"{0}\" does not start with a note from A to G.", spec));
+                }
+                char* rest = text + length;
+                int best = -1;
+                char* best_end = null;
+                for (int i = 0; i < Module1.amg(_shapeMgr); i++)
+                {
+                    char* modifier;
+                    if (Module1.Chord_shape_find_symbol_in_map(Module1.ark(Module1.amh(_shapeMgr, i)), rest, &modifier) && modifier > best_end)
+                    {
+                        best = i;
+                        best_end = modifier;
+                    }
+                }
+                byte* shape_ptr_buffer = stackalloc byte[8];
+                cm* shape_ptr = (cm*)shape_ptr_buffer;
+                Tetra_chord_shape* shape = Module1.Tetra_chord_shape_construct((Tetra_chord_shape*)Module1.@new(264u), Module1.chord_types[best]);
+                Module1.ShapePtr_Construct(shape_ptr, (Chord_shape*)shape);
+                try
+                {
+                    rest = best_end;
+                    while (Module1.Chord_shape_is_pitch_shift_char(rest))
+                    {
+                        int degree, alteration;
+                        char* next = Module1.Chord_shapes_parse_pitch_shift(rest, &degree, &alteration);
+                        if (next == null || !Module1.Tetra_chord_shape_set_note_if_available(shape, degree, alteration, false))
+                        {
+                            throw new InvalidChordSpecException(string.Format("\"{0}\" cannot be applied to the {1} chord.", new string(rest, 0, next == null ? 1 : (int)(next - rest)), Module1.chord_types[best][0].ToLowerInvariant()));
+                        }
+                        rest = next;
+                    }
+                    if (*rest == '/')
+                    {
+                        int bass;
+                        if (!Module1.Chord_shape_parse_note(&bass, rest + 1, false, &length, false))
+                        {
+                            throw new InvalidChordSpecException("A note from A to G must follow \"/\".");
+                        }
+                        Module1.Chord_shape_set_root_note((Chord_shape*)shape, bass);
+                        rest += 1 + length;
+                    }
+                    if (*rest != 0)
+                    {
+                        throw new InvalidChordSpecException(string.Format("\"{0}\" is not a known chord type.", new string(rest)));
+                    }
+                    Module1.Guitar_chord_coln_clear(_chordColn);
+                    *(int*)((nint)_chordColn + 4) = root;
+                    Module1.ari((cm*)((nint)_chordColn + 8), shape_ptr);
+                }
+                finally
+                {
+                    Module1.arj(shape_ptr);
+                }
+            }
+            Module1.bod(_generator);
+            UpdateSearchResults();
+        }
+
+        /// <summary>
+        /// Searches again with the saved spec; rules may be null. A saved spec that is no longer
+        /// a chord leaves the results empty.
+        /// </summary>
+        public void DoSavedSearch(string spec, List<ChordRule> rules)
+        {
+            ChordSpec = spec;
+            try
+            {
+                Search();
+            }
+            catch (InvalidChordSpecException)
+            {
+                _searchResults.Clear();
+            }
+        }
+
+        /// <summary>
+        /// Frees the engine's native objects; the finder cannot be used afterwards.
+        /// </summary>
+        public void Terminate()
+        {
+            if (_generator == null)
+            {
+                return;
+            }
+            Module1.Guitar_chord_coln_destroy(_chordColn);
+            Module1.delete(_chordColn);
+            Module1.delete(_generator);
+            Module1.bij(_guitar);
+            Module1.delete(_guitar);
+            Module1.Chord_shape_mgr_delete_shapes(_shapeMgr);
+            Module1.delete(_shapeMgr);
+            _generator = null;
+        }
+
+        void UpdateSearchResults()
+        {
+            std.cz* chords = Module1.aqe(_chordColn);
+            _searchResults.SuppressNotifictions();
+            _searchResults.Clear();
+            for (uint i = 0; i < Module1.arn(chords); i++)
+            {
+                _searchResults.Add(MakeGuitarChord(*Module1.ccv(chords, i)));
+            }
+            _searchResults.ResumeNotifications();
+        }
+
+        GuitarChord MakeGuitarChord(Guitar_chord* chord)
+        {
+            Basic_guitar_chord* basic = (Basic_guitar_chord*)chord;
+            GuitarChord result = new GuitarChord();
+            result.Notes = new GuitarChordNote[Module1.amt(basic)];
+            for (int i = 0; i < result.Notes.Length; i++)
+            {
+                Guitar_chord_note* note = Module1.cct((cy*)((nint)chord + 8 + i * 8));
+                result.Notes[i] = new GuitarChordNote();
+                result.Notes[i].GuitarString = Module1.ami(note);
+                result.Notes[i].Fret = Module1.amj(note);
+                result.Notes[i].Pitch = Module1.amc((Chord_note*)note);
+                result.Notes[i].IsRoot = Module1.amk(note);
+            }
+            std.ag* text = (std.ag*)((nint)chord + 108);
+            result.TextNotation = new string(Module1.cae(text), 0, (int)Module1.cav(text));
+            result.CapoFret = Module1.apw(_generator);
+            result.StartFret = Module1.amr(basic);
+            // A chord above the capo is drawn from the fret below its start fret.
+            result.NumberOfFrets = Module1.ams(basic) - result.StartFret + (result.StartFret > result.CapoFret ? 1 : 0);
+            result.HasBarre = Module1.amo(basic);
+            result.BarreFret = Module1.amp(basic);
+            result.BarreStartString = Module1.amq(basic);
+            result.BarreEndString = Module1.apk((Guitar*)_guitar) - 1;
+            return result;
+        }
+
+        /// <summary>
+        /// The root note at the start of the chord name as it is written there, or "".
+        /// </summary>
+        public static string GetRootNote(string spec)
+        {
+            fixed (char* text = (spec + "\0").ToCharArray())
+            {
+                Module1.Chord_shape_preprocess_formula_str(text, false);
+                int root, length;
+                if (!Module1.Chord_shape_parse_note(&root, text, false, &length, false))
+                {
+                    return "";
+                }
+                return spec.Substring(0, length).TrimStart();
+            }
+        }
+
+        /// <summary>
+        /// Reads the note name with its octave at start ("E3" is 40, C1 is 12); -1 when there is
+        /// none, else next is the index after it.
+        /// </summary>
+        public static int ParsePitch(string text, int start, out int next)
+        {
+            fixed (char* chars = (text.Substring(start) + "\0").ToCharArray())
+            {
+                Module1.Chord_shape_preprocess_formula_str(chars, false);
+                int pitch, length;
+                next = start;
+                if (!Module1.Chord_shape_parse_note(&pitch, chars, true, &length, false))
+                {
+                    return -1;
+                }
+                next = start + length;
+                return pitch;
+            }
+        }
+
+        /// <summary>
+        /// The pitch of a note name with its octave, such as "E3" or "B♭2"; -1 when the text is
+        /// not one.
+        /// </summary>
+        public static int GetPitch(string text)
+        {
+            fixed (char* chars = (text + "\0").ToCharArray())
+            {
+                Module1.Chord_shape_preprocess_formula_str(chars, false);
+                int pitch, length;
+                return Module1.Chord_shape_parse_note(&pitch, chars, true, &length, true) ? pitch : -1;
+            }
+        }
+
+        /// <summary>
+        /// The name of the pitch, with its octave ("E3") or without ("E").
+        /// </summary>
+        public static string GetPitchName(int pitch, bool withOctave)
+        {
+            string name = pitch_names[pitch % 12];
+            return withOctave ? name + (pitch / 12) : name;
+        }
+    }
+}

@@ -1,0 +1,772 @@
+using System;
+using System.Runtime.CompilerServices;
+using BrideMex;
+using std;
+
+internal partial class Module1
+{
+    /// <summary>
+    /// Allows a fingering with a second, high barre; while it is false the evaluator refuses
+    /// every such chord.
+    /// </summary>
+    [FixedAddressValueType]
+    internal static bool abq;
+
+    /// <summary>
+    /// The chord types: name, formula in the syntax of Tetra_chord_shape_parse_note_part (b or !
+    /// flat, # sharp, an optional note in parentheses), then the symbols that name the type in a
+    /// chord name; the first symbol is the one shown.
+    /// </summary>
+    internal static readonly string[][] chord_types =
+    {
+        new[] { "Major", "1 3 5", "", "maj", "M" },
+        new[] { "Minor", "1 b3 5", "m", "min" },
+        new[] { "Dominant Seventh", "1 3 5 b7", "7", "dom7" },
+        new[] { "Major Seventh", "1 3 5 7", "maj7", "M7", "Δ7" },
+        new[] { "Minor Seventh", "1 b3 5 b7", "m7", "min7" },
+        new[] { "Minor Major Seventh", "1 b3 5 7", "m(maj7)", "mM7", "mmaj7" },
+        new[] { "Diminished", "1 b3 b5", "dim", "°" },
+        new[] { "Diminished Seventh", "1 b3 b5 bb7", "dim7", "°7" },
+        new[] { "Half-Diminished Seventh", "1 b3 b5 b7", "m7♭5", "ø", "ø7" },
+        new[] { "Augmented", "1 3 #5", "aug", "+" },
+        new[] { "Augmented Seventh", "1 3 #5 b7", "7♯5", "aug7", "+7" },
+        new[] { "Seventh Flat Five", "1 3 b5 b7", "7♭5" },
+        new[] { "Suspended Second", "1 2 5", "sus2" },
+        new[] { "Suspended Fourth", "1 4 5", "sus4", "sus" },
+        new[] { "Seventh Suspended Fourth", "1 4 5 b7", "7sus4", "7sus" },
+        new[] { "Power Chord", "1 5", "5" },
+        new[] { "Sixth", "1 3 5 6", "6", "maj6" },
+        new[] { "Minor Sixth", "1 b3 5 6", "m6", "min6" },
+        new[] { "Six Nine", "1 3 (5) 6 9", "6/9", "69" },
+        new[] { "Added Ninth", "1 3 5 9", "add9", "add2" },
+        new[] { "Minor Added Ninth", "1 b3 5 9", "madd9" },
+        new[] { "Ninth", "1 3 (5) b7 9", "9" },
+        new[] { "Minor Ninth", "1 b3 (5) b7 9", "m9", "min9" },
+        new[] { "Major Ninth", "1 3 (5) 7 9", "maj9", "M9" },
+        new[] { "Seventh Flat Nine", "1 3 (5) b7 b9", "7♭9" },
+        new[] { "Seventh Sharp Nine", "1 3 (5) b7 #9", "7♯9" },
+        new[] { "Eleventh", "1 (3) (5) b7 (9) 11", "11" },
+        new[] { "Minor Eleventh", "1 b3 (5) b7 (9) 11", "m11" },
+        new[] { "Thirteenth", "1 3 (5) b7 (9) 13", "13" },
+        new[] { "Minor Thirteenth", "1 b3 (5) b7 (9) 13", "m13" },
+        new[] { "Major Thirteenth", "1 3 (5) 7 (9) 13", "maj13", "M13" },
+    };
+
+    static readonly int[] major_scale_steps = { 0, 2, 4, 5, 7, 9, 11 };
+
+    internal static unsafe void WideString_Construct(dd* a, string val)
+    {
+        WideStringConstruct(a);
+        fixed (char* chars = val)
+        {
+            WideStringAppend(a, chars);
+        }
+    }
+
+    internal static unsafe void String_Construct(ag* a, string val)
+    {
+        sbyte* chars = stackalloc sbyte[val.Length + 1];
+        for (int i = 0; i < val.Length; i++)
+        {
+            chars[i] = (sbyte)val[i];
+        }
+        chars[val.Length] = 0;
+        StringConstruct(a, chars);
+    }
+
+    internal static unsafe void ayf(Tetra_chord_shape* a, int degree, int alteration, bool optional)
+    {
+        int idx = Tetra_chord_shape_get_notes_idx_by_degree(a, degree);
+        Chord_shape_note* note = (Chord_shape_note*)((nint)a + 92 + idx * 12);
+        *(int*)((nint)note + 4) = degree;
+        *(int*)((nint)note + 8) = 0;
+        axf(note, alteration);
+        *(sbyte*)((nint)a + 220 + idx) = (sbyte)(optional ? 1 : 0);
+    }
+
+    /// <summary>
+    /// The note lies its degree's major-scale step above the root, moved by the alteration:
+    /// b3 gives 3, 9 gives 14.
+    /// </summary>
+    internal static unsafe void axf(Chord_shape_note* a, int alteration)
+    {
+        int degree = amb(a);
+        *(int*)a = major_scale_steps[(degree - 1) % 7] + 12 * ((degree - 1) / 7) + alteration;
+    }
+
+    internal static unsafe Chord_shape_note* axh(Chord_note* a)
+    {
+        return Chord_note_get_value(a);
+    }
+
+    internal static unsafe void axn(Chord_shape* a)
+    {
+        WideStringDestroy((dd*)((nint)a + 4));
+        WideStringDestroy((dd*)((nint)a + 32));
+        WStringVector_Tidy((dn*)((nint)a + 60));
+    }
+
+    /// <summary>
+    /// The class id at +0 is 1 for a Tetra_chord_shape (0 for a plain Chord_shape), so that
+    /// bpw reaches the override of calculate_od.
+    /// </summary>
+    internal static unsafe Tetra_chord_shape* Tetra_chord_shape_construct(Tetra_chord_shape* a, string[] chord_type)
+    {
+        *(int*)a = 1;
+        WideString_Construct((dd*)((nint)a + 4), chord_type[0]);
+        byte* formula_buffer = stackalloc byte[28];
+        ag* formula = (ag*)formula_buffer;
+        String_Construct(formula, chord_type[1]);
+        WideStringConstruct((dd*)((nint)a + 32));
+        Chord_shape_generate_orig_formula_str((dd*)((nint)a + 32), formula, false);
+        VectorInit((void*)((nint)a + 60));
+        byte* symbol_buffer = stackalloc byte[28];
+        dd* symbol = (dd*)symbol_buffer;
+        for (int i = 2; i < chord_type.Length; i++)
+        {
+            WideString_Construct(symbol, chord_type[i]);
+            WStringVector_PushBack((dn*)((nint)a + 60), symbol);
+            WideStringDestroy(symbol);
+        }
+        *(sbyte*)((nint)a + 84) = 0;
+        *(int*)((nint)a + 88) = 0;
+        Tetra_chord_shape_init(a);
+        int idx = 0;
+        int degree, alteration;
+        bool optional;
+        while ((uint)idx < cav(formula))
+        {
+            Tetra_chord_shape_parse_note_part(a, formula, &idx, &degree, &alteration, &optional);
+            if (degree == 0)
+            {
+                break;
+            }
+            Tetra_chord_shape_set_note(a, degree, alteration, optional);
+        }
+        cad(formula);
+        return a;
+    }
+
+    /// <summary>
+    /// The musical score of the notes as a voicing of this shape: each degree sounded counts
+    /// (10 a required one, 3 an optional one), a missing required degree costs 15, a doubled
+    /// note costs 2 (half a point for a doubled root or fifth), and the root in the bass earns 5.
+    /// </summary>
+    internal static unsafe float Tetra_chord_shape_calculate_od(Tetra_chord_shape* a, Chord_note** arg_notes, int arg_num_notes)
+    {
+        float od = 0F;
+        int count = *(int*)((nint)a + 260);
+        for (int k = 0; k < count; k++)
+        {
+            Chord_shape_note* shape_note = (Chord_shape_note*)*(int*)((nint)a + 228 + k * 4);
+            int degree = amb(shape_note);
+            bool optional = Tetra_chord_shape_get_note_optional(a, degree);
+            int times = 0;
+            for (int i = 0; i < arg_num_notes; i++)
+            {
+                if (axh(arg_notes[i]) == shape_note)
+                {
+                    times++;
+                }
+            }
+            if (times > 0)
+            {
+                od += optional ? 3F : 10F;
+                od -= (degree == 1 || degree == 5 ? 0.5F : 2F) * (times - 1);
+            }
+            else if (!optional)
+            {
+                od -= 15F;
+            }
+        }
+        if (arg_num_notes > 0 && axh(arg_notes[0]) != null && amb(axh(arg_notes[0])) == 1)
+        {
+            od += 5F;
+        }
+        return od;
+    }
+
+    /// <summary>
+    /// Position of the degree in the shape's notes (in the order they were set), or -1.
+    /// </summary>
+    internal static unsafe int bgf(Chord_shape* a, int degree)
+    {
+        int count = *(int*)((nint)a + 260);
+        for (int i = 0; i < count; i++)
+        {
+            if (amb((Chord_shape_note*)*(int*)((nint)a + 228 + i * 4)) == degree)
+            {
+                return i;
+            }
+        }
+        return -1;
+    }
+
+    internal static unsafe Chord_shape_note* bge(Chord_shape* a, int idx)
+    {
+        if (idx < 0)
+        {
+            return null;
+        }
+        return (Chord_shape_note*)*(int*)((nint)a + 228 + idx * 4);
+    }
+
+    internal static unsafe Chord_shape_mgr* Chord_shape_mgr_construct(Chord_shape_mgr* a)
+    {
+        VectorInit(a);
+        byte* shape_ptr_buffer = stackalloc byte[8];
+        cm* shape_ptr = (cm*)shape_ptr_buffer;
+        for (int i = 0; i < chord_types.Length; i++)
+        {
+            ShapePtr_Construct(shape_ptr, (Chord_shape*)Tetra_chord_shape_construct((Tetra_chord_shape*)@new(264u), chord_types[i]));
+            ShapePtrVector_PushBack((dp*)a, shape_ptr);
+            arj(shape_ptr);
+        }
+        return a;
+    }
+
+    internal static unsafe int bms(Guitar* guitar, int fret, int gstring)
+    {
+        return ((int*)guitar)[3 + gstring] + fret;
+    }
+
+    /// <summary>
+    /// A classical guitar: 12 frets, no capo, chords of at most 4 frets, in standard tuning
+    /// (E A D G B E as MIDI pitches, kept at +48).
+    /// </summary>
+    internal static unsafe Classical_guitar* Classical_guitar_construct(Classical_guitar* a)
+    {
+        *(int*)a = 0;
+        apo((Guitar*)a, apm((Guitar*)a));
+        apq((Guitar*)a, 0);
+        apr((Guitar*)a, 4);
+        int* standard = (int*)((nint)a + 48);
+        standard[0] = 40;
+        standard[1] = 45;
+        standard[2] = 50;
+        standard[3] = 55;
+        standard[4] = 59;
+        standard[5] = 64;
+        standard[6] = 0;
+        apl((Guitar*)a, standard, 6);
+        return a;
+    }
+
+    internal static unsafe void bie(Guitar* a)
+    {
+        *(int*)a = 0;
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool bgm(Basic_guitar_chord* a, int gstring)
+    {
+        for (int i = 0; i < *(int*)((nint)a + 64); i++)
+        {
+            if (ami(cct((cy*)((nint)a + 8 + i * 8))) == gstring)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    internal static unsafe cy* amm(Basic_guitar_chord* a)
+    {
+        return (cy*)((nint)a + 8);
+    }
+
+    internal static unsafe cy* amn(Basic_guitar_chord* a)
+    {
+        return (cy*)((nint)a + 8 + (*(int*)((nint)a + 64) - 1) * 8);
+    }
+
+    internal static unsafe Guitar_chord* Guitar_chord_construct(Guitar_chord* a)
+    {
+        for (int i = 0; i < 156; i += 4)
+        {
+            *(int*)((nint)a + i) = 0;
+        }
+        StringConstruct((ag*)((nint)a + 108));
+        return a;
+    }
+
+    internal static unsafe void amu(Basic_guitar_chord* a)
+    {
+        for (int i = 0; i < 7; i++)
+        {
+            atu((cy*)((nint)a + 8 + i * 8));
+        }
+        cad((ag*)((nint)a + 108));
+    }
+
+    /// <summary>
+    /// Every degree that the chord's shape requires (not optional) is sounded.
+    /// </summary>
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool bmr(Guitar_chord* chord)
+    {
+        Tetra_chord_shape* shape = (Tetra_chord_shape*)bop((dq*)chord);
+        for (int k = 0; k < *(int*)((nint)shape + 260); k++)
+        {
+            Chord_shape_note* shape_note = (Chord_shape_note*)*(int*)((nint)shape + 228 + k * 4);
+            if (Tetra_chord_shape_get_note_optional(shape, amb(shape_note)))
+            {
+                continue;
+            }
+            bool found = false;
+            for (int i = 0; i < *(int*)((nint)chord + 64); i++)
+            {
+                found = found || axh((Chord_note*)cct((cy*)((nint)chord + 8 + i * 8))) == shape_note;
+            }
+            if (!found)
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// The notes (by pitch) make a voicing of the shape: at least three notes (all of them for a
+    /// shape of fewer), the root among them, and every note a tone of the shape, but for a fixed
+    /// bass outside the shape, which may only be the lowest note.
+    /// </summary>
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool bjc(Ok_shape* pred, Chord_shape* chord_shape, cy* notes, int num_notes)
+    {
+        int shape_count = *(int*)((nint)chord_shape + 260);
+        if (num_notes < (shape_count < 3 ? shape_count : 3))
+        {
+            return false;
+        }
+        bool has_root = false;
+        for (int i = 0; i < num_notes; i++)
+        {
+            Chord_note* note = (Chord_note*)cct((cy*)((nint)notes + i * 8));
+            if (axh(note) == null)
+            {
+                if (i != 0 || !ame(chord_shape) || !bga(amc(note), bgg(chord_shape)))
+                {
+                    return false;
+                }
+            }
+            else if (amb(axh(note)) == 1)
+            {
+                has_root = true;
+            }
+        }
+        return has_root;
+    }
+
+    internal static unsafe Chord_evaluator* Chord_evaluator_construct(Chord_evaluator* a, cy* notes, int num_notes, int open_fret)
+    {
+        for (int i = 0; i < 228; i += 4)
+        {
+            *(int*)((nint)a + i) = 0;
+        }
+        *(int*)a = open_fret;
+        *(int*)((nint)a + 124) = num_notes;
+        for (int i = 0; i < num_notes; i++)
+        {
+            bol((cy*)((nint)a + 4 + i * 8), (cy*)((nint)notes + i * 8));
+            *(sbyte*)((nint)a + 116 + ami(cct((cy*)((nint)notes + i * 8)))) = 1;
+            // The notes are kept by fret, then by string.
+            for (int j = i; j > 0; j--)
+            {
+                Guitar_chord_note* lower = cct((cy*)((nint)a + 4 + (j - 1) * 8));
+                Guitar_chord_note* upper = cct((cy*)((nint)a + 4 + j * 8));
+                if (amj(lower) < amj(upper) || (amj(lower) == amj(upper) && ami(lower) < ami(upper)))
+                {
+                    break;
+                }
+                bxb((cy*)((nint)a + 4 + (j - 1) * 8), (cy*)((nint)a + 4 + j * 8));
+            }
+        }
+        bnb(a);
+        *(sbyte*)((nint)a + 220) = (sbyte)(bnc(a) ? 1 : 0);
+        bnk(a);
+        return a;
+    }
+
+    internal static unsafe void Chord_evaluator_destroy(Chord_evaluator* a)
+    {
+        for (int i = 0; i < 7; i++)
+        {
+            atu((cy*)((nint)a + 4 + i * 8));
+        }
+        for (int i = 0; i < 4; i++)
+        {
+            atu((cy*)((nint)a + 144 + i * 8));
+        }
+    }
+
+    internal static unsafe void bpw(dq* a)
+    {
+        Chord_shape* shape = bop(a);
+        int num_notes = *(int*)((nint)a + 64);
+        Chord_note** notes = stackalloc Chord_note*[7];
+        for (int i = 0; i < num_notes; i++)
+        {
+            notes[i] = (Chord_note*)cct((cy*)((nint)a + 8 + i * 8));
+        }
+        *(float*)((nint)a + 68) = (*(int*)shape == 1) ? Tetra_chord_shape_calculate_od((Tetra_chord_shape*)shape, notes, num_notes) : Chord_shape_calculate_od(shape, notes, num_notes);
+    }
+
+    /// <summary>
+    /// The text of the chord, string by string: X for a silent string, else the fret; when a fret
+    /// has two digits, the strings are separated by '-' so that the text reads back.
+    /// </summary>
+    internal static unsafe void Guitar_chord_make_text(Guitar_chord* chord, int num_strings)
+    {
+        int* frets = stackalloc int[7];
+        bool two_digits = false;
+        for (int s = 0; s < num_strings; s++)
+        {
+            frets[s] = -1;
+        }
+        for (int i = 0; i < *(int*)((nint)chord + 64); i++)
+        {
+            Guitar_chord_note* note = cct((cy*)((nint)chord + 8 + i * 8));
+            frets[ami(note)] = amj(note);
+            two_digits = two_digits || amj(note) > 9;
+        }
+        for (int s = 0; s < num_strings; s++)
+        {
+            if (s > 0 && two_digits)
+            {
+                cat((ag*)((nint)chord + 108), (sbyte)'-');
+            }
+            bmn((ag*)((nint)chord + 108), frets[s]);
+        }
+    }
+
+    /// <summary>
+    /// Builds the chord of the notes (any order) if they pass the shape check and the evaluator
+    /// finds a fingering; returns null otherwise. The notes are sorted by pitch in place.
+    /// </summary>
+    internal static unsafe Guitar_chord* Guitar_chord_create(Guitar* guitar, Chord_shape* shape, int root_note, cy* notes, int num_notes, bool check_shape)
+    {
+        for (int i = 1; i < num_notes; i++)
+        {
+            for (int j = i; j > 0 && bgd((cy*)((nint)notes + j * 8), (cy*)((nint)notes + (j - 1) * 8)); j--)
+            {
+                bxb((cy*)((nint)notes + j * 8), (cy*)((nint)notes + (j - 1) * 8));
+            }
+        }
+        if (check_shape && (num_notes < 2 || !bjd(null, root_note, shape, notes, num_notes)))
+        {
+            return null;
+        }
+        byte* evaluator_buffer = stackalloc byte[228];
+        Chord_evaluator* evaluator = (Chord_evaluator*)evaluator_buffer;
+        Chord_evaluator_construct(evaluator, notes, num_notes, app(guitar));
+        Guitar_chord* chord = null;
+        if (*(sbyte*)((nint)evaluator + 220) != 0)
+        {
+            chord = Guitar_chord_construct((Guitar_chord*)@new(156u));
+            boo((dq*)chord, shape, notes, num_notes);
+            bnm(evaluator, chord);
+            Guitar_chord_make_text(chord, apk(guitar));
+        }
+        Chord_evaluator_destroy(evaluator);
+        return chord;
+    }
+
+    /// <summary>
+    /// The serial (fret | string &lt;&lt; 8 | degree &lt;&lt; 16) of the note at the fret and
+    /// string if it is a tone of the shape at the root, or the fixed bass (degree 0); else -1.
+    /// </summary>
+    internal static unsafe int Chord_generator_serial(Guitar* guitar, Chord_shape* shape, int root_note, int fret, int gstring)
+    {
+        int pitch = bms(guitar, fret, gstring);
+        for (int k = 0; k < *(int*)((nint)shape + 260); k++)
+        {
+            Chord_shape_note* shape_note = bge(shape, k);
+            if (bga(pitch, root_note + (int)ama(shape_note)))
+            {
+                return fret | gstring << 8 | amb(shape_note) << 16;
+            }
+        }
+        if (ame(shape) && bga(pitch, bgg(shape)))
+        {
+            return fret | gstring << 8;
+        }
+        return -1;
+    }
+
+    internal static unsafe Chord_generator* Chord_generator_construct(Chord_generator* a, Guitar* guitar, Guitar_chord_coln* chord_coln)
+    {
+        *(int*)((nint)a + 4) = (int)chord_coln;
+        biu(a, guitar);
+        return a;
+    }
+
+    /// <summary>
+    /// Regenerates every voicing of the collection's shape at its root on the guitar: each string
+    /// is silent, open (at the capo) or fretted within a window of the maximum chord span, and
+    /// each window keeps the chords whose lowest fretted note lies on its first fret.
+    /// </summary>
+    internal static unsafe void bod(Chord_generator* a)
+    {
+        Guitar* guitar = apt(a);
+        Guitar_chord_coln* chord_coln = (Guitar_chord_coln*)*(int*)((nint)a + 4);
+        Guitar_chord_coln_clear(chord_coln);
+        Chord_shape* shape = ark((cm*)((nint)chord_coln + 8));
+        if (guitar == null || shape == null)
+        {
+            return;
+        }
+        int root_note = *(int*)((nint)chord_coln + 4);
+        int num_strings = apk(guitar);
+        int capo = app(guitar);
+        int* serials = stackalloc int[7 * 32];
+        int* start_vec = stackalloc int[7];
+        int* end_vec = stackalloc int[7];
+        int* cur_vec = stackalloc int[7];
+        int* idxs = stackalloc int[7];
+        byte* notes_buffer = stackalloc byte[7 * 8];
+        cy* notes = (cy*)notes_buffer;
+        for (int window = capo + 1; window <= apn(guitar); window++)
+        {
+            int last_fret = Math.Min(window + bif(guitar) - 1, apn(guitar));
+            for (int s = 0; s < num_strings; s++)
+            {
+                int count = 0;
+                for (int fret = capo - 1; fret <= last_fret; fret++)
+                {
+                    if (fret > capo && fret < window)
+                    {
+                        continue;
+                    }
+                    int serial = (fret < capo) ? -1 : Chord_generator_serial(guitar, shape, root_note, fret, s);
+                    if (serial != -1 || fret < capo)
+                    {
+                        serials[s * 32 + count++] = serial;
+                    }
+                }
+                start_vec[s] = 0;
+                end_vec[s] = count;
+                cur_vec[s] = 0;
+                idxs[s] = s;
+            }
+            do
+            {
+                int num_notes = 0;
+                int lowest_fretted = int.MaxValue;
+                for (int s = 0; s < num_strings; s++)
+                {
+                    int serial = serials[s * 32 + cur_vec[s]];
+                    if (serial != -1 && (serial & 255) > capo)
+                    {
+                        lowest_fretted = Math.Min(lowest_fretted, serial & 255);
+                    }
+                }
+                if (lowest_fretted != window && (lowest_fretted != int.MaxValue || window != capo + 1))
+                {
+                    continue;
+                }
+                for (int s = 0; s < num_strings; s++)
+                {
+                    int serial = serials[s * 32 + cur_vec[s]];
+                    if (serial != -1)
+                    {
+                        bok((cy*)((nint)notes + num_notes * 8), bgj((Guitar_chord_note*)@new(20u), guitar, shape, serial));
+                        num_notes++;
+                    }
+                }
+                Guitar_chord* chord = Guitar_chord_create(guitar, shape, root_note, notes, num_notes, true);
+                if (chord != null)
+                {
+                    GuitarChordVector_PushBack((cz*)*(int*)((nint)chord_coln + 40), chord);
+                }
+                for (int i = 0; i < num_notes; i++)
+                {
+                    atu((cy*)((nint)notes + i * 8));
+                }
+            }
+            while (bmx(start_vec, end_vec, cur_vec, idxs, num_strings));
+        }
+    }
+
+    internal static unsafe Guitar_chord_coln* Guitar_chord_coln_construct(Guitar_chord_coln* a)
+    {
+        *(int*)a = 0;
+        *(int*)((nint)a + 4) = 0;
+        *(int*)((nint)a + 8) = 0;
+        *(int*)((nint)a + 12) = 0;
+        VectorInit((void*)((nint)a + 16));
+        void* chords = @new(24u);
+        VectorInit(chords);
+        *(int*)((nint)a + 40) = (int)chords;
+        VectorInit((void*)((nint)a + 44));
+        *(int*)((nint)a + 68) = 0;
+        return a;
+    }
+
+    /// <summary>
+    /// Deletes the generated chords; the filtered list must be made again.
+    /// </summary>
+    internal static unsafe void Guitar_chord_coln_clear(Guitar_chord_coln* a)
+    {
+        cz* chords = (cz*)*(int*)((nint)a + 40);
+        for (uint i = 0; i < arn(chords); i++)
+        {
+            amv(*ccv(chords, i));
+            delete(*ccv(chords, i));
+        }
+        GuitarChordVector_Clear(chords);
+        GuitarChordVector_Clear((cz*)((nint)a + 44));
+        *(sbyte*)a = 0;
+    }
+
+    internal static unsafe void Guitar_chord_coln_destroy(Guitar_chord_coln* a)
+    {
+        Guitar_chord_coln_clear(a);
+        for (int i = 0; i < aqh(a); i++)
+        {
+            apz(a, i);
+        }
+        delete((void*)*(int*)((nint)a + 28));
+        arm((cz*)*(int*)((nint)a + 40));
+        delete((void*)*(int*)((nint)a + 40));
+        arm((cz*)((nint)a + 44));
+        arj((cm*)((nint)a + 8));
+    }
+
+    /// <summary>
+    /// Keeps, in the order chosen at +68, the chords that pass every predicate; a shape that
+    /// fails a predicate's shape check keeps none.
+    /// </summary>
+    internal static unsafe void boh(Guitar_chord_coln* a)
+    {
+        cz* filtered = (cz*)((nint)a + 44);
+        cz* chords = (cz*)*(int*)((nint)a + 40);
+        GuitarChordVector_Clear(filtered);
+        for (int k = 0; k < aqh(a); k++)
+        {
+            Chord_predicate* predicate = (Chord_predicate*)*(int*)ccw((dt*)((nint)a + 16), (uint)k);
+            if (predicate != null && !Chord_predicate_check_shape(predicate, (cm*)((nint)a + 8)))
+            {
+                return;
+            }
+        }
+        for (uint i = 0; i < arn(chords); i++)
+        {
+            bool passes = true;
+            for (int k = 0; k < aqh(a) && passes; k++)
+            {
+                Chord_predicate* predicate = (Chord_predicate*)*(int*)ccw((dt*)((nint)a + 16), (uint)k);
+                passes = predicate == null || Chord_predicate_check(predicate, *ccv(chords, i));
+            }
+            if (passes)
+            {
+                GuitarChordVector_PushBack(filtered, *ccv(chords, i));
+            }
+        }
+        Guitar_chord** first = (Guitar_chord**)*(int*)((nint)filtered + 12);
+        Guitar_chord** last = (Guitar_chord**)*(int*)((nint)filtered + 16);
+        switch (*(int*)((nint)a + 68))
+        {
+            case 0:
+                bxt(first, last, default(Less_by_mus_score), null, null);
+                bxu(first, last, default(Less_by_mus_score));
+                break;
+            case 1:
+                bxp(first, last, default(Less_by_pl_score), null, null);
+                bxq(first, last, default(Less_by_pl_score));
+                break;
+            default:
+                bxx(first, last, default(Less_by_fret), null, null);
+                bxy(first, last, default(Less_by_fret));
+                break;
+        }
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool Note_pitch_predicate_compare(Note_pitch_predicate* a, int pitch)
+    {
+        switch (anh(a))
+        {
+            case Note_pitch_predicate.Mode.Higher: return pitch > anj(a);
+            case Note_pitch_predicate.Mode.Lower: return pitch < anj(a);
+            case Note_pitch_predicate.Mode.Not_higher: return pitch <= anj(a);
+            default: return pitch >= anj(a);
+        }
+    }
+
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool Fret_predicate_compare(Fret_predicate* a, int fret)
+    {
+        switch (aos(a))
+        {
+            case Fret_predicate.Mode.Greater: return fret > aou(a);
+            case Fret_predicate.Mode.Less: return fret < aou(a);
+            case Fret_predicate.Mode.Not_greater: return fret <= aou(a);
+            default: return fret >= aou(a);
+        }
+    }
+
+    /// <summary>
+    /// The predicate's check of a chord, chosen by the class id at +0.
+    /// </summary>
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool Chord_predicate_check(Chord_predicate* a, Guitar_chord* chord)
+    {
+        switch ((Chord_predicate_id)(*(int*)a))
+        {
+            case Chord_predicate_id.Id_complete_shape: return bgy((Complete_shape*)a, chord);
+            case Chord_predicate_id.Id_chord_num_notes: return bje((Chord_num_notes*)a, chord);
+            case Chord_predicate_id.Id_allow_silent_gstrings: return bjl((Allow_silent_gstrings*)a, chord);
+            case Chord_predicate_id.Id_chord_inversion: return bhj((Chord_inversion*)a, chord);
+            case Chord_predicate_id.Id_chord_top_note_degree: return bhp((Chord_top_note_degree*)a, chord);
+            case Chord_predicate_id.Id_top_note_pitch_predicate: return Note_pitch_predicate_compare((Note_pitch_predicate*)a, amc((Chord_note*)cct(anr((Top_note_pitch_predicate*)a, chord))));
+            case Chord_predicate_id.Id_bass_note_pitch_predicate: return Note_pitch_predicate_compare((Note_pitch_predicate*)a, amc((Chord_note*)cct(anx((Bass_note_pitch_predicate*)a, chord))));
+            case Chord_predicate_id.Id_start_fret_predicate: return Fret_predicate_compare((Fret_predicate*)a, aoz((Start_fret_predicate*)a, chord));
+            case Chord_predicate_id.Id_end_fret_predicate: return Fret_predicate_compare((Fret_predicate*)a, apf((End_fret_predicate*)a, chord));
+            case Chord_predicate_id.Id_ignore_gstring_predicate: return bhv((Ignore_gstring_predicate*)a, chord);
+            case Chord_predicate_id.Id_no_barre_predicate: return bia((No_barre_predicate*)a, chord);
+            default: return aof((Note_predicate*)a, chord);
+        }
+    }
+
+    /// <summary>
+    /// The predicate's check of a shape, chosen by the class id at +0; the others accept every
+    /// shape (ana).
+    /// </summary>
+    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    internal static unsafe bool Chord_predicate_check_shape(Chord_predicate* a, cm* chord_shape)
+    {
+        switch ((Chord_predicate_id)(*(int*)a))
+        {
+            case Chord_predicate_id.Id_chord_inversion: return bhk((Chord_inversion*)a, chord_shape);
+            case Chord_predicate_id.Id_chord_top_note_degree: return bhq((Chord_top_note_degree*)a, chord_shape);
+            case Chord_predicate_id.Id_ignore_gstring_predicate: return bhw((Ignore_gstring_predicate*)a, chord_shape);
+            case Chord_predicate_id.Id_no_barre_predicate: return bib((No_barre_predicate*)a, chord_shape);
+            default: return ana(a, chord_shape);
+        }
+    }
+
+    internal static unsafe void amx(Chord_predicate* a)
+    {
+    }
+
+    /// <summary>
+    /// Destroys and deletes the predicate in the slot, leaving the slot as it is.
+    /// </summary>
+    internal static unsafe void apz(Guitar_chord_coln* a, int idx)
+    {
+        Chord_predicate* predicate = (Chord_predicate*)*(int*)ccw((dt*)((nint)a + 16), (uint)idx);
+        if (predicate != null)
+        {
+            amx(predicate);
+            delete(predicate);
+        }
+    }
+
+    internal static unsafe void aqg(Guitar_chord_coln* a, int idx)
+    {
+        apz(a, idx);
+        PredicateVector_Erase((dt*)((nint)a + 16), (uint)idx);
+        *(sbyte*)a = 0;
+    }
+}

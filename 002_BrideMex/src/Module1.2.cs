@@ -1124,11 +1124,7 @@ internal partial class Module1
         // The old predicate in this slot is released before the new pointer is stored.
         apz(a, idx);
         ((int*)art((std.dt*)((nint)a + 16), (uint)idx))[0] = (int)predicate;
-        // Storing null does not invalidate the cached list, while any non-null predicate forces a
-        // rebuild on the next access.
-        if ((int)(nint)predicate != 0)
-        {
-            ((sbyte*)a)[0] = 0;
-        }
+        // Any new content of the slot, null included, forces a rebuild on the next access.
+        ((sbyte*)a)[0] = 0;
     }
 }

@@ -149,8 +149,9 @@ internal partial class Module1
 
     /// <summary>
     /// The musical score of the notes as a voicing of this shape: each degree sounded counts
-    /// (10 a required one, 3 an optional one), a missing required degree costs 15, a doubled
-    /// note costs 2 (half a point for a doubled root or fifth), and the root in the bass earns 5.
+    /// (10 a required one, 3 an optional one), a missing required degree costs 15, each note
+    /// adds 2 for a fuller sound, but a doubled note other than the root or fifth costs 3, and
+    /// the root in the bass earns 5.
     /// </summary>
     internal static unsafe float Tetra_chord_shape_calculate_od(Tetra_chord_shape* a, Chord_note** arg_notes, int arg_num_notes)
     {
@@ -171,8 +172,8 @@ internal partial class Module1
             }
             if (times > 0)
             {
-                od += optional ? 3F : 10F;
-                od -= (degree == 1 || degree == 5 ? 0.5F : 2F) * (times - 1);
+                od += (optional ? 3F : 10F) + 2F * times;
+                od -= (degree == 1 || degree == 5 ? 0F : 3F) * (times - 1);
             }
             else if (!optional)
             {
@@ -328,8 +329,7 @@ internal partial class Module1
 
     /// <summary>
     /// The notes (by pitch) make a voicing of the shape: at least three notes (all of them for a
-    /// shape of fewer), the root among them, and every note a tone of the shape, but for a fixed
-    /// bass outside the shape, which may only be the lowest note.
+    /// shape of fewer), the root among them.
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool bjc(Ok_shape* pred, Chord_shape* chord_shape, cy* notes, int num_notes)
@@ -339,23 +339,14 @@ internal partial class Module1
         {
             return false;
         }
-        bool has_root = false;
         for (int i = 0; i < num_notes; i++)
         {
-            Chord_note* note = (Chord_note*)cct((cy*)((nint)notes + i * 8));
-            if (axh(note) == null)
+            if (amb(axh((Chord_note*)cct((cy*)((nint)notes + i * 8)))) == 1)
             {
-                if (i != 0 || !ame(chord_shape) || !bga(amc(note), bgg(chord_shape)))
-                {
-                    return false;
-                }
-            }
-            else if (amb(axh(note)) == 1)
-            {
-                has_root = true;
+                return true;
             }
         }
-        return has_root;
+        return false;
     }
 
     internal static unsafe Chord_evaluator* Chord_evaluator_construct(Chord_evaluator* a, cy* notes, int num_notes, int open_fret)
@@ -409,7 +400,7 @@ internal partial class Module1
         {
             notes[i] = (Chord_note*)cct((cy*)((nint)a + 8 + i * 8));
         }
-        *(float*)((nint)a + 68) = (*(int*)shape == 1) ? Tetra_chord_shape_calculate_od((Tetra_chord_shape*)shape, notes, num_notes) : Chord_shape_calculate_od(shape, notes, num_notes);
+        *(float*)((nint)a + 68) = (shape != null && *(int*)shape == 1) ? Tetra_chord_shape_calculate_od((Tetra_chord_shape*)shape, notes, num_notes) : Chord_shape_calculate_od(shape, notes, num_notes);
     }
 
     /// <summary>
@@ -474,7 +465,7 @@ internal partial class Module1
 
     /// <summary>
     /// The serial (fret | string &lt;&lt; 8 | degree &lt;&lt; 16) of the note at the fret and
-    /// string if it is a tone of the shape at the root, or the fixed bass (degree 0); else -1.
+    /// string if it is a tone of the shape at the root, else -1.
     /// </summary>
     internal static unsafe int Chord_generator_serial(Guitar* guitar, Chord_shape* shape, int root_note, int fret, int gstring)
     {
@@ -486,10 +477,6 @@ internal partial class Module1
             {
                 return fret | gstring << 8 | amb(shape_note) << 16;
             }
-        }
-        if (ame(shape) && bga(pitch, bgg(shape)))
-        {
-            return fret | gstring << 8;
         }
         return -1;
     }
@@ -642,6 +629,10 @@ internal partial class Module1
         cz* filtered = (cz*)((nint)a + 44);
         cz* chords = (cz*)*(int*)((nint)a + 40);
         GuitarChordVector_Clear(filtered);
+        if (ark((cm*)((nint)a + 8)) == null)
+        {
+            return;
+        }
         for (int k = 0; k < aqh(a); k++)
         {
             Chord_predicate* predicate = (Chord_predicate*)*(int*)ccw((dt*)((nint)a + 16), (uint)k);
@@ -668,16 +659,13 @@ internal partial class Module1
         switch (*(int*)((nint)a + 68))
         {
             case 0:
-                bxt(first, last, default(Less_by_mus_score), null, null);
-                bxu(first, last, default(Less_by_mus_score));
+                GuitarChord_SortByMusicalScore(first, last);
                 break;
             case 1:
-                bxp(first, last, default(Less_by_pl_score), null, null);
-                bxq(first, last, default(Less_by_pl_score));
+                GuitarChord_SortByPlayability(first, last);
                 break;
             default:
-                bxx(first, last, default(Less_by_fret), null, null);
-                bxy(first, last, default(Less_by_fret));
+                GuitarChord_SortByFret(first, last);
                 break;
         }
     }
@@ -744,6 +732,19 @@ internal partial class Module1
             case Chord_predicate_id.Id_no_barre_predicate: return bib((No_barre_predicate*)a, chord_shape);
             default: return ana(a, chord_shape);
         }
+    }
+
+    /// <summary>
+    /// A predicate of the class: the class id at +0, then its two fields at +4 and +8 (every
+    /// predicate fits in 12 bytes).
+    /// </summary>
+    internal static unsafe Chord_predicate* Chord_predicate_create(Chord_predicate_id id, int value1, int value2)
+    {
+        Chord_predicate* predicate = (Chord_predicate*)@new(12u);
+        *(int*)predicate = (int)id;
+        *(int*)((nint)predicate + 4) = value1;
+        *(int*)((nint)predicate + 8) = value2;
+        return predicate;
     }
 
     internal static unsafe void amx(Chord_predicate* a)

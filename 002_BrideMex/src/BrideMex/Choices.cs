@@ -73,10 +73,11 @@ namespace BrideMex
     }
 
     /// <summary>
-    /// The kinds of rule the rule editor offers.
+    /// The kinds of rule the rule editor offers; Inversion is the kind of InversionChordRule.
     /// </summary>
     public enum ChordRuleChoice
     {
+        Inversion,
         CompleteChord,
         NumberNotes,
         SilentStrings,

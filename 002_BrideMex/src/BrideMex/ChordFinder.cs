@@ -29,12 +29,128 @@ namespace BrideMex
         List<ChordTypeInfo> _chordTypes;
         readonly ObservableCollectionEx<GuitarChord> _searchResults = new ObservableCollectionEx<GuitarChord>();
 
+        readonly ObservableCollectionEx<ChordRule> _rules = new ObservableCollectionEx<ChordRule>();
+        // The guitar that ConstructChord plays on: the one of the last finder made.
+        static ChordFinder s_lastFinder;
+
+        /// <summary>
+        /// Starts with the standard guitar and one empty rule, so that the rule editor has a row.
+        /// </summary>
         public ChordFinder()
         {
             _shapeMgr = Module1.Chord_shape_mgr_construct((Chord_shape_mgr*)Module1.@new(24u));
             _guitar = Module1.Classical_guitar_construct((Classical_guitar*)Module1.@new(76u));
             _chordColn = Module1.Guitar_chord_coln_construct((Guitar_chord_coln*)Module1.@new(72u));
             _generator = Module1.Chord_generator_construct((Chord_generator*)Module1.@new(8u), (Guitar*)_guitar, _chordColn);
+            InsertEmptyRule(0);
+            s_lastFinder = this;
+        }
+
+        /// <summary>
+        /// The rules that filter the results, one native predicate slot each.
+        /// </summary>
+        public ObservableCollectionEx<ChordRule> Rules
+        {
+            get { return _rules; }
+        }
+
+        /// <summary>
+        /// A copy of the rule, free of the handlers attached to the finder's own rule.
+        /// </summary>
+        public ChordRule GetRule(int index)
+        {
+            return _rules[index].Copy();
+        }
+
+        /// <summary>
+        /// Inserts a rule that filters nothing (a top note of any class).
+        /// </summary>
+        public void InsertEmptyRule(int index)
+        {
+            InsertRule(index, new TopNoteClassChordRule());
+            UpdateSearchResults();
+        }
+
+        /// <summary>
+        /// Removes the rule; the last rule is replaced by an empty one.
+        /// </summary>
+        public void RemoveRule(int index)
+        {
+            _rules[index].PropertyChanged -= RuleChanged;
+            _rules.RemoveAt(index);
+            Module1.aqg(_chordColn, index);
+            if (_rules.Count == 0)
+            {
+                InsertRule(0, new TopNoteClassChordRule());
+            }
+            UpdateSearchResults();
+        }
+
+        /// <summary>
+        /// Replaces the rule by a new rule of the chosen kind with its default settings.
+        /// </summary>
+        public void ChangeRule(int index, ChordRuleChoice choice)
+        {
+            _rules[index].PropertyChanged -= RuleChanged;
+            _rules[index] = ChordRule.Create(choice);
+            _rules[index].PropertyChanged += RuleChanged;
+            _rules[index].SetRuleInternal(index, _chordColn);
+            UpdateSearchResults();
+        }
+
+        /// <summary>
+        /// Takes copies of the rules (an empty list leaves one empty rule).
+        /// </summary>
+        public void ReplaceRules(List<ChordRule> rules)
+        {
+            SetRules(rules);
+            UpdateSearchResults();
+        }
+
+        public void SetChordOrder(ChordOrder order)
+        {
+            *(int*)((nint)_chordColn + 68) = (int)order;
+            *(sbyte*)_chordColn = 0;
+            UpdateSearchResults();
+        }
+
+        void SetRules(List<ChordRule> rules)
+        {
+            foreach (ChordRule rule in _rules)
+            {
+                rule.PropertyChanged -= RuleChanged;
+            }
+            for (int i = 0; i < Module1.aqh(_chordColn); i++)
+            {
+                Module1.aqj(_chordColn, i, null);
+            }
+            Module1.bjb(_chordColn);
+            _rules.SuppressNotifictions();
+            _rules.Clear();
+            foreach (ChordRule rule in rules)
+            {
+                InsertRule(_rules.Count, rule.Copy());
+            }
+            if (_rules.Count == 0)
+            {
+                InsertRule(0, new TopNoteClassChordRule());
+            }
+            _rules.ResumeNotifications();
+        }
+
+        void InsertRule(int index, ChordRule rule)
+        {
+            Module1.PredicateVector_Insert((std.dt*)((nint)_chordColn + 16), (uint)index, null);
+            _rules.Insert(index, rule);
+            rule.PropertyChanged += RuleChanged;
+            rule.SetRuleInternal(index, _chordColn);
+        }
+
+        void RuleChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            ChordRule rule = (ChordRule)sender;
+            rule.SetRuleInternal(_rules.IndexOf(rule), _chordColn);
+            UpdateSearchResults();
         }
 
         public string ChordSpec
@@ -188,6 +304,10 @@ namespace BrideMex
         /// </summary>
         public void DoSavedSearch(string spec, List<ChordRule> rules)
         {
+            if (rules != null)
+            {
+                SetRules(rules);
+            }
             ChordSpec = spec;
             try
             {
@@ -228,6 +348,82 @@ namespace BrideMex
                 _searchResults.Add(MakeGuitarChord(*Module1.ccv(chords, i)));
             }
             _searchResults.ResumeNotifications();
+        }
+
+        /// <summary>
+        /// The chord written as one fret or X per string, low string first ("X32010"); when a
+        /// fret has two digits the strings are separated by '-' ("X-10-12-12-12-10"). On text
+        /// that is no chord the result is null and error says why.
+        /// </summary>
+        public static GuitarChord ConstructChord(string text, out string error)
+        {
+            ChordFinder finder = s_lastFinder ?? new ChordFinder();
+            Guitar* guitar = (Guitar*)finder._guitar;
+            int num_strings = Module1.apk(guitar);
+            string chord_text = text.Trim();
+            string[] frets = new string[chord_text.Contains("-") ? 0 : chord_text.Length];
+            for (int i = 0; i < frets.Length; i++)
+            {
+                frets[i] = chord_text.Substring(i, 1);
+            }
+            if (chord_text.Contains("-"))
+            {
+                frets = chord_text.Split('-');
+            }
+            error = null;
+            if (frets.Length != num_strings)
+            {
+                error = string.Format("\"{0}\" has {1} strings: write one fret or X for each of the {2} strings.", chord_text, frets.Length, num_strings);
+                return null;
+            }
+            byte* notes_buffer = stackalloc byte[7 * 8];
+            cy* notes = (cy*)notes_buffer;
+            int num_notes = 0;
+            for (int s = 0; s < num_strings && error == null; s++)
+            {
+                int fret = 0;
+                foreach (char ch in frets[s])
+                {
+                    fret = Module1.bfy((sbyte)ch) && ch < 128 ? fret * 10 + Module1.bfz((sbyte)ch) : -1000;
+                }
+                if (frets[s].ToUpperInvariant() == "X")
+                {
+                    continue;
+                }
+                if (frets[s].Length == 0 || fret < 0)
+                {
+                    error = string.Format("\"{0}\" is neither a fret nor X.", frets[s]);
+                    break;
+                }
+                Guitar_chord_note* note = Module1.bgj((Guitar_chord_note*)Module1.@new(20u), null, Module1.bms(guitar, fret, s), fret, s);
+                Module1.bok((cy*)((nint)notes + num_notes++ * 8), note);
+            }
+            if (error == null && num_notes == 0)
+            {
+                error = "The chord has no sounding string.";
+            }
+            GuitarChord result = null;
+            if (error == null)
+            {
+                Guitar_chord* chord = Module1.Guitar_chord_create(guitar, null, 0, notes, num_notes, false);
+                if (chord == null)
+                {
+                    error = string.Format("\"{0}\" cannot be fingered.", chord_text);
+                }
+                else
+                {
+                    // The lowest note is taken for the root.
+                    Module1.bgk(Module1.cct(Module1.amm((Basic_guitar_chord*)chord)));
+                    result = finder.MakeGuitarChord(chord);
+                    Module1.amv(chord);
+                    Module1.delete(chord);
+                }
+            }
+            for (int i = 0; i < num_notes; i++)
+            {
+                Module1.atu((cy*)((nint)notes + i * 8));
+            }
+            return result;
         }
 
         GuitarChord MakeGuitarChord(Guitar_chord* chord)

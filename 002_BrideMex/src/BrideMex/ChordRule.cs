@@ -26,6 +26,56 @@ namespace BrideMex
         /// </summary>
         internal virtual unsafe void SetRuleInternal(int idx,Guitar_chord_coln* chord_coln) { }
 
+        static readonly Type[] rule_types =
+        {
+            typeof(InversionChordRule), typeof(CompleteChordRule), typeof(NumberOfNotesChordRule),
+            typeof(SilentStringsChordRule), typeof(TopNoteDegreeChordRule), typeof(TopNotePitchChordRule),
+            typeof(BassNotePitchChordRule), typeof(TopNoteClassChordRule), typeof(BassNoteClassChordRule),
+            typeof(StartFretChordRule), typeof(EndFretChordRule), typeof(NoBarreChordRule)
+        };
+        static readonly ChordRuleChoice[] rule_choices =
+        {
+            ChordRuleChoice.Inversion, ChordRuleChoice.CompleteChord, ChordRuleChoice.NumberNotes,
+            ChordRuleChoice.SilentStrings, ChordRuleChoice.TopNoteDegree, ChordRuleChoice.TopNotePitch,
+            ChordRuleChoice.BassNotePitch, ChordRuleChoice.TopNote, ChordRuleChoice.BassNote,
+            ChordRuleChoice.StartFret, ChordRuleChoice.EndFret, ChordRuleChoice.ExcludeBarre
+        };
+
+        /// <summary>
+        /// The kind of this rule, as the rule editor offers it.
+        /// </summary>
+        public ChordRuleChoice Choice
+        {
+            get { return rule_choices[Array.IndexOf(rule_types, GetType())]; }
+        }
+
+        public System.Collections.Generic.List<ChordRuleChoice> Choices
+        {
+            get { return new System.Collections.Generic.List<ChordRuleChoice>(rule_choices); }
+        }
+
+        internal static ChordRule Create(ChordRuleChoice choice)
+        {
+            return (ChordRule)Activator.CreateInstance(rule_types[Array.IndexOf(rule_choices, choice)]);
+        }
+
+        /// <summary>
+        /// A copy of the rule that carries none of this rule's PropertyChanged handlers.
+        /// </summary>
+        internal ChordRule Copy()
+        {
+            ChordRule copy = (ChordRule)MemberwiseClone();
+            copy.PropertyChanged = null;
+            return copy;
+        }
+
+        /// <summary>
+        /// Puts the predicate into the collection's slot idx; null leaves the slot empty.
+        /// </summary>
+        internal static unsafe void SetPredicate(int idx, Guitar_chord_coln* chord_coln, Chord_predicate_id id, int value1, int value2)
+        {
+            Module1.aqj(chord_coln, idx, Module1.Chord_predicate_create(id, value1, value2));
+        }
     }
     [Serializable]
     public class InversionChordRule : ChordRule
@@ -60,6 +110,13 @@ namespace BrideMex
             // is not overridden, so these rules should not be used as hash keys.
             return other != null && other.Inversion == this.Inversion;
         }
+        internal override unsafe void SetRuleInternal(int idx, Guitar_chord_coln* chord_coln)
+        {
+            if (Inversion == InversionChoice.Any)
+                Module1.aqj(chord_coln, idx, null);
+            else
+                SetPredicate(idx, chord_coln, Chord_predicate_id.Id_chord_inversion, (int)Inversion, (int)Inversion);
+        }
     }
 
     [Serializable]
@@ -71,6 +128,10 @@ namespace BrideMex
             CompleteChordRule other = obj as CompleteChordRule;
             // This rule has no settings, so any two instances are equal.
             return other != null;
+        }
+        internal override unsafe void SetRuleInternal(int idx, Guitar_chord_coln* chord_coln)
+        {
+            SetPredicate(idx, chord_coln, Chord_predicate_id.Id_complete_shape, 0, 0);
         }    
     }
 
@@ -105,6 +166,13 @@ namespace BrideMex
             SilentStringsChordRule other = obj as SilentStringsChordRule;
             return other != null && other.SilentStrings == this.SilentStrings;
         }
+        internal override unsafe void SetRuleInternal(int idx, Guitar_chord_coln* chord_coln)
+        {
+            if (SilentStrings == SilentStringsChoice.AllowSilent)
+                Module1.aqj(chord_coln, idx, null);
+            else
+                SetPredicate(idx, chord_coln, Chord_predicate_id.Id_allow_silent_gstrings, (int)SilentStrings, 0);
+        }
     }
 
     [Serializable]
@@ -137,6 +205,11 @@ namespace BrideMex
         {
             NumberOfNotesChordRule other = obj as NumberOfNotesChordRule;
             return other != null && other.NumberOfNotes == this.NumberOfNotes;
+        }
+        internal override unsafe void SetRuleInternal(int idx, Guitar_chord_coln* chord_coln)
+        {
+            // Mode 0: exactly that many notes.
+            SetPredicate(idx, chord_coln, Chord_predicate_id.Id_chord_num_notes, (int)NumberOfNotes, 0);
         }
     }
 
@@ -172,6 +245,10 @@ namespace BrideMex
         {
             TopNoteDegreeChordRule other = obj as TopNoteDegreeChordRule;
             return other != null && other.TopNoteDegree == this.TopNoteDegree;
+        }
+        internal override unsafe void SetRuleInternal(int idx, Guitar_chord_coln* chord_coln)
+        {
+            SetPredicate(idx, chord_coln, Chord_predicate_id.Id_chord_top_note_degree, TopNoteDegree, 0);
         }
     }
     
@@ -228,6 +305,12 @@ namespace BrideMex
             Module1.ani(predicate, (Note_pitch_predicate.Mode)this.PitchComparison);
             Module1.ank(predicate, this.Pitch);
         }
+        internal override unsafe void SetRuleInternal(int idx, Guitar_chord_coln* chord_coln)
+        {
+            Chord_predicate* predicate = Module1.Chord_predicate_create(this is TopNotePitchChordRule ? Chord_predicate_id.Id_top_note_pitch_predicate : Chord_predicate_id.Id_bass_note_pitch_predicate, 0, 0);
+            UpdateRuleInternal((Note_pitch_predicate*)predicate);
+            Module1.aqj(chord_coln, idx, predicate);
+        }
         
     }
 
@@ -275,6 +358,14 @@ namespace BrideMex
                     result=other.Note == this.Note;
             }
             return result;
+        }
+        internal override unsafe void SetRuleInternal(int idx, Guitar_chord_coln* chord_coln)
+        {
+            bool top = this is TopNoteClassChordRule;
+            if (Note == NoteClassChoice.Any)
+                Module1.aqj(chord_coln, idx, null);
+            else
+                SetPredicate(idx, chord_coln, top ? Chord_predicate_id.Id_top_note_predicate : Chord_predicate_id.Id_bass_note_predicate, top ? 0 : 1, (int)Note);
         }
     }
     [Serializable]
@@ -339,6 +430,12 @@ namespace BrideMex
             Module1.aot(predicate, (Fret_predicate.Mode)this.FretComparison);
             Module1.aov(predicate, this.Fret);
         }
+        internal override unsafe void SetRuleInternal(int idx, Guitar_chord_coln* chord_coln)
+        {
+            Chord_predicate* predicate = Module1.Chord_predicate_create(this is StartFretChordRule ? Chord_predicate_id.Id_start_fret_predicate : Chord_predicate_id.Id_end_fret_predicate, 0, 0);
+            UpdateRuleInternal((Fret_predicate*)predicate);
+            Module1.aqj(chord_coln, idx, predicate);
+        }
         
     }
 
@@ -350,6 +447,10 @@ namespace BrideMex
         {
             NoBarreChordRule other = obj as NoBarreChordRule;
             return other != null;
+        }
+        internal override unsafe void SetRuleInternal(int idx, Guitar_chord_coln* chord_coln)
+        {
+            SetPredicate(idx, chord_coln, Chord_predicate_id.Id_no_barre_predicate, 0, 0);
         }    
     }  
 

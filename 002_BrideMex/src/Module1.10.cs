@@ -4,12 +4,27 @@ using unsafe ChordLess = delegate*<BrideMex.Guitar_chord*, BrideMex.Guitar_chord
 // std::sort of vector<Guitar_chord*> in the three orders.
 internal partial class Module1
 {
-    internal static unsafe void GuitarChord_SortByMusicalScore(Guitar_chord** first, Guitar_chord** last) => ChordSort(first, last, last - first, 0);
-    internal static unsafe void GuitarChord_SortByPlayability(Guitar_chord** first, Guitar_chord** last) => ChordSort(first, last, last - first, 1);
-    internal static unsafe void GuitarChord_SortByFret(Guitar_chord** first, Guitar_chord** last) => ChordSort(first, last, last - first, 2);
+    internal static unsafe void GuitarChord_SortByMusicalScore(Guitar_chord** first, Guitar_chord** last)
+    {
+        ChordSort(first, last, last - first, 0);
+    }
+
+    internal static unsafe void GuitarChord_SortByPlayability(Guitar_chord** first, Guitar_chord** last)
+    {
+        ChordSort(first, last, last - first, 1);
+    }
+
+    internal static unsafe void GuitarChord_SortByFret(Guitar_chord** first, Guitar_chord** last)
+    {
+        ChordSort(first, last, last - first, 2);
+    }
 
     // The orders by code, as at boh's +68: 0 musical (bgv), 1 ease of play (bgu), 2 fret (bgw).
-    internal static unsafe ChordLess ChordOrder(int order) => order == 0 ? &bgv : order == 1 ? &bgu : &bgw;
+    internal static unsafe ChordLess Chord_order_less(int order)
+    {
+        ChordLess result = order == 0 ? &bgv : order == 1 ? &bgu : &bgw;
+        return result;
+    }
 
     // Median of nine (of three up to 40 elements) for the ease-of-play order, as bxs.
     internal static unsafe void bxr(Guitar_chord** _First, Guitar_chord** _Mid, Guitar_chord** _Last, Less_by_pl_score _Pred)
@@ -59,7 +74,7 @@ internal partial class Module1
             }
         }
         else if (1 < count) {
-            ChordInsertionSort(first, last, ChordOrder(order));
+            ChordInsertionSort(first, last, Chord_order_less(order));
         }
     }
 
@@ -67,38 +82,62 @@ internal partial class Module1
     // holds the elements equal to the pivot, the less ones before, the greater ones after.
     internal static unsafe void ChordPartition(Guitar_chord** first, Guitar_chord** last, int order, out Guitar_chord** pfirst, out Guitar_chord** plast)
     {
-        ChordLess less = ChordOrder(order);
+        ChordLess less = Chord_order_less(order);
         Guitar_chord** mid = first + (last - first) / 2;
-        if (order == 0) bxs(first, mid, last - 1, default);
-        else if (order == 1) bxr(first, mid, last - 1, default);
-        else bxw(first, mid, last - 1, default);
+        if (order == 0) {
+            bxs(first, mid, last - 1, default);
+        }
+        else if (order == 1) {
+            bxr(first, mid, last - 1, default);
+        }
+        else {
+            bxw(first, mid, last - 1, default);
+        }
         pfirst = mid;
         plast = mid + 1;
-        while (first < pfirst && !less(pfirst[-1], *pfirst) && !less(*pfirst, pfirst[-1])) pfirst--;
-        while (plast < last && !less(*plast, *pfirst) && !less(*pfirst, *plast)) plast++;
+        while (first < pfirst && !less(pfirst[-1], *pfirst) && !less(*pfirst, pfirst[-1])) {
+            pfirst--;
+        }
+        while (plast < last && !less(*plast, *pfirst) && !less(*pfirst, *plast)) {
+            plast++;
+        }
         Guitar_chord** gfirst = plast;
         Guitar_chord** glast = pfirst;
         for (;;) {
             for (; gfirst < last; gfirst++) {
-                if (less(*pfirst, *gfirst)) continue;
-                if (less(*gfirst, *pfirst)) break;
+                if (less(*pfirst, *gfirst)) {
+                    continue;
+                }
+                if (less(*gfirst, *pfirst)) {
+                    break;
+                }
                 byo(plast++, gfirst);
             }
             for (; first < glast; glast--) {
-                if (less(glast[-1], *pfirst)) continue;
-                if (less(*pfirst, glast[-1])) break;
+                if (less(glast[-1], *pfirst)) {
+                    continue;
+                }
+                if (less(*pfirst, glast[-1])) {
+                    break;
+                }
                 byo(--pfirst, glast - 1);
             }
-            if (glast == first && gfirst == last) return;
+            if (glast == first && gfirst == last) {
+                return;
+            }
             if (glast == first) {
                 // No room below: rotate the equal run one slot up.
-                if (plast != gfirst) byo(pfirst, plast);
+                if (plast != gfirst) {
+                    byo(pfirst, plast);
+                }
                 plast++;
                 byo(pfirst++, gfirst++);
             }
             else if (gfirst == last) {
                 // No room above: rotate the equal run one slot down.
-                if (--glast != --pfirst) byo(glast, pfirst);
+                if (--glast != --pfirst) {
+                    byo(glast, pfirst);
+                }
                 byo(pfirst, --plast);
             }
             else {
@@ -118,7 +157,9 @@ internal partial class Module1
             }
             else {
                 Guitar_chord** hole = next;
-                for (; less(val, hole[-1]); hole--) *hole = hole[-1];
+                for (; less(val, hole[-1]); hole--) {
+                    *hole = hole[-1];
+                }
                 *hole = val;
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using BrideMex;
 using std;
 
@@ -258,7 +259,7 @@ internal partial class Module1
         *(int*)a = 0;
     }
 
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool bgm(Basic_guitar_chord* a, int gstring)
     {
         for (int i = 0; i < *(int*)((nint)a + 64); i++)
@@ -303,7 +304,7 @@ internal partial class Module1
     /// <summary>
     /// Every degree that the chord's shape requires (not optional) is sounded.
     /// </summary>
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool bmr(Guitar_chord* chord)
     {
         Tetra_chord_shape* shape = (Tetra_chord_shape*)bop((dq*)chord);
@@ -331,7 +332,7 @@ internal partial class Module1
     /// The notes (by pitch) make a voicing of the shape: at least three notes (all of them for a
     /// shape of fewer), the root among them.
     /// </summary>
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool bjc(Ok_shape* pred, Chord_shape* chord_shape, cy* notes, int num_notes)
     {
         int shape_count = *(int*)((nint)chord_shape + 260);
@@ -670,7 +671,7 @@ internal partial class Module1
         }
     }
 
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool Note_pitch_predicate_compare(Note_pitch_predicate* a, int pitch)
     {
         switch (anh(a))
@@ -682,7 +683,7 @@ internal partial class Module1
         }
     }
 
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool Fret_predicate_compare(Fret_predicate* a, int fret)
     {
         switch (aos(a))
@@ -697,7 +698,7 @@ internal partial class Module1
     /// <summary>
     /// The predicate's check of a chord, chosen by the class id at +0.
     /// </summary>
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool Chord_predicate_check(Chord_predicate* a, Guitar_chord* chord)
     {
         switch ((Chord_predicate_id)(*(int*)a))
@@ -721,7 +722,7 @@ internal partial class Module1
     /// The predicate's check of a shape, chosen by the class id at +0; the others accept every
     /// shape (ana).
     /// </summary>
-    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+    [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool Chord_predicate_check_shape(Chord_predicate* a, cm* chord_shape)
     {
         switch ((Chord_predicate_id)(*(int*)a))

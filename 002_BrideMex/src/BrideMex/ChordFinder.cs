@@ -336,6 +336,10 @@ namespace BrideMex
             Module1.Chord_shape_mgr_delete_shapes(_shapeMgr);
             Module1.delete(_shapeMgr);
             _generator = null;
+            if (s_lastFinder == this)
+            {
+                s_lastFinder = null;
+            }
         }
 
         void UpdateSearchResults()

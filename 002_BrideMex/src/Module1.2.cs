@@ -80,7 +80,7 @@ internal partial class Module1
 
     internal unsafe static void ajb()
     {
-        counter = 0;
+        lr = 0;
     }
 
     internal unsafe static void ajc()
@@ -152,11 +152,11 @@ internal partial class Module1
     [PrePrepareMethod]
     internal static void ajs(object source, EventArgs arguments)
     {
-        // Runs the app-exit callback at most once: counter must be set and the exchange lets only the
-        // first caller through. The last module instance, by counter mc, also runs ajr.
-        if (counter != 0 && Interlocked.Exchange(ref value, 1) == 0)
+        // Runs the app-exit callback at most once: lr must be set and the exchange lets only the
+        // first caller through. The last module instance, by the instance counter, also runs ajr.
+        if (lr != 0 && Interlocked.Exchange(ref value, 1) == 0)
         {
-            bool num = Interlocked.Decrement(ref mc) == 0;
+            bool num = Interlocked.Decrement(ref counter) == 0;
             _app_exit_callback();
             if (num)
             {
@@ -173,7 +173,7 @@ internal partial class Module1
         {
             // Decrement first so that whether this was the last instance is known before the
             // callback runs.
-            bool num = Interlocked.Decrement(ref mc) == 0;
+            bool num = Interlocked.Decrement(ref counter) == 0;
             ajp();
             if (num)
             {
@@ -207,7 +207,7 @@ internal partial class Module1
             }
             finally
             {
-                Interlocked.Increment(ref mc);
+                Interlocked.Increment(ref counter);
                 flag = true;
             }
 

@@ -20,7 +20,7 @@ internal partial class Module1
     internal static bool mk;
 
     [FixedAddressValueType]
-    internal static int mc;
+    internal static int lr;
 
     [FixedAddressValueType]
     internal static unsafe _Fac_node* og;
@@ -104,7 +104,7 @@ internal partial class Module1
         fourthState = f.Progress.State.Started;
         ajn(a);
         fourthState = f.Progress.State.Finished;
-        counter = 1;
+        lr = 1;
     }
 
     internal unsafe static void ajr()

@@ -332,7 +332,7 @@ namespace ChordMate
 
                     rules.Add(new InversionChordRule(InversionChoice.RootInversionOnly));
                     rules.Add(new SilentStringsChordRule(SilentStringsChoice.AllowSilent));
-                    rules.Add(new StartFretChordRule(FretComparisonChoice.LessThanOrEqualTo, 1));
+                    rules.Add(new StartFretChordRule(FretComparisonChoice.NotGreaterThan, 1));
                     rules.Add(new NoBarreChordRule());
 
                     rulesList.Add(new NamedChordRuleSet(name, rules));

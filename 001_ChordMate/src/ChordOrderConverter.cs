@@ -5,7 +5,7 @@ using System.Globalization;
 
 namespace ChordMate
 {
-    [ValueConversion(typeof(ChordRuleChoice), typeof(String))]
+    [ValueConversion(typeof(ChordOrder), typeof(int))]
     public class ChordOrderConverter : IValueConverter
     {
         /// <summary>
@@ -22,11 +22,11 @@ namespace ChordMate
 
             switch (order)
             {
-                case ChordOrder.First:
+                case ChordOrder.MusicalQuality:
                     return 0;
-                case ChordOrder.Second:
+                case ChordOrder.EaseOfPlay:
                     return 1;
-                case ChordOrder.Third:
+                case ChordOrder.ByFret:
                     return 2;
                 default:
                     return null;
@@ -46,11 +46,11 @@ namespace ChordMate
             switch (index)
             {
                 case 0:
-                    return ChordOrder.First;
+                    return ChordOrder.MusicalQuality;
                 case 1:
-                    return ChordOrder.Second;
+                    return ChordOrder.EaseOfPlay;
                 case 2:
-                    return ChordOrder.Third;
+                    return ChordOrder.ByFret;
                 default:
                     return null;
             }

@@ -82,7 +82,7 @@ namespace ChordMate
         //
         // Default constructor
         //
-        GuitarChordDiagram()
+        public GuitarChordDiagram()
         {
             // FretSize is this ratio times the string spacing. At the regular spacing that is
             // 1.174 * 16.7, about 19.6.

@@ -21,4 +21,15 @@ namespace ChordMate
         public string Title { get; set; }
         public string Label { get; set; }
     }
+
+    static class Constants
+    {
+        /// <summary>
+        /// Return codes of the winmm functions.
+        /// </summary>
+        public enum Error
+        {
+            MMSYSERR_NOERROR = 0
+        }
+    }
 }

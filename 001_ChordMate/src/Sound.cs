@@ -224,12 +224,13 @@ namespace ChordMate
 
         /// <summary>
         /// The status byte is the message type in the high nibble and the channel in the low
-        /// nibble, so ProgramChange on channel 0 gives 0xC0.
+        /// nibble, so ProgramChange on channel 0 gives 0xC0. The instrument lists hold General
+        /// MIDI's 1-based numbers; the message takes them 0-based.
         /// </summary>
         public static void SetInstrument(byte instrumentID)
         {
             Sound.midiOutShortMsg(_handle, (byte)((int)MidiMessage.ProgramChange << 4 | _midiChannel),
-                instrumentID, 0);
+                (byte)(instrumentID - 1), 0);
         }
 
         /// <summary>

@@ -753,16 +753,33 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Destroys and deletes the predicate in the slot, leaving the slot as it is.
+    /// Destroys (by the class id at +0) and deletes the predicate in the slot, leaving the slot
+    /// as it is.
     /// </summary>
     internal static unsafe void apz(Guitar_chord_coln* a, int idx)
     {
         Chord_predicate* predicate = (Chord_predicate*)*(int*)ccw((dt*)((nint)a + 16), (uint)idx);
-        if (predicate != null)
+        if (predicate == null)
         {
-            amx(predicate);
-            delete(predicate);
+            return;
         }
+        switch ((Chord_predicate_id)(*(int*)predicate))
+        {
+            case Chord_predicate_id.Id_complete_shape: bjx((Complete_shape*)predicate); break;
+            case Chord_predicate_id.Id_chord_num_notes: bhd((Chord_num_notes*)predicate); break;
+            case Chord_predicate_id.Id_allow_silent_gstrings: bhh((Allow_silent_gstrings*)predicate); break;
+            case Chord_predicate_id.Id_chord_inversion: bhn((Chord_inversion*)predicate); break;
+            case Chord_predicate_id.Id_chord_top_note_degree: bht((Chord_top_note_degree*)predicate); break;
+            case Chord_predicate_id.Id_top_note_pitch_predicate: anv((Top_note_pitch_predicate*)predicate); break;
+            case Chord_predicate_id.Id_bass_note_pitch_predicate: aob((Bass_note_pitch_predicate*)predicate); break;
+            case Chord_predicate_id.Id_start_fret_predicate: apd((Start_fret_predicate*)predicate); break;
+            case Chord_predicate_id.Id_end_fret_predicate: apj((End_fret_predicate*)predicate); break;
+            case Chord_predicate_id.Id_ignore_gstring_predicate: bhz((Ignore_gstring_predicate*)predicate); break;
+            case Chord_predicate_id.Id_no_barre_predicate: bln((No_barre_predicate*)predicate); break;
+            case Chord_predicate_id.Id_top_note_predicate: aom((Top_note_predicate*)predicate); break;
+            default: aoq((Bass_note_predicate*)predicate); break;
+        }
+        delete(predicate);
     }
 
     internal static unsafe void aqg(Guitar_chord_coln* a, int idx)

@@ -76,6 +76,21 @@ namespace BrideMex
         {
             Module1.aqj(chord_coln, idx, Module1.Chord_predicate_create(id, value1, value2));
         }
+
+        /// <summary>
+        /// The mutable predicate of the class in slot idx, to be changed in place (aqi marks the
+        /// filtered list stale); a new one when the slot holds none of that class.
+        /// </summary>
+        internal static unsafe Chord_predicate* GetPredicate(int idx, Guitar_chord_coln* chord_coln, Chord_predicate_id id)
+        {
+            Chord_predicate* predicate = Module1.aqi(chord_coln, idx);
+            if (predicate == null || *(int*)predicate != (int)id)
+            {
+                predicate = Module1.Chord_predicate_create(id, 0, 0);
+                Module1.aqj(chord_coln, idx, predicate);
+            }
+            return predicate;
+        }
     }
     [Serializable]
     public class InversionChordRule : ChordRule
@@ -307,9 +322,7 @@ namespace BrideMex
         }
         internal override unsafe void SetRuleInternal(int idx, Guitar_chord_coln* chord_coln)
         {
-            Chord_predicate* predicate = Module1.Chord_predicate_create(this is TopNotePitchChordRule ? Chord_predicate_id.Id_top_note_pitch_predicate : Chord_predicate_id.Id_bass_note_pitch_predicate, 0, 0);
-            UpdateRuleInternal((Note_pitch_predicate*)predicate);
-            Module1.aqj(chord_coln, idx, predicate);
+            UpdateRuleInternal((Note_pitch_predicate*)GetPredicate(idx, chord_coln, this is TopNotePitchChordRule ? Chord_predicate_id.Id_top_note_pitch_predicate : Chord_predicate_id.Id_bass_note_pitch_predicate));
         }
         
     }
@@ -432,9 +445,7 @@ namespace BrideMex
         }
         internal override unsafe void SetRuleInternal(int idx, Guitar_chord_coln* chord_coln)
         {
-            Chord_predicate* predicate = Module1.Chord_predicate_create(this is StartFretChordRule ? Chord_predicate_id.Id_start_fret_predicate : Chord_predicate_id.Id_end_fret_predicate, 0, 0);
-            UpdateRuleInternal((Fret_predicate*)predicate);
-            Module1.aqj(chord_coln, idx, predicate);
+            UpdateRuleInternal((Fret_predicate*)GetPredicate(idx, chord_coln, this is StartFretChordRule ? Chord_predicate_id.Id_start_fret_predicate : Chord_predicate_id.Id_end_fret_predicate));
         }
         
     }

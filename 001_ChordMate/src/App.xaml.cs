@@ -802,11 +802,13 @@ namespace ChordMate
             base.OnStartup(e);
 
             var namesOnly=Settings.Default.SavedRules != null;
-            InitDefaultChordRules(namesOnly);
+            NamedChordRuleSet defaultRules = InitDefaultChordRules(namesOnly);
             namesOnly = Settings.Default.GuitarTunings != null;
             InitDefaultGuitarTunings(namesOnly);
 
             _chordFinder = Resources["ChordFinder"] as BrideMex.ChordFinder;
+            // On a first run the finder takes the default rule set, which is shown selected.
+            if (defaultRules != null) _chordFinder.ReplaceRules(defaultRules.Rules);
             
             Sound.Open();
             Sound.SetInstrument(Settings.Default.Instrument);

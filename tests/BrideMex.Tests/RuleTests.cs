@@ -90,6 +90,12 @@ public class RuleTests
         finder.InsertEmptyRule(1);
         Assert.Equal(2, finder.Rules.Count);
         Assert.Equal(all, finder.SearchResults.Count);
+        // A rule edited to equal another is still found by reference.
+        ((TopNoteClassChordRule)finder.Rules[0]).Note = NoteClassChoice.E;
+        ((TopNoteClassChordRule)finder.Rules[1]).Note = NoteClassChoice.G;
+        ((TopNoteClassChordRule)finder.Rules[1]).Note = NoteClassChoice.E;
+        Assert.NotEmpty(finder.SearchResults);
+        Assert.All(finder.SearchResults, c => Assert.Equal(4, Top(c) % 12));
     }
 
     [Fact]

@@ -109,8 +109,8 @@ public class SearchTests
         Assert.Equal("B♭", ChordFinder.GetPitchName(46, false));
         Assert.Equal(46, ChordFinder.GetPitch("Bb3"));
         Assert.Equal(12, ChordFinder.GetPitch("C1"));
-        Assert.Equal(-1, ChordFinder.GetPitch("E"));
-        Assert.Equal(-1, ChordFinder.GetPitch("E3x"));
+        Assert.Throws<System.FormatException>(() => ChordFinder.GetPitch("E"));
+        Assert.Throws<System.FormatException>(() => ChordFinder.GetPitch("E3x"));
         Assert.Equal(45, ChordFinder.ParsePitch("E3, A3", 4, out int next));
         Assert.Equal(6, next);
         Assert.Equal(-1, ChordFinder.ParsePitch("E3, x", 4, out _));

@@ -148,8 +148,13 @@ namespace BrideMex
 
         void RuleChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            ChordRule rule = (ChordRule)sender;
-            rule.SetRuleInternal(_rules.IndexOf(rule), _chordColn);
+            // By reference: equal rules may stand in several slots.
+            int index = 0;
+            while (!ReferenceEquals(_rules[index], sender))
+            {
+                index++;
+            }
+            _rules[index].SetRuleInternal(index, _chordColn);
             UpdateSearchResults();
         }
 
@@ -495,8 +500,8 @@ namespace BrideMex
         }
 
         /// <summary>
-        /// The pitch of a note name with its octave, such as "E3" or "B♭2"; -1 when the text is
-        /// not one.
+        /// The pitch of a note name with its octave, such as "E3" or "B♭2"; FormatException when
+        /// the text is not one.
         /// </summary>
         public static int GetPitch(string text)
         {
@@ -504,7 +509,11 @@ namespace BrideMex
             {
                 Module1.Chord_shape_preprocess_formula_str(chars, false);
                 int pitch, length;
-                return Module1.Chord_shape_parse_note(&pitch, chars, true, &length, true) ? pitch : -1;
+                if (!Module1.Chord_shape_parse_note(&pitch, chars, true, &length, true))
+                {
+                    throw new FormatException(string.Format("\"{0}\" is not a note name with its octave, such as E3.", text));
+                }
+                return pitch;
             }
         }
 

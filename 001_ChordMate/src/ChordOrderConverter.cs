@@ -9,7 +9,7 @@ namespace ChordMate
     public class ChordOrderConverter : IValueConverter
     {
         /// <summary>
-        /// Maps a ChordOrder to a zero-based index, e.g. Third to 2. Any other type or value
+        /// Maps a ChordOrder to a zero-based index, e.g. ByFret to 2. Any other type or value
         /// converts to null.
         /// </summary>
         public object Convert(object value, Type targetType, 

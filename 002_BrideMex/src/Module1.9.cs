@@ -157,10 +157,12 @@ internal partial class Module1
     internal static unsafe float Tetra_chord_shape_calculate_od(Tetra_chord_shape* a, Chord_note** arg_notes, int arg_num_notes)
     {
         float od = 0F;
-        int count = *(int*)((nint)a + 260);
+        Chord_shape_note** notes = null;
+        int count;
+        Tetra_chord_shape_get_notes(a, &notes, &count);
         for (int k = 0; k < count; k++)
         {
-            Chord_shape_note* shape_note = (Chord_shape_note*)*(int*)((nint)a + 228 + k * 4);
+            Chord_shape_note* shape_note = bge((Chord_shape*)a, k);
             int degree = amb(shape_note);
             bool optional = Tetra_chord_shape_get_note_optional(a, degree);
             int times = 0;
@@ -193,10 +195,12 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int bgf(Chord_shape* a, int degree)
     {
-        int count = *(int*)((nint)a + 260);
+        Chord_shape_note** notes = null;
+        int count;
+        Tetra_chord_shape_get_notes((Tetra_chord_shape*)a, &notes, &count);
         for (int i = 0; i < count; i++)
         {
-            if (amb((Chord_shape_note*)*(int*)((nint)a + 228 + i * 4)) == degree)
+            if (amb(bge(a, i)) == degree)
             {
                 return i;
             }
@@ -210,7 +214,11 @@ internal partial class Module1
         {
             return null;
         }
-        return (Chord_shape_note*)*(int*)((nint)a + 228 + idx * 4);
+        // The list holds 4-byte slots; notes is only set in its low 4 bytes.
+        Chord_shape_note** notes = null;
+        int count;
+        Tetra_chord_shape_get_notes((Tetra_chord_shape*)a, &notes, &count);
+        return (Chord_shape_note*)((int*)notes)[idx];
     }
 
     internal static unsafe Chord_shape_mgr* Chord_shape_mgr_construct(Chord_shape_mgr* a)
@@ -308,9 +316,12 @@ internal partial class Module1
     internal static unsafe bool bmr(Guitar_chord* chord)
     {
         Tetra_chord_shape* shape = (Tetra_chord_shape*)bop((dq*)chord);
-        for (int k = 0; k < *(int*)((nint)shape + 260); k++)
+        Chord_shape_note** notes = null;
+        int count;
+        Tetra_chord_shape_get_notes(shape, &notes, &count);
+        for (int k = 0; k < count; k++)
         {
-            Chord_shape_note* shape_note = (Chord_shape_note*)*(int*)((nint)shape + 228 + k * 4);
+            Chord_shape_note* shape_note = bge((Chord_shape*)shape, k);
             if (Tetra_chord_shape_get_note_optional(shape, amb(shape_note)))
             {
                 continue;
@@ -335,7 +346,9 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool bjc(Ok_shape* pred, Chord_shape* chord_shape, cy* notes, int num_notes)
     {
-        int shape_count = *(int*)((nint)chord_shape + 260);
+        Chord_shape_note** shape_notes = null;
+        int shape_count;
+        Tetra_chord_shape_get_notes((Tetra_chord_shape*)chord_shape, &shape_notes, &shape_count);
         if (num_notes < (shape_count < 3 ? shape_count : 3))
         {
             return false;
@@ -471,7 +484,10 @@ internal partial class Module1
     internal static unsafe int Chord_generator_serial(Guitar* guitar, Chord_shape* shape, int root_note, int fret, int gstring)
     {
         int pitch = bms(guitar, fret, gstring);
-        for (int k = 0; k < *(int*)((nint)shape + 260); k++)
+        Chord_shape_note** notes = null;
+        int count;
+        Tetra_chord_shape_get_notes((Tetra_chord_shape*)shape, &notes, &count);
+        for (int k = 0; k < count; k++)
         {
             Chord_shape_note* shape_note = bge(shape, k);
             if (bga(pitch, root_note + (int)ama(shape_note)))

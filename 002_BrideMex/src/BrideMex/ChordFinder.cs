@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace BrideMex
 {
@@ -370,15 +371,7 @@ namespace BrideMex
             Guitar* guitar = (Guitar*)finder._guitar;
             int num_strings = Module1.apk(guitar);
             string chord_text = text.Trim();
-            string[] frets = new string[chord_text.Contains("-") ? 0 : chord_text.Length];
-            for (int i = 0; i < frets.Length; i++)
-            {
-                frets[i] = chord_text.Substring(i, 1);
-            }
-            if (chord_text.Contains("-"))
-            {
-                frets = chord_text.Split('-');
-            }
+            string[] frets = chord_text.Contains("-") ? chord_text.Split('-') : chord_text.Select(ch => ch.ToString()).ToArray();
             error = null;
             if (frets.Length != num_strings)
             {
@@ -390,16 +383,17 @@ namespace BrideMex
             int num_notes = 0;
             for (int s = 0; s < num_strings && error == null; s++)
             {
-                int fret = 0;
-                foreach (char ch in frets[s])
-                {
-                    fret = Module1.bfy((sbyte)ch) && ch < 128 ? fret * 10 + Module1.bfz((sbyte)ch) : -1000;
-                }
                 if (frets[s].ToUpperInvariant() == "X")
                 {
                     continue;
                 }
-                if (frets[s].Length == 0 || fret < 0)
+                // -1 once a character is not a digit.
+                int fret = frets[s].Length == 0 ? -1 : 0;
+                foreach (char ch in frets[s])
+                {
+                    fret = fret >= 0 && ch < 128 && Module1.bfy((sbyte)ch) ? fret * 10 + Module1.bfz((sbyte)ch) : -1;
+                }
+                if (fret < 0)
                 {
                     error = string.Format("\"{0}\" is neither a fret nor X.", frets[s]);
                     break;

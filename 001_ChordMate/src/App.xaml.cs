@@ -807,8 +807,9 @@ namespace ChordMate
             InitDefaultGuitarTunings(namesOnly);
 
             _chordFinder = Resources["ChordFinder"] as BrideMex.ChordFinder;
-            // On a first run the finder takes the default rule set, which is shown selected.
-            if (defaultRules != null) _chordFinder.ReplaceRules(defaultRules.Rules);
+            // On a first run the default rule set, shown selected, is handed on as the saved rules
+            // that MainWindow's saved search gives the finder.
+            if (defaultRules != null) Settings.Default.ChordRuleSet = defaultRules.Rules;
             
             Sound.Open();
             Sound.SetInstrument(Settings.Default.Instrument);

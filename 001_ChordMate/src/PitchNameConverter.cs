@@ -28,8 +28,15 @@ namespace ChordMate
             if (value.GetType() != typeof(String))
                 return null;
 
-            // Parses the name back to a pitch.
-            return ChordFinder.GetPitch((string)value);
+            // Parses the name back to a pitch; text that is no note name leaves the source as it was.
+            try
+            {
+                return ChordFinder.GetPitch((string)value);
+            }
+            catch (FormatException)
+            {
+                return DependencyProperty.UnsetValue;
+            }
         }
     }
 }

@@ -232,17 +232,17 @@ namespace ChordMate
             }
 
             // Index is captured before removal so selection can stay at the same position, clamped
-            // to the new last item (for example, removing the last of five selects index 3). With
-            // an empty list this gives -1, which clears the selection.
+            // to the new last shown item (for example, removing the last of five selects index 3).
+            // With an empty list this gives -1, which clears the selection.
             int index = this.Tunings.SelectedIndex;
             Properties.Settings.Default.GuitarTunings.Remove(tuning);
 
             ICollectionView view = CollectionViewSource.GetDefaultView(this.Tunings.ItemsSource);
             view.Refresh();
 
-            if (index >= Properties.Settings.Default.GuitarTunings.Count)
+            if (index >= this.Tunings.Items.Count)
             {
-                index = Properties.Settings.Default.GuitarTunings.Count - 1;
+                index = this.Tunings.Items.Count - 1;
             }
             this.Tunings.SelectedIndex = index;
         }

@@ -79,9 +79,13 @@ public class RuleTests
         finder.RemoveRule(2);
         Assert.Equal(all, finder.SearchResults.Count);
         finder.ChangeRule(0, ChordRuleChoice.ExcludeBarre);
-        Assert.True(finder.SearchResults.Count < all);
+        int noBarre = finder.SearchResults.Count;
+        Assert.True(noBarre < all);
         ((InversionChordRule)finder.Rules[1]).Inversion = InversionChoice.FirstInversion;
+        Assert.True(finder.SearchResults.Count < noBarre);
+        // A rule set back to Any empties its slot, and the list is filtered anew.
         ((InversionChordRule)finder.Rules[1]).Inversion = InversionChoice.Any;
+        Assert.Equal(noBarre, finder.SearchResults.Count);
         finder.RemoveRule(0);
         finder.RemoveRule(0);
         Assert.Single(finder.Rules);

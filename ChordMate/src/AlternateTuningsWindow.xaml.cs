@@ -173,7 +173,7 @@ namespace ChordMate
 
         private void ShowNewTuningWindow(object sender, RoutedEventArgs e)
         {
-            CreateNewTuningdWindow();
+            CreateNewTuningWindow();
 
             // With nothing selected, the form is prefilled from the tuning currently in use, found
             // in the "Tuning" resource.
@@ -197,7 +197,7 @@ namespace ChordMate
         /// The child window is created once and then reused; its owner is this window, so it closes
         /// and hides along with it.
         /// </summary>
-        private void CreateNewTuningdWindow()
+        private void CreateNewTuningWindow()
         {
             if (_newTuningWindow == null)
             {

@@ -432,7 +432,7 @@ namespace ChordMate
                 found = FindGuitarTuning(name);
                 if (found == -1)
                 {
-                    standard = new Tuning("Standard", ChordFinder.GetStandardTuning());
+                    standard = new Tuning(name, ChordFinder.GetStandardTuning());
                     tunings.Add(standard);
                 }
                 else
@@ -605,7 +605,7 @@ namespace ChordMate
                 found = FindGuitarTuning(name);
                 if (found == -1)
                 {
-                    tunings.Add(Tuning.TuningByDelta("Fourths", standard, 0, 0, 0, 0, 1, 1));
+                    tunings.Add(Tuning.TuningByDelta(name, standard, 0, 0, 0, 0, 1, 1));
                 }
             }
 

@@ -114,7 +114,7 @@ namespace ChordMate
         private void PlayDemoChord(object sender, RoutedEventArgs e)
         {
             ArpeggioInfo info = new ArpeggioInfo();
-            info.NoteDelay = 80;
+            info.NoteDelay = ArpeggioPlayer.ShortNoteDelay;
 
             int start = 48;
             int interval1 = 7;

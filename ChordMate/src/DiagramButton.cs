@@ -15,7 +15,7 @@ namespace ChordMate
         {
             // custom chord item
             MenuItem copyAsCustomChordItem = new MenuItem();
-            copyAsCustomChordItem.Header = "Edit as Custom Chord"; ;
+            copyAsCustomChordItem.Header = "Edit as Custom Chord";
             copyAsCustomChordItem.Click += new RoutedEventHandler(CopyAsCustomChord);
             // Appends to the ContextMenu the base class sets up, so the base items stay.
             this.ContextMenu.Items.Add(copyAsCustomChordItem);
@@ -28,7 +28,7 @@ namespace ChordMate
             // not from the chord itself.
             ChordDiagramData diagramData = this.FindResource("ChordDiagramData") as ChordDiagramData;
 
-            ((Application.Current.MainWindow as MainWindow) as MainWindow).OpenCustomChordWindow(guitarChord,
+            (Application.Current.MainWindow as MainWindow).OpenCustomChordWindow(guitarChord,
                 diagramData.Title, diagramData.Label);
         }
     }

@@ -26,21 +26,21 @@ namespace ChordMate
         {
             ChordMate.Properties.Settings.Default.DefaultArpeggioStyle = 0;
             GuitarChord chord = this.DataContext as GuitarChord;
-            PlayChordInternal(chord, 0);
+            PlayChordInternal(chord, ArpeggioPlayer.NoNoteDelay);
         }
 
         void SetAndPlayChordAsQuickArpeggio(object sender, RoutedEventArgs e)
         {
             ChordMate.Properties.Settings.Default.DefaultArpeggioStyle = 1;
             GuitarChord chord = this.DataContext as GuitarChord;
-            PlayChordInternal(chord, 80);
+            PlayChordInternal(chord, ArpeggioPlayer.ShortNoteDelay);
         }
 
         void SetAndPlayChordAsArpeggio(object sender, RoutedEventArgs e)
         {
             ChordMate.Properties.Settings.Default.DefaultArpeggioStyle = 2;
             GuitarChord chord = this.DataContext as GuitarChord;
-            PlayChordInternal(chord, 1200);
+            PlayChordInternal(chord, ArpeggioPlayer.LongNoteDelay);
         }
 
         internal static void PlayChordInternal(GuitarChord chord)
@@ -51,13 +51,13 @@ namespace ChordMate
             switch (ChordMate.Properties.Settings.Default.DefaultArpeggioStyle)
             {
                 case 0:
-                    delay = 0;
+                    delay = ArpeggioPlayer.NoNoteDelay;
                     break;
                 case 1:
-                    delay = 80;
+                    delay = ArpeggioPlayer.ShortNoteDelay;
                     break;
                 case 2:
-                    delay = 1200;
+                    delay = ArpeggioPlayer.LongNoteDelay;
                     break;
             }
 

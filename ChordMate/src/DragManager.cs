@@ -247,14 +247,14 @@ namespace ChordMate
             left.IsClosed = true;
             left.IsFilled = true;
             left.StartPoint = new Point(0, 0);
-            left.Segments.Add(new LineSegment(new Point(0, 8), true));
+            left.Segments.Add(new LineSegment(new Point(0, height), true));
             left.Segments.Add(new LineSegment(new Point(4, 4), true));
 
             PathFigure right = new PathFigure();
             right.IsClosed = true;
             right.IsFilled = true;
             right.StartPoint = new Point(width, 0);
-            right.Segments.Add(new LineSegment(new Point(width, 8), true));
+            right.Segments.Add(new LineSegment(new Point(width, height), true));
             right.Segments.Add(new LineSegment(new Point(width - 4, 4), true));
 
             geometry.Figures.Add(left);

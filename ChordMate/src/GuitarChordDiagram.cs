@@ -306,29 +306,28 @@ namespace ChordMate
         {
             DrawingGroup note = new DrawingGroup();
 
-            double diameter;
+            double radius;
             if (isRoot)
             {
-                // EllipseGeometry takes radii, so these values are radii despite the name. A root
-                // is a white ring with a smaller dot inside.
-                diameter = FretSize * 0.25;
-                Geometry outerGeometry = new EllipseGeometry(new Point(0, 0), diameter, diameter);
+                // A root is a white ring with a smaller dot inside.
+                radius = FretSize * 0.25;
+                Geometry outerGeometry = new EllipseGeometry(new Point(0, 0), radius, radius);
                 Drawing outerCircle = new GeometryDrawing(Brushes.White, NoteStroke, outerGeometry);
                 note.Children.Add(outerCircle);
 
-                diameter = FretSize * 0.15;
+                radius = FretSize * 0.15;
                 // Below the regular spacing the inner dot shrinks further, so the ring stays
                 // visible at small sizes.
-                if (DistanceBetweenStrings < RegularSize) { diameter *= 0.85 * FretSize / RegularSize; }
-                Geometry innerGeometry = new EllipseGeometry(new Point(0, 0), diameter, diameter);
+                if (DistanceBetweenStrings < RegularSize) { radius *= 0.85 * FretSize / RegularSize; }
+                Geometry innerGeometry = new EllipseGeometry(new Point(0, 0), radius, radius);
                 // A null fill leaves open-string symbols hollow.
                 Drawing innerCircle = new GeometryDrawing(isOpenString ? null : NoteFill, NoteStroke, innerGeometry);
                 note.Children.Add(innerCircle);
             }
             else
             {
-                diameter = FretSize * 0.2;
-                Geometry geometry = new EllipseGeometry(new Point(0, 0), diameter, diameter);
+                radius = FretSize * 0.2;
+                Geometry geometry = new EllipseGeometry(new Point(0, 0), radius, radius);
                 Drawing dot = new GeometryDrawing(isOpenString ? null : NoteFill, NoteStroke, geometry);
                 note.Children.Add(dot);
             }
@@ -363,18 +362,16 @@ namespace ChordMate
 
             // This is the control point of a curve bowing toward the nut between the first and
             // last string. A negative x points toward the nut before the rotation.
-            var curveStartPoint = new Point(-FretSize * 0.2, height / 2);
-            var ellipseEndPoint = new Point(0, height);
+            var controlPoint = new Point(-FretSize * 0.2, height / 2);
+            var endPoint = new Point(0, height);
 
-            var firstArc = new QuadraticBezierSegment(curveStartPoint, ellipseEndPoint, true);
+            var firstArc = new QuadraticBezierSegment(controlPoint, endPoint, true);
             pathFigure.Segments.Add(firstArc);
 
             var pathGeometry = new PathGeometry();
             pathGeometry.Figures.Add(pathFigure);
 
-            Drawing barre = new GeometryDrawing(BarreFill, BarreStroke, pathGeometry);
-
-            return barre;
+            return new GeometryDrawing(BarreFill, BarreStroke, pathGeometry);
         }
 
         private Drawing MakeFretLabel(string label, Point origin)
@@ -475,12 +472,12 @@ namespace ChordMate
             if (title == null) { title = ""; }
             if (label == null) { label = ""; }
 
-            Typeface arial = new Typeface("Lucida Sans Unicode");
+            Typeface typeface = new Typeface("Lucida Sans Unicode");
             FormattedText formattedTitle = new FormattedText(
                 title,
                 System.Globalization.CultureInfo.CurrentCulture,
                 FlowDirection.LeftToRight,
-                arial,
+                typeface,
                 TitleFontSize,
                 Brushes.Black);
 
@@ -488,7 +485,7 @@ namespace ChordMate
                 label,
                 System.Globalization.CultureInfo.CurrentCulture,
                 FlowDirection.LeftToRight,
-                arial,
+                typeface,
                 LabelFontSize,
                 Brushes.Black);
 

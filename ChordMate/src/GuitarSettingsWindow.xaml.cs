@@ -99,11 +99,11 @@ namespace ChordMate
             Hide();
 
             // This parse cannot fail here, because ValidateNumberOfFrets accepted the same text.
-            int pitchCount = int.Parse(NumberOfFretsField.Text);
+            int numberOfFrets = int.Parse(NumberOfFretsField.Text);
             int capoFret = int.Parse(CapoFretField.Text);
             int maxNumberOfFrets = Settings.Default.ChordMaxNumberOfFrets;
 
-            (Application.Current as App).SharedChordFinder.SetGuitar(CurrentTuning.Pitches, pitchCount, capoFret, maxNumberOfFrets);
+            (Application.Current as App).SharedChordFinder.SetGuitar(CurrentTuning.Pitches, numberOfFrets, capoFret, maxNumberOfFrets);
 
             MainWindow owner = (Application.Current as App).MainWindow as MainWindow;
             owner.FindChords();

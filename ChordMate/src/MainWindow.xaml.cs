@@ -413,17 +413,17 @@ namespace ChordMate
 
         private void SortByMusicalQuality(object sender, RoutedEventArgs e)
         {
-            ChordOrderControl.SelectedIndex = 0;
+            ChordOrderControl.SelectedIndex = (int)ChordOrder.MusicalQuality;
         }
 
         private void SortByEaseOfPlay(object sender, RoutedEventArgs e)
         {
-            ChordOrderControl.SelectedIndex = 1;
+            ChordOrderControl.SelectedIndex = (int)ChordOrder.EaseOfPlay;
         }
 
         private void SortByFret(object sender, RoutedEventArgs e)
         {
-            ChordOrderControl.SelectedIndex = 2;
+            ChordOrderControl.SelectedIndex = (int)ChordOrder.ByFret;
         }
 
         private void ReorderChords(object sender, SelectionChangedEventArgs e)
@@ -473,7 +473,7 @@ namespace ChordMate
             Properties.Settings.Default.AddedUserInfo = addedUserInfo;
 
             // The rule set and the tuning are rebuilt from defaults because Reset cleared the
-            // settings they came from. Passing false is kept as given.
+            // settings they came from.
             NamedChordRuleSet ruleSet = ((ChordMate.App)System.Windows.Application.Current).InitDefaultChordRules(false);
             SelectChordRuleSet(ruleSet);
 
@@ -868,7 +868,7 @@ namespace ChordMate
                 string text;
                 // A flat (U+266D) or sharp (U+266F) in the second place belongs to the root. For
                 // "B♭m" the prefix is "B♭" and the type text is "m".
-                if (SearchBox.Text.Length >= 2 && (SearchBox.Text[1] == '\u266D' || SearchBox.Text[1] == '\u266F'))
+                if (SearchBox.Text.Length >= 2 && (SearchBox.Text[1] == App.flatChar || SearchBox.Text[1] == App.sharpChar))
                 {
                     prefix = SearchBox.Text.Substring(0, 2);
                     text = SearchBox.Text.Substring(2);

@@ -132,7 +132,6 @@ namespace ChordMate
         private List<int> ParseTuning(out string error)
         {
             int readIndex = 0;
-            int pitch;
             List<int> tuning = new List<int>();
             string description = DescriptionField.Text;
             
@@ -180,7 +179,7 @@ namespace ChordMate
         private void ParseTuning(object sender, TextChangedEventArgs e)
         {
             // Normalises sharp and flat symbols in the box before parsing.
-            App.ReplaceSharpsAndFlats(DescriptionField, /*trim_spaces=*/ true);
+            App.ReplaceSharpsAndFlats(DescriptionField, /*replace_b=*/ true);
 
             string error;
             PlayButton.Tag = ParseTuning(out error);

@@ -128,8 +128,8 @@ namespace ChordMate
         static public void Play(List<int> pitches)
         {
             ArpeggioInfo info = new ArpeggioInfo();
-            // 1200 sets the gap between notes, which gives the slow arpeggio.
-            info.NoteDelay = 1200;
+            // The long delay gives the slow arpeggio.
+            info.NoteDelay = ArpeggioPlayer.LongNoteDelay;
 
             for (int i = 0; i < pitches.Count; ++i)
             {

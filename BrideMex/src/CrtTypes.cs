@@ -2,7 +2,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 // The C++/CLI start-up details the module's boilerplate names (Module1.2.cs).
-internal static class f
+internal static class CrtImplementationDetails
 {
 	internal static class Progress
 	{
@@ -19,14 +19,14 @@ internal static class f
 	[NativeCppClass]
 	internal struct LanguageSupport { }
 
-	// Names this module for typeof(f.ThisModule).Module.
+	// Names this module for typeof(CrtImplementationDetails.ThisModule).Module.
 	internal class ThisModule { }
 }
 
-// A 4-byte slot holding a GCHandle (ajx to aka).
+// A 4-byte slot holding a GCHandle (GcRoot_Construct to GcRoot_Get).
 [StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
-internal struct i { }
+internal struct GcRoot { }
 
 internal enum __enative_startup_state
 {

@@ -19,26 +19,26 @@ internal partial class Module1
         ChordSort(first, last, last - first, 2);
     }
 
-    // The orders by code, as at boh's +68: 0 musical (bgv), 1 ease of play (bgu), 2 fret (bgw).
+    // The orders by code, as at Guitar_chord_coln_filter_and_sort's +68: 0 musical (Guitar_chord_less_by_mus_score), 1 ease of play (Guitar_chord_less_by_pl_score), 2 fret (Guitar_chord_less_by_fret).
     internal static unsafe ChordLess Chord_order_less(int order)
     {
-        ChordLess result = order == 0 ? &bgv : order == 1 ? &bgu : &bgw;
+        ChordLess result = order == 0 ? &Guitar_chord_less_by_mus_score : order == 1 ? &Guitar_chord_less_by_pl_score : &Guitar_chord_less_by_fret;
         return result;
     }
 
-    // Median of nine (of three up to 40 elements) for the ease-of-play order, as bxs.
-    internal static unsafe void bxr(Guitar_chord** _First, Guitar_chord** _Mid, Guitar_chord** _Last, Less_by_pl_score _Pred)
+    // Median of nine (of three up to 40 elements) for the ease-of-play order, as ChordMedianOfNine_ByMusicalScore.
+    internal static unsafe void ChordMedianOfNine_ByPlayability(Guitar_chord** _First, Guitar_chord** _Mid, Guitar_chord** _Last, Less_by_pl_score _Pred)
     {
         long count = _Last - _First;
         if (40 >= count) {
-            ChordMedian(_First, _Mid, _Last, &bgu);
+            ChordMedian(_First, _Mid, _Last, &Guitar_chord_less_by_pl_score);
             return;
         }
         long step = (count + 1) / 8;
-        ChordMedian(_First, _First + step, _First + 2 * step, &bgu);
-        ChordMedian(_Mid - step, _Mid, _Mid + step, &bgu);
-        ChordMedian(_Last - 2 * step, _Last - step, _Last, &bgu);
-        ChordMedian(_First + step, _Mid, _Last - step, &bgu);
+        ChordMedian(_First, _First + step, _First + 2 * step, &Guitar_chord_less_by_pl_score);
+        ChordMedian(_Mid - step, _Mid, _Mid + step, &Guitar_chord_less_by_pl_score);
+        ChordMedian(_Last - 2 * step, _Last - step, _Last, &Guitar_chord_less_by_pl_score);
+        ChordMedian(_First + step, _Mid, _Last - step, &Guitar_chord_less_by_pl_score);
     }
 
     // std::_Sort: quicksort while more than 32 elements remain and the budget of about
@@ -61,16 +61,16 @@ internal partial class Module1
         }
         if (32 < count) {
             if (order == 0) {
-                bxt(first, last, default, null, null);
-                bxu(first, last, default);
+                ChordHeap_MakeByMusicalScore(first, last, default, null, null);
+                ChordHeap_SortByMusicalScore(first, last, default);
             }
             else if (order == 1) {
-                bxp(first, last, default, null, null);
-                bxq(first, last, default);
+                ChordHeap_MakeByPlayability(first, last, default, null, null);
+                ChordHeap_SortByPlayability(first, last, default);
             }
             else {
-                bxx(first, last, default, null, null);
-                bxy(first, last, default);
+                ChordHeap_MakeByFret(first, last, default, null, null);
+                ChordHeap_SortByFret(first, last, default);
             }
         }
         else if (1 < count) {
@@ -85,13 +85,13 @@ internal partial class Module1
         ChordLess less = Chord_order_less(order);
         Guitar_chord** mid = first + (last - first) / 2;
         if (order == 0) {
-            bxs(first, mid, last - 1, default);
+            ChordMedianOfNine_ByMusicalScore(first, mid, last - 1, default);
         }
         else if (order == 1) {
-            bxr(first, mid, last - 1, default);
+            ChordMedianOfNine_ByPlayability(first, mid, last - 1, default);
         }
         else {
-            bxw(first, mid, last - 1, default);
+            ChordMedianOfNine_ByFret(first, mid, last - 1, default);
         }
         pfirst = mid;
         plast = mid + 1;
@@ -111,7 +111,7 @@ internal partial class Module1
                 if (less(*gfirst, *pfirst)) {
                     break;
                 }
-                byo(plast++, gfirst);
+                ChordSwap(plast++, gfirst);
             }
             for (; first < glast; glast--) {
                 if (less(glast[-1], *pfirst)) {
@@ -120,7 +120,7 @@ internal partial class Module1
                 if (less(*pfirst, glast[-1])) {
                     break;
                 }
-                byo(--pfirst, glast - 1);
+                ChordSwap(--pfirst, glast - 1);
             }
             if (glast == first && gfirst == last) {
                 return;
@@ -128,31 +128,31 @@ internal partial class Module1
             if (glast == first) {
                 // No room below: rotate the equal run one slot up.
                 if (plast != gfirst) {
-                    byo(pfirst, plast);
+                    ChordSwap(pfirst, plast);
                 }
                 plast++;
-                byo(pfirst++, gfirst++);
+                ChordSwap(pfirst++, gfirst++);
             }
             else if (gfirst == last) {
                 // No room above: rotate the equal run one slot down.
                 if (--glast != --pfirst) {
-                    byo(glast, pfirst);
+                    ChordSwap(glast, pfirst);
                 }
-                byo(pfirst, --plast);
+                ChordSwap(pfirst, --plast);
             }
             else {
-                byo(gfirst++, --glast);
+                ChordSwap(gfirst++, --glast);
             }
         }
     }
 
-    // std::_Insertion_sort: a new least element shifts the sorted prefix up by one with byy.
+    // std::_Insertion_sort: a new least element shifts the sorted prefix up by one with ChordCopy.
     internal static unsafe void ChordInsertionSort(Guitar_chord** first, Guitar_chord** last, ChordLess less)
     {
         for (Guitar_chord** next = first + 1; next < last; next++) {
             Guitar_chord* val = *next;
             if (less(val, *first)) {
-                byy(first, next, first + 1, null, default, default);
+                ChordCopy(first, next, first + 1, null, default, default);
                 *first = val;
             }
             else {

@@ -34,7 +34,7 @@ internal partial class Module1 {
 
     internal static unsafe char* Chord_shape_get_shape_str(BrideMex.Chord_shape* a)
     {
-        char* shapeStr = cam((std.dd*)((byte*)a + 4));
+        char* shapeStr = WideStringCStr((std.wstring*)((byte*)a + 4));
         return shapeStr;
     }
 
@@ -76,7 +76,7 @@ internal partial class Module1 {
         *(int*)((byte*)a + 188 + idx * 4) = 1;
         *(int*)((byte*)a + 228 + *orderCount * 4) = (int)((byte*)a + 92 + idx * 12);
         *orderCount = *orderCount + 1;
-        ayf(a, degree, alteration, optional);
+        Tetra_chord_shape_fill_note_slot(a, degree, alteration, optional);
     }
 
     internal static unsafe bool Tetra_chord_shape_get_note_optional(BrideMex.Tetra_chord_shape* a, int degree)
@@ -87,7 +87,7 @@ internal partial class Module1 {
 
     internal static unsafe void Tetra_chord_shape_destroy(BrideMex.Tetra_chord_shape* a)
     {
-        axn((BrideMex.Chord_shape*)a);
+        Chord_shape_destroy((BrideMex.Chord_shape*)a);
     }
 
     internal static bool Chord_shape_is_pitch_shift_symbol(char ch, bool gen_str)
@@ -155,19 +155,19 @@ internal partial class Module1 {
     /// Clears the output first, then copies the formula char by char, swapping ASCII accidentals
     /// for the musical sharp and flat signs. Under is_generic a 'b' is kept as a letter.
     /// </summary>
-    internal static unsafe void Chord_shape_generate_orig_formula_str(std.dd* @var, std.ag* val, bool is_generic)
+    internal static unsafe void Chord_shape_generate_orig_formula_str(std.wstring* @var, std.@string* val, bool is_generic)
     {
-        cax(@var);
-        for (int i = 0; (uint)i < cav(val); i++)
+        WideStringClear(@var);
+        for (int i = 0; (uint)i < StringLength(val); i++)
         {
-            char ch = (char)(*cau(val, (uint)i));
+            char ch = (char)(*StringAt(val, (uint)i));
             if (ch == '#') {
                 ch = '♯';
             }
             else if (ch == '!' || (!is_generic && ch == 'b')) {
                 ch = '♭';
             }
-            caw(@var, ch);
+            WideStringAppend(@var, ch);
         }
     }
 
@@ -188,33 +188,33 @@ internal partial class Module1 {
     /// Reads one note token at *idx and leaves *idx just past it. Example: "(b7)" gives optional =
     /// true, alteration = -1 and degree = 7. If no digits are found, degree stays 0.
     /// </summary>
-    internal static unsafe void Tetra_chord_shape_parse_note_part(BrideMex.Tetra_chord_shape* a, std.ag* formula_str, int* idx, int* degree, int* alteration, bool* optional)
+    internal static unsafe void Tetra_chord_shape_parse_note_part(BrideMex.Tetra_chord_shape* a, std.@string* formula_str, int* idx, int* degree, int* alteration, bool* optional)
     {
         *alteration = 0;
         *degree = 0;
         *optional = false;
-        while ((uint)(*idx) < cav(formula_str) && isspace(*cau(formula_str, (uint)(*idx))) != 0) {
+        while ((uint)(*idx) < StringLength(formula_str) && isspace(*StringAt(formula_str, (uint)(*idx))) != 0) {
             (*idx)++;
         }
-        if ((uint)(*idx) < cav(formula_str) && *cau(formula_str, (uint)(*idx)) == '(') {
+        if ((uint)(*idx) < StringLength(formula_str) && *StringAt(formula_str, (uint)(*idx)) == '(') {
             *optional = true;
             (*idx)++;
         }
         // Sharps are read before flats, so "#b5" gives alteration 0. "b#5" stops at the '#' and
         // leaves it unread, with degree 0.
-        while ((uint)(*idx) < cav(formula_str) && *cau(formula_str, (uint)(*idx)) == '#') {
+        while ((uint)(*idx) < StringLength(formula_str) && *StringAt(formula_str, (uint)(*idx)) == '#') {
             (*alteration)++;
             (*idx)++;
         }
-        while ((uint)(*idx) < cav(formula_str) && (*cau(formula_str, (uint)(*idx)) == '!' || *cau(formula_str, (uint)(*idx)) == 'b')) {
+        while ((uint)(*idx) < StringLength(formula_str) && (*StringAt(formula_str, (uint)(*idx)) == '!' || *StringAt(formula_str, (uint)(*idx)) == 'b')) {
             (*alteration)--;
             (*idx)++;
         }
-        while ((uint)(*idx) < cav(formula_str) && isdigit(*cau(formula_str, (uint)(*idx))) != 0) {
-            *degree = 10 * *degree + (*cau(formula_str, (uint)(*idx)) - '0');
+        while ((uint)(*idx) < StringLength(formula_str) && isdigit(*StringAt(formula_str, (uint)(*idx))) != 0) {
+            *degree = 10 * *degree + (*StringAt(formula_str, (uint)(*idx)) - '0');
             (*idx)++;
         }
-        if ((uint)(*idx) < cav(formula_str) && *cau(formula_str, (uint)(*idx)) == ')') {
+        if ((uint)(*idx) < StringLength(formula_str) && *StringAt(formula_str, (uint)(*idx)) == ')') {
             (*idx)++;
         }
     }
@@ -234,7 +234,7 @@ internal partial class Module1 {
         }
         else {
             *(bool*)((byte*)a + 220 + notes_idx) = optional;
-            axf((BrideMex.Chord_shape_note*)((byte*)a + 92 + notes_idx * 12), alteration);
+            Chord_shape_note_set_alteration((BrideMex.Chord_shape_note*)((byte*)a + 92 + notes_idx * 12), alteration);
             result = true;
         }
         return result;
@@ -339,7 +339,7 @@ internal partial class Module1 {
     }
 
     /// <summary>
-    /// This is a prefix match: it succeeds when all of sym matches the start of descr, and
+    /// This is a prefix match: it succeeds when __alloc_global_lock of sym matches the start of descr, and
     /// *modifier then points at the rest. An empty sym always matches and consumes nothing.
     /// </summary>
     internal static unsafe bool Chord_shape_parse_symbol(BrideMex.Chord_shape* a, char* descr, char* sym, char** modifier)
@@ -367,10 +367,10 @@ internal partial class Module1 {
     internal static unsafe bool Chord_shape_find_symbol_in_map(BrideMex.Chord_shape* a, char* descr, char** modifier)
     {
         char* best = null;
-        for (int i = 0; (uint)i < ash((std.dn*)((byte*)a + 60)); i++)
+        for (int i = 0; (uint)i < WStringVector_Size((std.WStringVector*)((byte*)a + 60)); i++)
         {
             // best starts as null, so any real match passes the first comparison.
-            if (Chord_shape_parse_symbol(a, descr, cam(WStringVector_At((std.dn*)((byte*)a + 60), (uint)i)), modifier) && !(*modifier <= best)) {
+            if (Chord_shape_parse_symbol(a, descr, WideStringCStr(WStringVector_At((std.WStringVector*)((byte*)a + 60), (uint)i)), modifier) && !(*modifier <= best)) {
                 best = *modifier;
             }
         }
@@ -392,24 +392,24 @@ internal partial class Module1 {
 
     internal static unsafe void Chord_shape_mgr_delete_shapes(BrideMex.Chord_shape_mgr* a)
     {
-        azd((std.dp*)a);
+        ShapePtrVector_Tidy((std.ShapePtrVector*)a);
     }
 
-    internal static unsafe std.dd* WStringVector_At(std.dn* a, uint _Pos)
+    internal static unsafe std.wstring* WStringVector_At(std.WStringVector* a, uint _Pos)
     {
-        if (_Pos >= ash(a)) {
+        if (_Pos >= WStringVector_Size(a)) {
             _invalid_parameter_noinfo();
         }
-        std.dd* item = (std.dd*)(*(int*)((byte*)a + 12) + (int)(_Pos * 28u));
+        std.wstring* item = (std.wstring*)(*(int*)((byte*)a + 12) + (int)(_Pos * 28u));
         return item;
     }
 
-    internal static unsafe BrideMex.cm* ShapePtrVector_At(std.dp* a, uint _Pos)
+    internal static unsafe BrideMex.ShapePtr* ShapePtrVector_At(std.ShapePtrVector* a, uint _Pos)
     {
-        if (_Pos >= aqz(a)) {
+        if (_Pos >= ShapePtrVector_Size(a)) {
             _invalid_parameter_noinfo();
         }
-        BrideMex.cm* item = (BrideMex.cm*)(*(int*)((byte*)a + 12) + (int)(_Pos * 8u));
+        BrideMex.ShapePtr* item = (BrideMex.ShapePtr*)(*(int*)((byte*)a + 12) + (int)(_Pos * 8u));
         return item;
     }
 
@@ -417,7 +417,7 @@ internal partial class Module1 {
     /// Stores the shape and a new reference counter that starts at 1. If that allocation fails, the
     /// counter pointer is stored as null.
     /// </summary>
-    internal static unsafe BrideMex.cm* ShapePtr_Construct(BrideMex.cm* a, BrideMex.Chord_shape* new_val)
+    internal static unsafe BrideMex.ShapePtr* ShapePtr_Construct(BrideMex.ShapePtr* a, BrideMex.Chord_shape* new_val)
     {
         *(int*)a = (int)new_val;
         int* allocated = (int*)@new(4u);
@@ -439,9 +439,9 @@ internal partial class Module1 {
         return size;
     }
 
-    internal static unsafe void VectorBase_Destruct(std.ee* a)
+    internal static unsafe void VectorBase_Destruct(std.VectorValueBase* a)
     {
-        azx((std.fd*)a);
+        VectorAuxBase_Destruct((std.VectorAuxBase*)a);
     }
 
     internal static unsafe void IntSetBase_Destruct(std.iw* a)
@@ -473,7 +473,7 @@ internal partial class Module1 {
     /// Capacity is the byte distance from first to end divided by the 28-byte element size. A null
     /// buffer reports 0.
     /// </summary>
-    internal static unsafe uint WStringVector_Capacity(std.dn* a)
+    internal static unsafe uint WStringVector_Capacity(std.WStringVector* a)
     {
         int capacity;
         if (*(int*)((byte*)a + 12) == 0) {
@@ -485,21 +485,21 @@ internal partial class Module1 {
         return (uint)capacity;
     }
 
-    internal static unsafe std.cq* WStringVector_Begin(std.dn* a, std.cq* b)
+    internal static unsafe std.WStringVectorConstIterator* WStringVector_Begin(std.WStringVector* a, std.WStringVectorConstIterator* b)
     {
-        WStringVectorIterator_Construct(b, (std.dd*)*(int*)((byte*)a + 12), (std._Container_base_aux*)a);
+        WStringVectorIterator_Construct(b, (std.wstring*)*(int*)((byte*)a + 12), (std._Container_base_aux*)a);
         return b;
     }
 
-    internal static unsafe std.fc* WStringVector_End(std.dn* a, std.fc* b)
+    internal static unsafe std.WStringVectorIterator* WStringVector_End(std.WStringVector* a, std.WStringVectorIterator* b)
     {
-        WStringVectorConstIterator_Construct(b, (std.dd*)*(int*)((byte*)a + 16), (std._Container_base_aux*)a);
+        WStringVectorConstIterator_Construct(b, (std.wstring*)*(int*)((byte*)a + 16), (std._Container_base_aux*)a);
         return b;
     }
 
-    internal static unsafe std.cq* WStringVector_End(std.dn* a, std.cq* b)
+    internal static unsafe std.WStringVectorConstIterator* WStringVector_End(std.WStringVector* a, std.WStringVectorConstIterator* b)
     {
-        WStringVectorIterator_Construct(b, (std.dd*)*(int*)((byte*)a + 16), (std._Container_base_aux*)a);
+        WStringVectorIterator_Construct(b, (std.wstring*)*(int*)((byte*)a + 16), (std._Container_base_aux*)a);
         return b;
     }
 
@@ -507,7 +507,7 @@ internal partial class Module1 {
     /// All three pointers are nulled first, so the vector is left consistent even when the capacity
     /// is zero or too large. A zero capacity returns false without allocating.
     /// </summary>
-    internal static unsafe bool WStringVector_Buy(std.dn* a, uint _Capacity)
+    internal static unsafe bool WStringVector_Buy(std.WStringVector* a, uint _Capacity)
     {
         int* first = (int*)((byte*)a + 12);
         int* last = (int*)((byte*)a + 16);
@@ -518,13 +518,13 @@ internal partial class Module1 {
         if (_Capacity == 0u) {
             return false;
         }
-        // When the request exceeds MaxSize, bba is called instead of allocating, and the pointers
+        // When the request exceeds MaxSize, Vector_Xlen is called instead of allocating, and the pointers
         // stay null.
         if (WStringVector_MaxSize(a) < _Capacity) {
-            bba();
+            Vector_Xlen();
         }
         else {
-            *first = (int)WStringAllocator_Allocate((std.eb*)((byte*)a + 8), _Capacity);
+            *first = (int)WStringAllocator_Allocate((std.WStringAllocator*)((byte*)a + 8), _Capacity);
             *last = *first;
             *end = *first + (int)_Capacity * 28;
         }
@@ -535,33 +535,33 @@ internal partial class Module1 {
     /// Destroys the live elements, then frees the whole buffer. The pointers are nulled afterward,
     /// so a second Tidy does nothing.
     /// </summary>
-    internal static unsafe void WStringVector_Tidy(std.dn* a)
+    internal static unsafe void WStringVector_Tidy(std.WStringVector* a)
     {
         int* first = (int*)((byte*)a + 12);
         int* last = (int*)((byte*)a + 16);
         int* end = (int*)((byte*)a + 20);
         if (*first != 0) {
-            WStringVector_Destroy(a, (std.dd*)*first, (std.dd*)*last);
-            WStringAllocator_Deallocate((std.eb*)((byte*)a + 8), (std.dd*)*first, (uint)((*end - *first) / 28));
+            WStringVector_Destroy(a, (std.wstring*)*first, (std.wstring*)*last);
+            WStringAllocator_Deallocate((std.WStringAllocator*)((byte*)a + 8), (std.wstring*)*first, (uint)((*end - *first) / 28));
         }
         *first = 0;
         *last = 0;
         *end = 0;
     }
 
-    internal static unsafe std.dd* WStringVector_FillN(std.dn* a, std.dd* _Ptr, uint _Count, std.dd* _Val)
+    internal static unsafe std.wstring* WStringVector_FillN(std.WStringVector* a, std.wstring* _Ptr, uint _Count, std.wstring* _Val)
     {
-        bdp(_Ptr, _Count, _Val, (std.eb*)((byte*)a + 8));
-        std.dd* next = (std.dd*)((byte*)_Ptr + (int)(_Count * 28u));
+        WString_UninitFillN(_Ptr, _Count, _Val, (std.WStringAllocator*)((byte*)a + 8));
+        std.wstring* next = (std.wstring*)((byte*)_Ptr + (int)(_Count * 28u));
         return next;
     }
 
-    internal static unsafe std.eb* WStringAllocator_Identity(std.eb* a)
+    internal static unsafe std.WStringAllocator* WStringAllocator_Identity(std.WStringAllocator* a)
     {
         return a;
     }
 
-    internal static unsafe uint ShapePtrVector_Capacity(std.dp* a)
+    internal static unsafe uint ShapePtrVector_Capacity(std.ShapePtrVector* a)
     {
         int capacity;
         if (*(int*)((byte*)a + 12) == 0) {
@@ -574,13 +574,13 @@ internal partial class Module1 {
         return (uint)capacity;
     }
 
-    internal static unsafe std.jg* ShapePtrVector_End(std.dp* a, std.jg* b)
+    internal static unsafe std.ShapePtrVectorIterator* ShapePtrVector_End(std.ShapePtrVector* a, std.ShapePtrVectorIterator* b)
     {
-        ShapePtrVectorIterator_Construct(b, (BrideMex.cm*)*(int*)((byte*)a + 16), (std._Container_base_aux*)a);
+        ShapePtrVectorIterator_Construct(b, (BrideMex.ShapePtr*)*(int*)((byte*)a + 16), (std._Container_base_aux*)a);
         return b;
     }
 
-    internal static unsafe bool ShapePtrVector_Buy(std.dp* a, uint _Capacity)
+    internal static unsafe bool ShapePtrVector_Buy(std.ShapePtrVector* a, uint _Capacity)
     {
         int* first = (int*)((byte*)a + 12);
         int* last = (int*)((byte*)a + 16);
@@ -592,43 +592,43 @@ internal partial class Module1 {
             return false;
         }
         if (ShapePtrVector_MaxSize(a) < _Capacity) {
-            bbi();
+            Vector_Xlen();
         }
         else {
-            *first = (int)ShapePtrAllocator_Allocate((std.it*)((byte*)a + 8), _Capacity);
+            *first = (int)ShapePtrAllocator_Allocate((std.ShapePtrAllocator*)((byte*)a + 8), _Capacity);
             *last = *first;
             *end = *first + (int)_Capacity * 8;
         }
         return true;
     }
 
-    internal static unsafe void ShapePtrVector_Tidy(std.dp* a)
+    internal static unsafe void ShapePtrVector_Tidy(std.ShapePtrVector* a)
     {
         int* first = (int*)((byte*)a + 12);
         int* last = (int*)((byte*)a + 16);
         int* end = (int*)((byte*)a + 20);
         if (*first != 0) {
-            ShapePtrVector_Destroy(a, (BrideMex.cm*)*first, (BrideMex.cm*)*last);
-            ShapePtrAllocator_Deallocate((std.it*)((byte*)a + 8), (BrideMex.cm*)*first, (uint)((*end - *first) >> 3));
+            ShapePtrVector_Destroy(a, (BrideMex.ShapePtr*)*first, (BrideMex.ShapePtr*)*last);
+            ShapePtrAllocator_Deallocate((std.ShapePtrAllocator*)((byte*)a + 8), (BrideMex.ShapePtr*)*first, (uint)((*end - *first) >> 3));
         }
         *first = 0;
         *last = 0;
         *end = 0;
     }
 
-    internal static unsafe BrideMex.cm* ShapePtrVector_FillN(std.dp* a, BrideMex.cm* _Ptr, uint _Count, BrideMex.cm* _Val)
+    internal static unsafe BrideMex.ShapePtr* ShapePtrVector_FillN(std.ShapePtrVector* a, BrideMex.ShapePtr* _Ptr, uint _Count, BrideMex.ShapePtr* _Val)
     {
-        bdq(_Ptr, _Count, _Val, (std.it*)((byte*)a + 8));
-        BrideMex.cm* next = (BrideMex.cm*)((byte*)_Ptr + (int)(_Count * 8u));
+        ShapePtr_UninitFillN(_Ptr, _Count, _Val, (std.ShapePtrAllocator*)((byte*)a + 8));
+        BrideMex.ShapePtr* next = (BrideMex.ShapePtr*)((byte*)_Ptr + (int)(_Count * 8u));
         return next;
     }
 
-    internal static unsafe std.it* ShapePtrAllocator_Identity(std.it* a)
+    internal static unsafe std.ShapePtrAllocator* ShapePtrAllocator_Identity(std.ShapePtrAllocator* a)
     {
         return a;
     }
 
-    internal static unsafe std.it* ShapePtrAllocator_Assign(std.it* a, std.it* b)
+    internal static unsafe std.ShapePtrAllocator* ShapePtrAllocator_Assign(std.ShapePtrAllocator* a, std.ShapePtrAllocator* b)
     {
         return a;
     }
@@ -708,7 +708,7 @@ internal partial class Module1 {
     /// </summary>
     internal static unsafe bool IntSetConstIterator_Equals(std.ie.const_iterator* a, std.ie.const_iterator* _Right)
     {
-        if (!alw((std._Iterator_base_aux*)a) || !alv((std._Iterator_base_aux*)a, (std._Iterator_base_aux*)_Right))
+        if (!IteratorBaseAux_HasContainer((std._Iterator_base_aux*)a) || !IteratorBaseAux_SameContainer((std._Iterator_base_aux*)a, (std._Iterator_base_aux*)_Right))
         {
             _invalid_parameter_noinfo();
         }
@@ -728,59 +728,59 @@ internal partial class Module1 {
         return node;
     }
 
-    internal static unsafe std.fc* WStringVector_Begin(std.dn* a, std.fc* b)
+    internal static unsafe std.WStringVectorIterator* WStringVector_Begin(std.WStringVector* a, std.WStringVectorIterator* b)
     {
-        WStringVectorConstIterator_Construct(b, (std.dd*)*(int*)((byte*)a + 12), (std._Container_base_aux*)a);
+        WStringVectorConstIterator_Construct(b, (std.wstring*)*(int*)((byte*)a + 12), (std._Container_base_aux*)a);
         return b;
     }
 
-    internal static unsafe uint WStringVector_MaxSize(std.dn* a)
+    internal static unsafe uint WStringVector_MaxSize(std.WStringVector* a)
     {
-        uint maxSize = WStringAllocator_MaxSize((std.eb*)((byte*)a + 8));
+        uint maxSize = WStringAllocator_MaxSize((std.WStringAllocator*)((byte*)a + 8));
         return maxSize;
     }
 
-    internal static unsafe void WStringVector_Destroy(std.dn* a, std.dd* _First, std.dd* _Last)
+    internal static unsafe void WStringVector_Destroy(std.WStringVector* a, std.wstring* _First, std.wstring* _Last)
     {
-        bdr(_First, _Last, (std.eb*)((byte*)a + 8));
+        WString_DestroyRange(_First, _Last, (std.WStringAllocator*)((byte*)a + 8));
     }
 
-    internal static unsafe void WStringAllocator_Deallocate(std.eb* a, std.dd* _Ptr, uint count)
+    internal static unsafe void WStringAllocator_Deallocate(std.WStringAllocator* a, std.wstring* _Ptr, uint count)
     {
         delete((void*)_Ptr);
     }
 
-    internal static unsafe std.dd* WStringAllocator_Allocate(std.eb* a, uint _Count)
+    internal static unsafe std.wstring* WStringAllocator_Allocate(std.WStringAllocator* a, uint _Count)
     {
-        std.dd* allocated = bdw(_Count, 0);
+        std.wstring* allocated = WString_Allocate(_Count, 0);
         return allocated;
     }
 
-    internal static unsafe std.jg* ShapePtrVector_Begin(std.dp* a, std.jg* b)
+    internal static unsafe std.ShapePtrVectorIterator* ShapePtrVector_Begin(std.ShapePtrVector* a, std.ShapePtrVectorIterator* b)
     {
-        ShapePtrVectorIterator_Construct(b, (BrideMex.cm*)*(int*)((byte*)a + 12), (std._Container_base_aux*)a);
+        ShapePtrVectorIterator_Construct(b, (BrideMex.ShapePtr*)*(int*)((byte*)a + 12), (std._Container_base_aux*)a);
         return b;
     }
 
-    internal static unsafe uint ShapePtrVector_MaxSize(std.dp* a)
+    internal static unsafe uint ShapePtrVector_MaxSize(std.ShapePtrVector* a)
     {
-        uint maxSize = ShapePtrAllocator_MaxSize((std.it*)((byte*)a + 8));
+        uint maxSize = ShapePtrAllocator_MaxSize((std.ShapePtrAllocator*)((byte*)a + 8));
         return maxSize;
     }
 
-    internal static unsafe void ShapePtrVector_Destroy(std.dp* a, BrideMex.cm* _First, BrideMex.cm* _Last)
+    internal static unsafe void ShapePtrVector_Destroy(std.ShapePtrVector* a, BrideMex.ShapePtr* _First, BrideMex.ShapePtr* _Last)
     {
-        bdx(_First, _Last, (std.it*)((byte*)a + 8));
+        ShapePtr_DestroyRange(_First, _Last, (std.ShapePtrAllocator*)((byte*)a + 8));
     }
 
-    internal static unsafe void ShapePtrAllocator_Deallocate(std.it* a, BrideMex.cm* _Ptr, uint count)
+    internal static unsafe void ShapePtrAllocator_Deallocate(std.ShapePtrAllocator* a, BrideMex.ShapePtr* _Ptr, uint count)
     {
         delete((void*)_Ptr);
     }
 
-    internal static unsafe BrideMex.cm* ShapePtrAllocator_Allocate(std.it* a, uint _Count)
+    internal static unsafe BrideMex.ShapePtr* ShapePtrAllocator_Allocate(std.ShapePtrAllocator* a, uint _Count)
     {
-        BrideMex.cm* allocated = bec(_Count, 0);
+        BrideMex.ShapePtr* allocated = ShapePtr_Allocate(_Count, 0);
         return allocated;
     }
 
@@ -815,7 +815,7 @@ internal partial class Module1 {
     }
 
     /// <summary>
-    /// The head node is the nil sentinel. In an empty set the root, leftmost and rightmost all
+    /// The head node is the nil sentinel. In an empty set the root, leftmost and rightmost __alloc_global_lock
     /// point back to it, which is why begin and end compare equal when the set is empty.
     /// </summary>
     internal static unsafe void IntSet_Init(std.ie* a)
@@ -915,7 +915,7 @@ internal partial class Module1 {
         {
             _invalid_parameter_noinfo();
         }
-        alt((std._Iterator_base_aux*)a, (std._Container_base_aux*)_Plist);
+        IteratorBaseAux_SetContainer((std._Iterator_base_aux*)a, (std._Container_base_aux*)_Plist);
         return a;
     }
 
@@ -925,23 +925,23 @@ internal partial class Module1 {
         return a;
     }
 
-    internal static unsafe std.cq* WStringVectorIterator_Construct(std.cq* a, std.dd* _Ptr, std._Container_base_aux* _Pvector)
+    internal static unsafe std.WStringVectorConstIterator* WStringVectorIterator_Construct(std.WStringVectorConstIterator* a, std.wstring* _Ptr, std._Container_base_aux* _Pvector)
     {
-        VectorIteratorBase_Construct((std.gl*)a);
+        VectorIteratorBase_Construct((std.WStringVectorIteratorBase*)a);
         // The iterator's pointer must lie between first and last inclusive. Pointing exactly at
         // last is allowed, so end iterators pass.
         if (_Pvector == null || (uint)(*(int*)((byte*)_Pvector + 12)) > (uint)_Ptr || !((uint)_Ptr <= (uint)(*(int*)((byte*)_Pvector + 16))))
         {
             _invalid_parameter_noinfo();
         }
-        alt((std._Iterator_base_aux*)a, _Pvector);
-        *(std.dd**)((byte*)a + 4) = _Ptr;
+        IteratorBaseAux_SetContainer((std._Iterator_base_aux*)a, _Pvector);
+        *(std.wstring**)((byte*)a + 4) = _Ptr;
         return a;
     }
 
-    internal static unsafe int WStringVectorIterator_Difference(std.cq* a, std.cq* _Right)
+    internal static unsafe int WStringVectorIterator_Difference(std.WStringVectorConstIterator* a, std.WStringVectorConstIterator* _Right)
     {
-        if (!alw((std._Iterator_base_aux*)a) || !alv((std._Iterator_base_aux*)a, (std._Iterator_base_aux*)_Right))
+        if (!IteratorBaseAux_HasContainer((std._Iterator_base_aux*)a) || !IteratorBaseAux_SameContainer((std._Iterator_base_aux*)a, (std._Iterator_base_aux*)_Right))
         {
             _invalid_parameter_noinfo();
         }
@@ -951,21 +951,21 @@ internal partial class Module1 {
         return difference;
     }
 
-    internal static unsafe std.fc* WStringVectorConstIterator_Construct(std.fc* a, std.dd* _Ptr, std._Container_base_aux* _Pvector)
+    internal static unsafe std.WStringVectorIterator* WStringVectorConstIterator_Construct(std.WStringVectorIterator* a, std.wstring* _Ptr, std._Container_base_aux* _Pvector)
     {
-        WStringVectorIterator_Construct((std.cq*)a, _Ptr, _Pvector);
+        WStringVectorIterator_Construct((std.WStringVectorConstIterator*)a, _Ptr, _Pvector);
         return a;
     }
 
-    internal static unsafe std.jg* ShapePtrVectorIterator_Construct(std.jg* a, BrideMex.cm* _Ptr, std._Container_base_aux* _Pvector)
+    internal static unsafe std.ShapePtrVectorIterator* ShapePtrVectorIterator_Construct(std.ShapePtrVectorIterator* a, BrideMex.ShapePtr* _Ptr, std._Container_base_aux* _Pvector)
     {
-        bcz((std.ib*)a, _Ptr, _Pvector);
+        ShapePtrVectorConstIterator_Construct((std.ShapePtrVectorConstIterator*)a, _Ptr, _Pvector);
         return a;
     }
 
-    internal static unsafe int ShapePtrVectorIterator_Difference(std.ib* a, std.ib* _Right)
+    internal static unsafe int ShapePtrVectorIterator_Difference(std.ShapePtrVectorConstIterator* a, std.ShapePtrVectorConstIterator* _Right)
     {
-        if (!alw((std._Iterator_base_aux*)a) || !alv((std._Iterator_base_aux*)a, (std._Iterator_base_aux*)_Right))
+        if (!IteratorBaseAux_HasContainer((std._Iterator_base_aux*)a) || !IteratorBaseAux_SameContainer((std._Iterator_base_aux*)a, (std._Iterator_base_aux*)_Right))
         {
             _invalid_parameter_noinfo();
         }
@@ -979,25 +979,25 @@ internal partial class Module1 {
         return a;
     }
 
-    internal static unsafe std.gl* VectorIteratorBase_Construct(std.gl* a)
+    internal static unsafe std.WStringVectorIteratorBase* VectorIteratorBase_Construct(std.WStringVectorIteratorBase* a)
     {
-        VectorIteratorBase0_Construct((std.gm*)a);
+        VectorIteratorBase0_Construct((std.WStringVectorIteratorAuxBase*)a);
         return a;
     }
 
     internal static unsafe std.jm* TreeIteratorBase0_Construct(std.jm* a)
     {
-        als((std._Iterator_base_aux*)a);
+        IteratorBaseAux_Construct((std._Iterator_base_aux*)a);
         return a;
     }
 
-    internal static unsafe std.gm* VectorIteratorBase0_Construct(std.gm* a)
+    internal static unsafe std.WStringVectorIteratorAuxBase* VectorIteratorBase0_Construct(std.WStringVectorIteratorAuxBase* a)
     {
-        als((std._Iterator_base_aux*)a);
+        IteratorBaseAux_Construct((std._Iterator_base_aux*)a);
         return a;
     }
 
-    internal static unsafe uint WStringAllocator_MaxSize(std.eb* a)
+    internal static unsafe uint WStringAllocator_MaxSize(std.WStringAllocator* a)
     {
         uint maxCount = 153391689u;
         uint result;
@@ -1010,7 +1010,7 @@ internal partial class Module1 {
         return result;
     }
 
-    internal static unsafe uint ShapePtrAllocator_MaxSize(std.it* a)
+    internal static unsafe uint ShapePtrAllocator_MaxSize(std.ShapePtrAllocator* a)
     {
         uint maxCount = 536870911u;
         uint result;

@@ -20,7 +20,7 @@ internal partial class Module1
   }
   internal static unsafe void bcw(std.ie.const_iterator* self)
   {
-    if (!alw((std._Iterator_base_aux*)self))
+    if (!IteratorBaseAux_HasContainer((std._Iterator_base_aux*)self))
     {
       _invalid_parameter_noinfo();
     }
@@ -61,28 +61,28 @@ internal partial class Module1
       }
     }
   }
-  internal static unsafe std.fc* bcx(std.fc* self, int _Off)
+  internal static unsafe std.WStringVectorIterator* WStringVectorConstIterator_AddAssign(std.WStringVectorIterator* self, int _Off)
   {
-    bdj((std.cq*)self, _Off);
-    std.fc* result = self;
+    WStringVectorIterator_AddAssign((std.WStringVectorConstIterator*)self, _Off);
+    std.WStringVectorIterator* result = self;
     return result;
   }
-  internal static unsafe std.jg* bcy(std.jg* self, int _Off)
+  internal static unsafe std.ShapePtrVectorIterator* ShapePtrVectorIterator_AddAssign(std.ShapePtrVectorIterator* self, int _Off)
   {
-    bdk((std.ib*)self, _Off);
-    std.jg* result = self;
+    ShapePtrVectorConstIterator_AddAssign((std.ShapePtrVectorConstIterator*)self, _Off);
+    std.ShapePtrVectorIterator* result = self;
     return result;
   }
-  internal static unsafe std.ib* bcz(std.ib* self, BrideMex.cm* _Ptr, std._Container_base_aux* _Pvector)
+  internal static unsafe std.ShapePtrVectorConstIterator* ShapePtrVectorConstIterator_Construct(std.ShapePtrVectorConstIterator* self, BrideMex.ShapePtr* _Ptr, std._Container_base_aux* _Pvector)
   {
-    bdb((std.jp*)self);
+    ShapePtrVectorIteratorBase_Construct((std.ShapePtrVectorIteratorBase*)self);
     // The pointer must lie inside the container range at offsets 12..16, with the end included. A
     // null container is rejected.
     if (_Pvector == null || (uint)(*(int*)((nint)_Pvector + 12)) > (nuint)(nint)_Ptr || !((nuint)(nint)_Ptr <= (uint)(*(int*)((nint)_Pvector + 16))))
     {
       _invalid_parameter_noinfo();
     }
-    alt((std._Iterator_base_aux*)self, _Pvector);
+    IteratorBaseAux_SetContainer((std._Iterator_base_aux*)self, _Pvector);
     *(int*)((nint)self + 4) = (int)_Ptr;
     return self;
   }
@@ -96,14 +96,14 @@ internal partial class Module1
     *(sbyte*)((nint)self + 17) = 0;
     return self;
   }
-  internal static unsafe std.jp* bdb(std.jp* self)
+  internal static unsafe std.ShapePtrVectorIteratorBase* ShapePtrVectorIteratorBase_Construct(std.ShapePtrVectorIteratorBase* self)
   {
-    bdc((std.jq*)self);
+    ShapePtrVectorIteratorBase0_Construct((std.ShapePtrVectorIteratorAuxBase*)self);
     return self;
   }
-  internal static unsafe std.jq* bdc(std.jq* self)
+  internal static unsafe std.ShapePtrVectorIteratorAuxBase* ShapePtrVectorIteratorBase0_Construct(std.ShapePtrVectorIteratorAuxBase* self)
   {
-    als((std._Iterator_base_aux*)self);
+    IteratorBaseAux_Construct((std._Iterator_base_aux*)self);
     return self;
   }
   internal static unsafe void bdd(std.ie* self, std.jc._Node* _Rootnode)
@@ -155,40 +155,40 @@ internal partial class Module1
     std.ie.const_iterator* result = self;
     return result;
   }
-  internal static unsafe std.cq* bdj(std.cq* self, int _Off)
+  internal static unsafe std.WStringVectorConstIterator* WStringVectorIterator_AddAssign(std.WStringVectorConstIterator* self, int _Off)
   {
-    if (!alw((std._Iterator_base_aux*)self))
+    if (!IteratorBaseAux_HasContainer((std._Iterator_base_aux*)self))
     {
       _invalid_parameter_noinfo();
     }
     // Moves by _Off elements of 28 bytes. The result must stay between the container bounds held
     // at offsets 12 and 16; one past the last element is allowed.
-    if ((uint)(*(int*)((nint)self + 4) + _Off * 28) > (uint)(*(int*)((nint)alu((std._Iterator_base_aux*)self) + 16)) || (uint)(*(int*)((nint)self + 4) + _Off * 28) < (uint)(*(int*)((nint)alu((std._Iterator_base_aux*)self) + 12)))
+    if ((uint)(*(int*)((nint)self + 4) + _Off * 28) > (uint)(*(int*)((nint)IteratorBaseAux_GetContainer((std._Iterator_base_aux*)self) + 16)) || (uint)(*(int*)((nint)self + 4) + _Off * 28) < (uint)(*(int*)((nint)IteratorBaseAux_GetContainer((std._Iterator_base_aux*)self) + 12)))
     {
       _invalid_parameter_noinfo();
     }
     *(int*)((nint)self + 4) = *(int*)((nint)self + 4) + _Off * 28;
-    std.cq* result = self;
+    std.WStringVectorConstIterator* result = self;
     return result;
   }
-  internal static unsafe std.ib* bdk(std.ib* self, int _Off)
+  internal static unsafe std.ShapePtrVectorConstIterator* ShapePtrVectorConstIterator_AddAssign(std.ShapePtrVectorConstIterator* self, int _Off)
   {
-    if (!alw((std._Iterator_base_aux*)self))
+    if (!IteratorBaseAux_HasContainer((std._Iterator_base_aux*)self))
     {
       _invalid_parameter_noinfo();
     }
-    // Same bounds check as bdj, but for 8-byte elements.
-    if ((uint)(*(int*)((nint)self + 4) + _Off * 8) > (uint)(*(int*)((nint)alu((std._Iterator_base_aux*)self) + 16)) || (uint)(*(int*)((nint)self + 4) + _Off * 8) < (uint)(*(int*)((nint)alu((std._Iterator_base_aux*)self) + 12)))
+    // Same bounds check as WStringVectorIterator_AddAssign, but for 8-byte elements.
+    if ((uint)(*(int*)((nint)self + 4) + _Off * 8) > (uint)(*(int*)((nint)IteratorBaseAux_GetContainer((std._Iterator_base_aux*)self) + 16)) || (uint)(*(int*)((nint)self + 4) + _Off * 8) < (uint)(*(int*)((nint)IteratorBaseAux_GetContainer((std._Iterator_base_aux*)self) + 12)))
     {
       _invalid_parameter_noinfo();
     }
     *(int*)((nint)self + 4) = *(int*)((nint)self + 4) + _Off * 8;
-    std.ib* result = self;
+    std.ShapePtrVectorConstIterator* result = self;
     return result;
   }
   internal static unsafe void bdm(std.ie.const_iterator* self)
   {
-    if (!alw((std._Iterator_base_aux*)self))
+    if (!IteratorBaseAux_HasContainer((std._Iterator_base_aux*)self))
     {
       _invalid_parameter_noinfo();
     }
@@ -217,33 +217,33 @@ internal partial class Module1
       *(int*)((nint)self + 4) = (int)parent;
     }
   }
-  internal static unsafe std.dd* bdo(std.dn* self, std.cq _First, std.cq _Last, std.dd* _Ptr)
+  internal static unsafe std.wstring* WStringVector_UninitializedCopyFromIterators(std.WStringVector* self, std.WStringVectorConstIterator _First, std.WStringVectorConstIterator _Last, std.wstring* _Ptr)
   {
-    std.dd* result = bek(_First, _Last, _Ptr, (std.eb*)((nint)self + 8));
+    std.wstring* result = WString_UninitializedCopy(_First, _Last, _Ptr, (std.WStringAllocator*)((nint)self + 8));
     return result;
   }
-  internal static unsafe std.dd* bds(std.dn* self, std.dd* _First, std.dd* _Last, std.dd* _Ptr)
+  internal static unsafe std.wstring* WStringVector_UninitializedCopy(std.WStringVector* self, std.wstring* _First, std.wstring* _Last, std.wstring* _Ptr)
   {
-    std.dd* result = bep(_First, _Last, _Ptr, (std.eb*)((nint)self + 8));
+    std.wstring* result = WString_UninitCopy(_First, _Last, _Ptr, (std.WStringAllocator*)((nint)self + 8));
     return result;
   }
-  internal static unsafe std.fx* bdv(std.fx* self, std.eb* allocator)
+  internal static unsafe std.AuxContAllocator* AuxContAllocator_ConstructFromWStringAllocator(std.AuxContAllocator* self, std.WStringAllocator* allocator)
   {
     return self;
   }
-  internal static unsafe BrideMex.cm* bdy(std.dp* self, BrideMex.cm* _First, BrideMex.cm* _Last, BrideMex.cm* _Ptr)
+  internal static unsafe BrideMex.ShapePtr* ShapePtrVector_UninitializedCopy(std.ShapePtrVector* self, BrideMex.ShapePtr* _First, BrideMex.ShapePtr* _Last, BrideMex.ShapePtr* _Ptr)
   {
-    BrideMex.cm* result = bev(_First, _Last, _Ptr, (std.it*)((nint)self + 8));
+    BrideMex.ShapePtr* result = ShapePtr_UninitCopy(_First, _Last, _Ptr, (std.ShapePtrAllocator*)((nint)self + 8));
     return result;
   }
-  internal static unsafe std.fx* beb(std.fx* self, std.it* allocator)
+  internal static unsafe std.AuxContAllocator* AuxContAllocator_ConstructFromShapePtrAllocator(std.AuxContAllocator* self, std.ShapePtrAllocator* allocator)
   {
     return self;
   }
   internal static unsafe void bed(std.jc._Node** _Ptr)
   {
   }
-  internal static unsafe void bee(sbyte* _Left, sbyte* _Right)
+  internal static unsafe void Char_Swap(sbyte* _Left, sbyte* _Right)
   {
     // Swapping a byte with itself is skipped.
     if ((nint)_Left != (nint)_Right)
@@ -275,152 +275,152 @@ internal partial class Module1
       *(int*)slot = *(int*)_Val;
     }
   }
-  internal static unsafe std._Nonscalar_ptr_iterator_tag bel(std.dd** first, std.dd** last)
+  internal static unsafe std._Nonscalar_ptr_iterator_tag WString_PtrCategory(std.wstring** first, std.wstring** last)
   {
     std._Nonscalar_ptr_iterator_tag tag;
     tag = default;
     return tag;
   }
-  internal static unsafe std._Nonscalar_ptr_iterator_tag ben(BrideMex.cm** first, BrideMex.cm** last)
+  internal static unsafe std._Nonscalar_ptr_iterator_tag ShapePtr_PtrCategory(BrideMex.ShapePtr** first, BrideMex.ShapePtr** last)
   {
     std._Nonscalar_ptr_iterator_tag tag;
     tag = default;
     return tag;
   }
-  internal static unsafe void bdr(std.dd* _First, std.dd* _Last, std.eb* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
+  internal static unsafe void WString_DestroyRange(std.wstring* _First, std.wstring* _Last, std.WStringAllocator* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
   {
     while ((nint)_First != (nint)_Last)
     {
-      bfc(_Al, _First);
-      _First = (std.dd*)((nint)_First + 28);
+      WStringAllocator_Destroy(_Al, _First);
+      _First = (std.wstring*)((nint)_First + 28);
     }
   }
-  internal static unsafe std.dd* beq(std.dd** _It)
+  internal static unsafe std.wstring* WString_CheckedBase(std.wstring** _It)
   {
-    std.dd* result;
-    result = beq(_It, new std._Unchanged_checked_iterator_base_type_tag());
+    std.wstring* result;
+    result = WString_CheckedBase(_It, new std._Unchanged_checked_iterator_base_type_tag());
     return result;
   }
-  internal static unsafe void ber(std.dd* _First, std.dd* _Last, std.dd* _Val)
+  internal static unsafe void WString_Fill(std.wstring* _First, std.wstring* _Last, std.wstring* _Val)
   {
     while ((nint)_First != (nint)_Last)
     {
-      caz(_First, _Val);
-      _First = (std.dd*)((nint)_First + 28);
+      WideStringAssign(_First, _Val);
+      _First = (std.wstring*)((nint)_First + 28);
     }
   }
-  internal static unsafe std.random_access_iterator_tag* bes(std.random_access_iterator_tag* tag, std.dd** first, std.dd** last)
+  internal static unsafe std.random_access_iterator_tag* WString_IterCategory(std.random_access_iterator_tag* tag, std.wstring** first, std.wstring** last)
   {
     std.random_access_iterator_tag* result = tag;
     return result;
   }
-  internal static unsafe std._Swap_move_tag bet(std.dd** iterator)
+  internal static unsafe std._Swap_move_tag WString_MoveCategory(std.wstring** iterator)
   {
     std._Swap_move_tag tag;
     tag = default;
     return tag;
   }
-  internal static unsafe void bdx(BrideMex.cm* _First, BrideMex.cm* _Last, std.it* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
+  internal static unsafe void ShapePtr_DestroyRange(BrideMex.ShapePtr* _First, BrideMex.ShapePtr* _Last, std.ShapePtrAllocator* _Al, std._Nonscalar_ptr_iterator_tag pointerTag)
   {
     while ((nint)_First != (nint)_Last)
     {
-      bfe(_Al, _First);
-      _First = (BrideMex.cm*)((nint)_First + 8);
+      ShapePtrAllocator_Destroy(_Al, _First);
+      _First = (BrideMex.ShapePtr*)((nint)_First + 8);
     }
   }
-  internal static unsafe BrideMex.cm* bew(BrideMex.cm** _It)
+  internal static unsafe BrideMex.ShapePtr* ShapePtr_CheckedBase(BrideMex.ShapePtr** _It)
   {
-    BrideMex.cm* result;
-    result = bew(_It, new std._Unchanged_checked_iterator_base_type_tag());
+    BrideMex.ShapePtr* result;
+    result = ShapePtr_CheckedBase(_It, new std._Unchanged_checked_iterator_base_type_tag());
     return result;
   }
-  internal static unsafe void bex(BrideMex.cm* _First, BrideMex.cm* _Last, BrideMex.cm* _Val)
+  internal static unsafe void ShapePtr_Fill(BrideMex.ShapePtr* _First, BrideMex.ShapePtr* _Last, BrideMex.ShapePtr* _Val)
   {
     while ((nint)_First != (nint)_Last)
     {
-      ari(_First, _Val);
-      _First = (BrideMex.cm*)((nint)_First + 8);
+      ShapePtr_Assign(_First, _Val);
+      _First = (BrideMex.ShapePtr*)((nint)_First + 8);
     }
   }
-  internal static unsafe std.random_access_iterator_tag* bey(std.random_access_iterator_tag* tag, BrideMex.cm** first, BrideMex.cm** last)
+  internal static unsafe std.random_access_iterator_tag* ShapePtr_IterCategory(std.random_access_iterator_tag* tag, BrideMex.ShapePtr** first, BrideMex.ShapePtr** last)
   {
     std.random_access_iterator_tag* result = tag;
     return result;
   }
-  internal static unsafe std._Undefined_move_tag bez(BrideMex.cm** iterator)
+  internal static unsafe std._Undefined_move_tag ShapePtr_MoveCategory(BrideMex.ShapePtr** iterator)
   {
     std._Undefined_move_tag tag;
     tag = default;
     return tag;
   }
-  internal static unsafe void bfb(std.eb* self, std.dd* _Ptr, std.dd* _Val)
+  internal static unsafe void WStringAllocator_Construct(std.WStringAllocator* self, std.wstring* _Ptr, std.wstring* _Val)
   {
-    bfm(_Ptr, _Val);
+    WideStringConstruct(_Ptr, _Val);
   }
-  internal static unsafe void bfc(std.eb* self, std.dd* _Ptr)
+  internal static unsafe void WStringAllocator_Destroy(std.WStringAllocator* self, std.wstring* _Ptr)
   {
-    bfn(_Ptr);
+    WString_Destroy(_Ptr);
   }
-  internal static unsafe void bfd(std.it* self, BrideMex.cm* _Ptr, BrideMex.cm* _Val)
+  internal static unsafe void ShapePtrAllocator_Construct(std.ShapePtrAllocator* self, BrideMex.ShapePtr* _Ptr, BrideMex.ShapePtr* _Val)
   {
-    bfo(_Ptr, _Val);
+    ShapePtr_CopyConstruct(_Ptr, _Val);
   }
-  internal static unsafe void bfe(std.it* self, BrideMex.cm* _Ptr)
+  internal static unsafe void ShapePtrAllocator_Destroy(std.ShapePtrAllocator* self, BrideMex.ShapePtr* _Ptr)
   {
-    bfp(_Ptr);
+    ShapePtr_DestroyAt(_Ptr);
   }
-  internal static unsafe std.dd* bff(std.cq* _It)
+  internal static unsafe std.wstring* WStringVectorIterator_CheckedBase(std.WStringVectorConstIterator* _It)
   {
-    std.dd* result;
-    result = bfs(_It, new std._Different_checked_iterator_base_type_tag());
+    std.wstring* result;
+    result = WStringVectorIterator_CheckedBaseImpl(_It, new std._Different_checked_iterator_base_type_tag());
     return result;
   }
-  internal static unsafe std._Nonscalar_ptr_iterator_tag bfg(std.cq* source, std.dd** dest)
+  internal static unsafe std._Nonscalar_ptr_iterator_tag WStringVectorIterator_PtrCategory(std.WStringVectorConstIterator* source, std.wstring** dest)
   {
     std._Nonscalar_ptr_iterator_tag tag;
     tag = default;
     return tag;
   }
-  internal static unsafe std.dd* beq(std.dd** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
+  internal static unsafe std.wstring* WString_CheckedBase(std.wstring** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
   {
-    std.dd* result = (std.dd*)*(int*)_It;
+    std.wstring* result = (std.wstring*)*(int*)_It;
     return result;
   }
-  internal static unsafe std.dd* bfj(std.dd* _First, std.dd* _Last, std.dd* _Dest, std.forward_iterator_tag iteratorTag, std._Swap_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
+  internal static unsafe std.wstring* WString_MoveBackward(std.wstring* _First, std.wstring* _Last, std.wstring* _Dest, std.forward_iterator_tag iteratorTag, std._Swap_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
   {
     // Copies backward from the end of the range, so overlapping ranges that shift to higher
     // addresses are not overwritten before they are read. Returns the new start of the
     // destination.
     while ((nint)_First != (nint)_Last)
     {
-      _Last = (std.dd*)((nint)_Last - 28);
-      _Dest = (std.dd*)((nint)_Dest - 28);
-      bft(_Dest, _Last);
+      _Last = (std.wstring*)((nint)_Last - 28);
+      _Dest = (std.wstring*)((nint)_Dest - 28);
+      WString_SwapAdl(_Dest, _Last);
     }
-    std.dd* result = _Dest;
+    std.wstring* result = _Dest;
     return result;
   }
-  internal static unsafe BrideMex.cm* bfk(BrideMex.cm* _First, BrideMex.cm* _Last, BrideMex.cm* _Dest, std.it* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
+  internal static unsafe BrideMex.ShapePtr* ShapePtr_UninitializedMove(BrideMex.ShapePtr* _First, BrideMex.ShapePtr* _Last, BrideMex.ShapePtr* _Dest, std.ShapePtrAllocator* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
   {
-    BrideMex.cm* result = bfu(_First, _Last, _Dest, _Al);
+    BrideMex.ShapePtr* result = ShapePtr_UninitCopy(_First, _Last, _Dest, _Al);
     return result;
   }
-  internal static unsafe BrideMex.cm* bew(BrideMex.cm** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
+  internal static unsafe BrideMex.ShapePtr* ShapePtr_CheckedBase(BrideMex.ShapePtr** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
   {
-    BrideMex.cm* result = (BrideMex.cm*)*(int*)_It;
+    BrideMex.ShapePtr* result = (BrideMex.ShapePtr*)*(int*)_It;
     return result;
   }
-  internal static unsafe void bfn(std.dd* _Ptr)
+  internal static unsafe void WString_Destroy(std.wstring* _Ptr)
   {
-    bfq(_Ptr, 0u);
+    WString_DeletingDestructor(_Ptr, 0u);
   }
-  internal static unsafe void bfp(BrideMex.cm* _Ptr)
+  internal static unsafe void ShapePtr_DestroyAt(BrideMex.ShapePtr* _Ptr)
   {
-    bfr(_Ptr, 0u);
+    ShapePtr_DeletingDestructor(_Ptr, 0u);
   }
-  internal static unsafe void* bfq(std.dd* self, uint flags)
+  internal static unsafe void* WString_DeletingDestructor(std.wstring* self, uint flags)
   {
-    cal(self);
+    WideStringDestroy(self);
     // Bit 0 of flags also frees the storage after the destructor runs; with 0, only the destructor
     // runs.
     if ((flags & 1u) != 0u)
@@ -430,9 +430,9 @@ internal partial class Module1
     void* result = (void*)self;
     return result;
   }
-  internal static unsafe void* bfr(BrideMex.cm* self, uint flags)
+  internal static unsafe void* ShapePtr_DeletingDestructor(BrideMex.ShapePtr* self, uint flags)
   {
-    arj(self);
+    ShapePtr_Destruct(self);
     if ((flags & 1u) != 0u)
     {
       delete((void*)self);
@@ -440,34 +440,34 @@ internal partial class Module1
     void* result = (void*)self;
     return result;
   }
-  internal static unsafe std.dd* bfs(std.cq* _It, std._Different_checked_iterator_base_type_tag baseTag)
+  internal static unsafe std.wstring* WStringVectorIterator_CheckedBaseImpl(std.WStringVectorConstIterator* _It, std._Different_checked_iterator_base_type_tag baseTag)
   {
-    std.dd* result = bfw(_It);
+    std.wstring* result = WStringVectorIterator_Ptr(_It);
     return result;
   }
-  internal static unsafe void bft(std.dd* _Left, std.dd* _Right)
+  internal static unsafe void WString_SwapAdl(std.wstring* _Left, std.wstring* _Right)
   {
-    cba(_Left, _Right);
+    WideStringSwap(_Left, _Right);
   }
-  internal static unsafe BrideMex.cm* bfv(BrideMex.cm* _First, BrideMex.cm* _Last, BrideMex.cm* _Dest, std.forward_iterator_tag iteratorTag, std._Nonscalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag rangeTag)
+  internal static unsafe BrideMex.ShapePtr* ShapePtr_CopyBackward(BrideMex.ShapePtr* _First, BrideMex.ShapePtr* _Last, BrideMex.ShapePtr* _Dest, std.forward_iterator_tag iteratorTag, std._Nonscalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag rangeTag)
   {
-    // Backward copy as in bfj, for 8-byte elements.
+    // Backward copy as in WString_MoveBackward, for 8-byte elements.
     while ((nint)_First != (nint)_Last)
     {
-      _Last = (BrideMex.cm*)((nint)_Last - 8);
-      _Dest = (BrideMex.cm*)((nint)_Dest - 8);
-      ari(_Dest, _Last);
+      _Last = (BrideMex.ShapePtr*)((nint)_Last - 8);
+      _Dest = (BrideMex.ShapePtr*)((nint)_Dest - 8);
+      ShapePtr_Assign(_Dest, _Last);
     }
-    BrideMex.cm* result = _Dest;
+    BrideMex.ShapePtr* result = _Dest;
     return result;
   }
-  internal static unsafe std.dd* bfw(std.cq* self)
+  internal static unsafe std.wstring* WStringVectorIterator_Ptr(std.WStringVectorConstIterator* self)
   {
-    std.dd* result = (std.dd*)*(int*)((nint)self + 4);
+    std.wstring* result = (std.wstring*)*(int*)((nint)self + 4);
     return result;
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static bool bfy(sbyte ch)
+  internal static bool Is_digit_char(sbyte ch)
   {
     int flag;
     if (isdigit(ch) != 0)
@@ -481,15 +481,15 @@ internal partial class Module1
     bool result = flag != 0;
     return result;
   }
-  internal static int bfz(sbyte ch)
+  internal static int Digit_char_value(sbyte ch)
   {
-    // Assumes a decimal digit character that has already passed bfy. For example, '7' (code 55)
+    // Assumes a decimal digit character that has already passed Is_digit_char. For example, '7' (code 55)
     // gives 7. Other characters give values outside 0..9.
     int digit = (int)ch - 48;
     return digit;
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static bool bga(int p1, int p2)
+  internal static bool Is_same_pitch_class(int p1, int p2)
   {
     int flag;
     // Two pitches are treated as the same note class when they differ by a whole number of
@@ -506,26 +506,26 @@ internal partial class Module1
     bool result = flag != 0;
     return result;
   }
-  internal static unsafe BrideMex.Chord_note* bgb(BrideMex.Chord_note* self)
+  internal static unsafe BrideMex.Chord_note* Chord_note_construct(BrideMex.Chord_note* self)
   {
     return self;
   }
-  internal static unsafe void bgc(BrideMex.Chord_note* self, BrideMex.Chord_shape_note* chord_info_val, int pitch_val)
+  internal static unsafe void Chord_note_init(BrideMex.Chord_note* self, BrideMex.Chord_shape_note* chord_info_val, int pitch_val)
   {
     *(int*)self = (int)chord_info_val;
     *(int*)((nint)self + 4) = pitch_val;
   }
-  internal static unsafe BrideMex.Chord_note* bgb(BrideMex.Chord_note* self, BrideMex.Chord_shape_note* chord_info_val, int pitch_val)
+  internal static unsafe BrideMex.Chord_note* Chord_note_construct(BrideMex.Chord_note* self, BrideMex.Chord_shape_note* chord_info_val, int pitch_val)
   {
     *(int*)self = (int)chord_info_val;
     *(int*)((nint)self + 4) = pitch_val;
     return self;
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool bgd(BrideMex.Chord_note* note1, BrideMex.Chord_note* note2)
+  internal static unsafe bool Chord_note_less_by_pitch(BrideMex.Chord_note* note1, BrideMex.Chord_note* note2)
   {
     int flag;
-    if (amc(note1) < amc(note2))
+    if (Chord_note_get_pitch(note1) < Chord_note_get_pitch(note2))
     {
       flag = 1;
     }
@@ -536,22 +536,22 @@ internal partial class Module1
     bool result = flag != 0;
     return result;
   }
-  internal static unsafe int bgg(BrideMex.Chord_shape* self)
+  internal static unsafe int Chord_shape_get_root_note(BrideMex.Chord_shape* self)
   {
     int result = *(int*)((nint)self + 88);
     return result;
   }
-  internal static unsafe BrideMex.Internal_error* bgi(BrideMex.Internal_error* self, std.ag* err_msg)
+  internal static unsafe BrideMex.Internal_error* Internal_error_construct(BrideMex.Internal_error* self, std.@string* err_msg)
   {
-    cac((std.ag*)self, err_msg);
+    StringConstruct((std.@string*)self, err_msg);
     return self;
   }
-  internal static unsafe BrideMex.Guitar_chord_note* bgj(BrideMex.Guitar_chord_note* self, BrideMex.Chord_shape_note* shape_note, int pitch_val, int fret_val, int gstr_val)
+  internal static unsafe BrideMex.Guitar_chord_note* Guitar_chord_note_construct(BrideMex.Guitar_chord_note* self, BrideMex.Chord_shape_note* shape_note, int pitch_val, int fret_val, int gstr_val)
   {
-    bgb((BrideMex.Chord_note*)self, shape_note, pitch_val);
+    Chord_note_construct((BrideMex.Chord_note*)self, shape_note, pitch_val);
     *(int*)((nint)self + 8) = fret_val;
     *(int*)((nint)self + 12) = gstr_val;
-    // Without a shape note, the flag at offset 16 is 0. Otherwise it is set when amb returns 1.
+    // Without a shape note, the flag at offset 16 is 0. Otherwise it is set when Chord_shape_note_get_degree returns 1.
     if (shape_note == null)
     {
       *(sbyte*)((nint)self + 16) = 0;
@@ -559,7 +559,7 @@ internal partial class Module1
     else
     {
       int flag;
-      if (amb(shape_note) == 1)
+      if (Chord_shape_note_get_degree(shape_note) == 1)
       {
         flag = 1;
       }
@@ -572,19 +572,19 @@ internal partial class Module1
     return self;
   }
   /// <summary>
-  /// Forces the flag at offset 16 on, whatever the shape note's amb value was.
+  /// Forces the flag at offset 16 on, whatever the shape note's Chord_shape_note_get_degree value was.
   /// </summary>
-  internal static unsafe void bgk(BrideMex.Guitar_chord_note* self)
+  internal static unsafe void Guitar_chord_note_set_is_root(BrideMex.Guitar_chord_note* self)
   {
     *(sbyte*)((nint)self + 16) = 1;
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool bgd(BrideMex.cy* note1, BrideMex.cy* note2)
+  internal static unsafe bool Chord_note_less_by_pitch(BrideMex.NotePtr* note1, BrideMex.NotePtr* note2)
   {
-    bool result = bgd((BrideMex.Chord_note*)bom(note1), (BrideMex.Chord_note*)bom(note2));
+    bool result = Chord_note_less_by_pitch((BrideMex.Chord_note*)NotePtr_Dereference(note1), (BrideMex.Chord_note*)NotePtr_Dereference(note2));
     return result;
   }
-  internal static unsafe void bgn(BrideMex.Basic_guitar_chord* self, int fret, int gstring)
+  internal static unsafe void Basic_guitar_chord_set_barre(BrideMex.Basic_guitar_chord* self, int fret, int gstring)
   {
     *(int*)((nint)self + 88) = fret;
     *(int*)((nint)self + 92) = gstring;
@@ -594,27 +594,27 @@ internal partial class Module1
     int result = *(int*)((nint)self + 80);
     return result;
   }
-  internal static unsafe int bgr(BrideMex.Guitar_chord* self)
+  internal static unsafe int Guitar_chord_get_num_silent_gstrings(BrideMex.Guitar_chord* self)
   {
     int result = *(int*)((nint)self + 136);
     return result;
   }
-  internal static unsafe int bgs(BrideMex.Guitar_chord* self)
+  internal static unsafe int Guitar_chord_get_num_silent_gstrings_above_bass(BrideMex.Guitar_chord* self)
   {
     int result = *(int*)((nint)self + 140);
     return result;
   }
-  internal static unsafe int bgt(BrideMex.Guitar_chord* self)
+  internal static unsafe int Guitar_chord_get_num_outer_silent_gstrings(BrideMex.Guitar_chord* self)
   {
     int result = *(int*)((nint)self + 144);
     return result;
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool bgu(BrideMex.Guitar_chord* chord1, BrideMex.Guitar_chord* chord2)
+  internal static unsafe bool Guitar_chord_less_by_pl_score(BrideMex.Guitar_chord* chord1, BrideMex.Guitar_chord* chord2)
   {
     bool result;
-    // Score order: a lower value at offset 152 sorts first; on a tie, the larger boq value wins,
-    // then the smaller amr value. Equal on all three gives false, so the order stays strict.
+    // Score order: a lower value at offset 152 sorts first; on a tie, the larger Chord_get_musical_score value wins,
+    // then the smaller Basic_guitar_chord_get_start_fret value. Equal on __alloc_global_lock three gives false, so the order stays strict.
     if ((double)(*(float*)((nint)chord1 + 152)) != (double)(*(float*)((nint)chord2 + 152)))
     {
       int flag;
@@ -628,10 +628,10 @@ internal partial class Module1
       }
       result = flag != 0;
     }
-    else if ((double)boq((BrideMex.dq*)chord1) != (double)boq((BrideMex.dq*)chord2))
+    else if ((double)Chord_get_musical_score((BrideMex.Chord*)chord1) != (double)Chord_get_musical_score((BrideMex.Chord*)chord2))
     {
       int flag;
-      if ((double)boq((BrideMex.dq*)chord1) > (double)boq((BrideMex.dq*)chord2))
+      if ((double)Chord_get_musical_score((BrideMex.Chord*)chord1) > (double)Chord_get_musical_score((BrideMex.Chord*)chord2))
       {
         flag = 1;
       }
@@ -644,7 +644,7 @@ internal partial class Module1
     else
     {
       int flag;
-      if (amr((BrideMex.Basic_guitar_chord*)chord1) < amr((BrideMex.Basic_guitar_chord*)chord2))
+      if (Basic_guitar_chord_get_start_fret((BrideMex.Basic_guitar_chord*)chord1) < Basic_guitar_chord_get_start_fret((BrideMex.Basic_guitar_chord*)chord2))
       {
         flag = 1;
       }
@@ -657,15 +657,15 @@ internal partial class Module1
     return result;
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool bgv(BrideMex.Guitar_chord* chord1, BrideMex.Guitar_chord* chord2)
+  internal static unsafe bool Guitar_chord_less_by_mus_score(BrideMex.Guitar_chord* chord1, BrideMex.Guitar_chord* chord2)
   {
     bool result;
-    // Musical-score order: the larger boq value sorts first, then the lower value at offset 152,
-    // then the smaller amr value. The order of these keys decides which chord leads a sorted list.
-    if ((double)boq((BrideMex.dq*)chord1) != (double)boq((BrideMex.dq*)chord2))
+    // Musical-score order: the larger Chord_get_musical_score value sorts first, then the lower value at offset 152,
+    // then the smaller Basic_guitar_chord_get_start_fret value. The order of these keys decides which chord leads a sorted list.
+    if ((double)Chord_get_musical_score((BrideMex.Chord*)chord1) != (double)Chord_get_musical_score((BrideMex.Chord*)chord2))
     {
       int flag;
-      if ((double)boq((BrideMex.dq*)chord1) > (double)boq((BrideMex.dq*)chord2))
+      if ((double)Chord_get_musical_score((BrideMex.Chord*)chord1) > (double)Chord_get_musical_score((BrideMex.Chord*)chord2))
       {
         flag = 1;
       }
@@ -691,7 +691,7 @@ internal partial class Module1
     else
     {
       int flag;
-      if (amr((BrideMex.Basic_guitar_chord*)chord1) < amr((BrideMex.Basic_guitar_chord*)chord2))
+      if (Basic_guitar_chord_get_start_fret((BrideMex.Basic_guitar_chord*)chord1) < Basic_guitar_chord_get_start_fret((BrideMex.Basic_guitar_chord*)chord2))
       {
         flag = 1;
       }
@@ -704,15 +704,15 @@ internal partial class Module1
     return result;
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool bgw(BrideMex.Guitar_chord* chord1, BrideMex.Guitar_chord* chord2)
+  internal static unsafe bool Guitar_chord_less_by_fret(BrideMex.Guitar_chord* chord1, BrideMex.Guitar_chord* chord2)
   {
     bool result;
-    // Position order: the smaller amr value sorts first, then the larger boq, then the lower value
+    // Position order: the smaller Basic_guitar_chord_get_start_fret value sorts first, then the larger Chord_get_musical_score, then the lower value
     // at offset 152.
-    if (amr((BrideMex.Basic_guitar_chord*)chord1) != amr((BrideMex.Basic_guitar_chord*)chord2))
+    if (Basic_guitar_chord_get_start_fret((BrideMex.Basic_guitar_chord*)chord1) != Basic_guitar_chord_get_start_fret((BrideMex.Basic_guitar_chord*)chord2))
     {
       int flag;
-      if (amr((BrideMex.Basic_guitar_chord*)chord1) < amr((BrideMex.Basic_guitar_chord*)chord2))
+      if (Basic_guitar_chord_get_start_fret((BrideMex.Basic_guitar_chord*)chord1) < Basic_guitar_chord_get_start_fret((BrideMex.Basic_guitar_chord*)chord2))
       {
         flag = 1;
       }
@@ -722,10 +722,10 @@ internal partial class Module1
       }
       result = flag != 0;
     }
-    else if ((double)boq((BrideMex.dq*)chord1) != (double)boq((BrideMex.dq*)chord2))
+    else if ((double)Chord_get_musical_score((BrideMex.Chord*)chord1) != (double)Chord_get_musical_score((BrideMex.Chord*)chord2))
     {
       int flag;
-      if ((double)boq((BrideMex.dq*)chord1) > (double)boq((BrideMex.dq*)chord2))
+      if ((double)Chord_get_musical_score((BrideMex.Chord*)chord1) > (double)Chord_get_musical_score((BrideMex.Chord*)chord2))
       {
         flag = 1;
       }
@@ -750,7 +750,7 @@ internal partial class Module1
     }
     return result;
   }
-  internal static unsafe int amw(BrideMex.Chord_predicate* self, int cls_id)
+  internal static unsafe int Chord_predicate_make_id(BrideMex.Chord_predicate* self, int cls_id)
   {
     // Only the low 8 bits of the class id are kept. For example, 0x10A gives 10, the value used by
     // No_barre_predicate.
@@ -758,36 +758,36 @@ internal partial class Module1
     return result;
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool bgy(BrideMex.Complete_shape* self, BrideMex.Guitar_chord* chord)
+  internal static unsafe bool Complete_shape_check(BrideMex.Complete_shape* self, BrideMex.Guitar_chord* chord)
   {
-    bool result = bmr(chord);
+    bool result = Guitar_chord_has_required_degrees(chord);
     return result;
   }
-  internal static unsafe int bgz(BrideMex.Complete_shape* self)
+  internal static unsafe int Complete_shape_get_id(BrideMex.Complete_shape* self)
   {
-    int result = amw((BrideMex.Chord_predicate*)self, 0);
+    int result = Chord_predicate_make_id((BrideMex.Chord_predicate*)self, 0);
     return result;
   }
-  internal static unsafe int bhb(BrideMex.Chord_num_notes* self)
+  internal static unsafe int Chord_num_notes_get_id(BrideMex.Chord_num_notes* self)
   {
-    int result = amw((BrideMex.Chord_predicate*)self, 1, *(int*)((nint)self + 4), *(int*)((nint)self + 8));
+    int result = Chord_predicate_make_id((BrideMex.Chord_predicate*)self, 1, *(int*)((nint)self + 4), *(int*)((nint)self + 8));
     return result;
   }
-  internal static unsafe void bhd(BrideMex.Chord_num_notes* self)
+  internal static unsafe void Chord_num_notes_destroy(BrideMex.Chord_num_notes* self)
   {
-    amx((BrideMex.Chord_predicate*)self);
+    Chord_predicate_destroy((BrideMex.Chord_predicate*)self);
   }
-  internal static unsafe int bhf(BrideMex.Allow_silent_gstrings* self)
+  internal static unsafe int Allow_silent_gstrings_get_id(BrideMex.Allow_silent_gstrings* self)
   {
-    int result = amw((BrideMex.Chord_predicate*)self, 2, *(int*)((nint)self + 4));
+    int result = Chord_predicate_make_id((BrideMex.Chord_predicate*)self, 2, *(int*)((nint)self + 4));
     return result;
   }
-  internal static unsafe void bhh(BrideMex.Allow_silent_gstrings* self)
+  internal static unsafe void Allow_silent_gstrings_destroy(BrideMex.Allow_silent_gstrings* self)
   {
-    amx((BrideMex.Chord_predicate*)self);
+    Chord_predicate_destroy((BrideMex.Chord_predicate*)self);
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool bhj(BrideMex.Chord_inversion* self, BrideMex.Guitar_chord* chord)
+  internal static unsafe bool Chord_inversion_check(BrideMex.Chord_inversion* self, BrideMex.Guitar_chord* chord)
   {
     bool result;
     // A negative inversion value disables this filter, so every chord passes.
@@ -795,15 +795,15 @@ internal partial class Module1
     {
       result = true;
     }
-    else if (ame(bop((BrideMex.dq*)chord)))
+    else if (Chord_shape_has_root_note(Chord_get_shape((BrideMex.Chord*)chord)))
     {
       result = false;
     }
     else
     {
       int flag;
-      // Passes only when the degree of the note taken through amm equals the requested inversion.
-      if (amb(axh((BrideMex.Chord_note*)arb(amm((BrideMex.Basic_guitar_chord*)chord)))) == *(int*)((nint)self + 8))
+      // Passes only when the degree of the note taken through Basic_guitar_chord_get_bass_note equals the requested inversion.
+      if (Chord_shape_note_get_degree(Chord_note_get_value((BrideMex.Chord_note*)NotePtr_Get(Basic_guitar_chord_get_bass_note((BrideMex.Basic_guitar_chord*)chord)))) == *(int*)((nint)self + 8))
       {
         flag = 1;
       }
@@ -816,19 +816,19 @@ internal partial class Module1
     return result;
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool bhk(BrideMex.Chord_inversion* self, BrideMex.cm* chord_shape)
+  internal static unsafe bool Chord_inversion_check_shape(BrideMex.Chord_inversion* self, BrideMex.ShapePtr* chord_shape)
   {
     bool result;
-    // A shape for which ame reports true can never satisfy an inversion. Otherwise the shape
-    // passes when bgf finds the requested degree, meaning it returns anything other than -1.
-    if (ame(ark(chord_shape)))
+    // A shape for which Chord_shape_has_root_note reports true can never satisfy an inversion. Otherwise the shape
+    // passes when Chord_shape_index_of_degree finds the requested degree, meaning it returns anything other than -1.
+    if (Chord_shape_has_root_note(ShapePtr_Get(chord_shape)))
     {
       result = false;
     }
     else
     {
       int flag;
-      if (bgf(ark(chord_shape), *(int*)((nint)self + 8)) != -1)
+      if (Chord_shape_index_of_degree(ShapePtr_Get(chord_shape), *(int*)((nint)self + 8)) != -1)
       {
         flag = 1;
       }
@@ -840,21 +840,21 @@ internal partial class Module1
     }
     return result;
   }
-  internal static unsafe int bhl(BrideMex.Chord_inversion* self)
+  internal static unsafe int Chord_inversion_get_id(BrideMex.Chord_inversion* self)
   {
-    int result = amw((BrideMex.Chord_predicate*)self, 3, *(int*)((nint)self + 4));
+    int result = Chord_predicate_make_id((BrideMex.Chord_predicate*)self, 3, *(int*)((nint)self + 4));
     return result;
   }
-  internal static unsafe void bhn(BrideMex.Chord_inversion* self)
+  internal static unsafe void Chord_inversion_destroy(BrideMex.Chord_inversion* self)
   {
-    amx((BrideMex.Chord_predicate*)self);
+    Chord_predicate_destroy((BrideMex.Chord_predicate*)self);
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool bhp(BrideMex.Chord_top_note_degree* self, BrideMex.Guitar_chord* chord)
+  internal static unsafe bool Chord_top_note_degree_check(BrideMex.Chord_top_note_degree* self, BrideMex.Guitar_chord* chord)
   {
     int flag;
-    // Passes when the degree of the note taken through amn matches the stored top-note degree.
-    if (amb(axh((BrideMex.Chord_note*)arb(amn((BrideMex.Basic_guitar_chord*)chord)))) == *(int*)((nint)self + 4))
+    // Passes when the degree of the note taken through Basic_guitar_chord_get_top_note matches the stored top-note degree.
+    if (Chord_shape_note_get_degree(Chord_note_get_value((BrideMex.Chord_note*)NotePtr_Get(Basic_guitar_chord_get_top_note((BrideMex.Basic_guitar_chord*)chord)))) == *(int*)((nint)self + 4))
     {
       flag = 1;
     }
@@ -866,12 +866,12 @@ internal partial class Module1
     return result;
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool bhq(BrideMex.Chord_top_note_degree* self, BrideMex.cm* chord_shape)
+  internal static unsafe bool Chord_top_note_degree_check_shape(BrideMex.Chord_top_note_degree* self, BrideMex.ShapePtr* chord_shape)
   {
     int flag;
     // At shape level, it is enough that the degree occurs anywhere in the shape. The exact top
-    // note is checked per chord in bhp.
-    if (bgf(ark(chord_shape), *(int*)((nint)self + 4)) != -1)
+    // note is checked per chord in Chord_top_note_degree_check.
+    if (Chord_shape_index_of_degree(ShapePtr_Get(chord_shape), *(int*)((nint)self + 4)) != -1)
     {
       flag = 1;
     }
@@ -882,21 +882,21 @@ internal partial class Module1
     bool result = flag != 0;
     return result;
   }
-  internal static unsafe int bhr(BrideMex.Chord_top_note_degree* self)
+  internal static unsafe int Chord_top_note_degree_get_id(BrideMex.Chord_top_note_degree* self)
   {
-    int result = amw((BrideMex.Chord_predicate*)self, 4, *(int*)((nint)self + 4));
+    int result = Chord_predicate_make_id((BrideMex.Chord_predicate*)self, 4, *(int*)((nint)self + 4));
     return result;
   }
-  internal static unsafe void bht(BrideMex.Chord_top_note_degree* self)
+  internal static unsafe void Chord_top_note_degree_destroy(BrideMex.Chord_top_note_degree* self)
   {
-    amx((BrideMex.Chord_predicate*)self);
+    Chord_predicate_destroy((BrideMex.Chord_predicate*)self);
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool bhv(BrideMex.Ignore_gstring_predicate* self, BrideMex.Guitar_chord* chord)
+  internal static unsafe bool Ignore_gstring_predicate_check(BrideMex.Ignore_gstring_predicate* self, BrideMex.Guitar_chord* chord)
   {
     int flag;
-    // Rejects any chord for which bgm reports true for the string stored at offset 4.
-    if (!bgm((BrideMex.Basic_guitar_chord*)chord, *(int*)((nint)self + 4)))
+    // Rejects any chord for which Basic_guitar_chord_has_note_on_gstring reports true for the string stored at offset 4.
+    if (!Basic_guitar_chord_has_note_on_gstring((BrideMex.Basic_guitar_chord*)chord, *(int*)((nint)self + 4)))
     {
       flag = 1;
     }
@@ -908,28 +908,28 @@ internal partial class Module1
     return result;
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool bhw(BrideMex.Ignore_gstring_predicate* self, BrideMex.cm* chord_shape)
+  internal static unsafe bool Ignore_gstring_predicate_check_shape(BrideMex.Ignore_gstring_predicate* self, BrideMex.ShapePtr* chord_shape)
   {
     // This filter cannot be decided from a shape alone, so every shape passes and the check
-    // happens per chord in bhv.
+    // happens per chord in Ignore_gstring_predicate_check.
     bool result = true;
     return result;
   }
-  internal static unsafe int bhx(BrideMex.Ignore_gstring_predicate* self)
+  internal static unsafe int Ignore_gstring_predicate_get_id(BrideMex.Ignore_gstring_predicate* self)
   {
-    int result = amw((BrideMex.Chord_predicate*)self, 9, *(int*)((nint)self + 4));
+    int result = Chord_predicate_make_id((BrideMex.Chord_predicate*)self, 9, *(int*)((nint)self + 4));
     return result;
   }
-  internal static unsafe void bhz(BrideMex.Ignore_gstring_predicate* self)
+  internal static unsafe void Ignore_gstring_predicate_destroy(BrideMex.Ignore_gstring_predicate* self)
   {
-    amx((BrideMex.Chord_predicate*)self);
+    Chord_predicate_destroy((BrideMex.Chord_predicate*)self);
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool bia(BrideMex.No_barre_predicate* self, BrideMex.Guitar_chord* chord)
+  internal static unsafe bool No_barre_predicate_check(BrideMex.No_barre_predicate* self, BrideMex.Guitar_chord* chord)
   {
     int flag;
-    // Rejects any chord for which amo reports true.
-    if (!amo((BrideMex.Basic_guitar_chord*)chord))
+    // Rejects any chord for which Basic_guitar_chord_has_barre reports true.
+    if (!Basic_guitar_chord_has_barre((BrideMex.Basic_guitar_chord*)chord))
     {
       flag = 1;
     }
@@ -941,46 +941,46 @@ internal partial class Module1
     return result;
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool bib(BrideMex.No_barre_predicate* self, BrideMex.cm* chord_shape)
+  internal static unsafe bool No_barre_predicate_check_shape(BrideMex.No_barre_predicate* self, BrideMex.ShapePtr* chord_shape)
   {
     // Barre use depends on the fingering, so shapes always pass here.
     bool result = true;
     return result;
   }
-  internal static unsafe int bic(BrideMex.No_barre_predicate* self)
+  internal static unsafe int No_barre_predicate_get_id(BrideMex.No_barre_predicate* self)
   {
-    int result = amw((BrideMex.Chord_predicate*)self, 10);
+    int result = Chord_predicate_make_id((BrideMex.Chord_predicate*)self, 10);
     return result;
   }
-  internal static unsafe int bif(BrideMex.Guitar* self)
+  internal static unsafe int Guitar_get_max_chord_span(BrideMex.Guitar* self)
   {
     int result = *(int*)((nint)self + 8);
     return result;
   }
-  internal static unsafe void bij(BrideMex.Classical_guitar* self)
+  internal static unsafe void Classical_guitar_destroy(BrideMex.Classical_guitar* self)
   {
-    bie((BrideMex.Guitar*)self);
+    Guitar_destroy((BrideMex.Guitar*)self);
   }
-  internal static unsafe void bik(BrideMex.Acoustic_guitar* self)
+  internal static unsafe void Acoustic_guitar_destroy(BrideMex.Acoustic_guitar* self)
   {
-    bij((BrideMex.Classical_guitar*)self);
+    Classical_guitar_destroy((BrideMex.Classical_guitar*)self);
   }
-  internal static unsafe void bin(BrideMex.Jazz_guitar* self)
+  internal static unsafe void Jazz_guitar_destroy(BrideMex.Jazz_guitar* self)
   {
-    bik((BrideMex.Acoustic_guitar*)self);
+    Acoustic_guitar_destroy((BrideMex.Acoustic_guitar*)self);
   }
-  internal static unsafe void biq(BrideMex.Electric_guitar* self)
+  internal static unsafe void Electric_guitar_destroy(BrideMex.Electric_guitar* self)
   {
-    bij((BrideMex.Classical_guitar*)self);
+    Classical_guitar_destroy((BrideMex.Classical_guitar*)self);
   }
-  internal static unsafe void biu(BrideMex.Chord_generator* self, BrideMex.Guitar* val)
+  internal static unsafe void Chord_generator_set_guitar(BrideMex.Chord_generator* self, BrideMex.Guitar* val)
   {
     *(int*)self = (int)val;
-    bod(self);
+    Chord_generator_generate_chords(self);
   }
-  internal static unsafe void* biv(std.cz* self, uint flags)
+  internal static unsafe void* GuitarChordVector_DeletingDestructor(std.GuitarChordVector* self, uint flags)
   {
-    arm(self);
+    GuitarChordVector_Tidy(self);
     if ((flags & 1u) != 0u)
     {
       delete((void*)self);
@@ -988,19 +988,19 @@ internal partial class Module1
     void* result = (void*)self;
     return result;
   }
-  internal static unsafe void biw(std.da* self)
+  internal static unsafe void RootShapeMapHolder_Destruct(std.RootShapeMapHolder* self)
   {
-    bot((std.ct*)self);
+    RootShapeMap_Tidy((std.RootShapeMap*)self);
   }
-  internal static unsafe void bix(std.db* self)
+  internal static unsafe void RootShapeQueue_Destruct(std.RootShapeQueue* self)
   {
-    bpg((std.dr*)self);
+    RootShapeDeque_Tidy((std.RootShapeDeque*)self);
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool biy(BrideMex.Less_by_mus_score* self, BrideMex.Guitar_chord* chord1, BrideMex.Guitar_chord* chord2)
+  internal static unsafe bool Less_by_mus_score_compare(BrideMex.Less_by_mus_score* self, BrideMex.Guitar_chord* chord1, BrideMex.Guitar_chord* chord2)
   {
-    // Less_by_mus_score delegates to bgv, so it uses boq as the primary key.
-    bool result = bgv(chord1, chord2);
+    // Less_by_mus_score delegates to Guitar_chord_less_by_mus_score, so it uses Chord_get_musical_score as the primary key.
+    bool result = Guitar_chord_less_by_mus_score(chord1, chord2);
     return result;
   }
 }

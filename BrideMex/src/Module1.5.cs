@@ -2,26 +2,26 @@ using System;
 
 internal partial class Module1
 {
-    internal static unsafe bool biz(BrideMex.Less_by_pl_score* comparer, BrideMex.Guitar_chord* chord1, BrideMex.Guitar_chord* chord2)
+    internal static unsafe bool Less_by_pl_score_compare(BrideMex.Less_by_pl_score* comparer, BrideMex.Guitar_chord* chord1, BrideMex.Guitar_chord* chord2)
     {
-        bool result = bgu(chord1, chord2);
+        bool result = Guitar_chord_less_by_pl_score(chord1, chord2);
         return result;
     }
-    internal static unsafe bool bja(BrideMex.Less_by_fret* comparer, BrideMex.Guitar_chord* chord1, BrideMex.Guitar_chord* chord2)
+    internal static unsafe bool Less_by_fret_compare(BrideMex.Less_by_fret* comparer, BrideMex.Guitar_chord* chord1, BrideMex.Guitar_chord* chord2)
     {
-        bool result = bgw(chord1, chord2);
+        bool result = Guitar_chord_less_by_fret(chord1, chord2);
         return result;
     }
-    internal static unsafe void bjb(BrideMex.Guitar_chord_coln* collection)
+    internal static unsafe void Guitar_chord_coln_remove_null_predicates(BrideMex.Guitar_chord_coln* collection)
     {
         int index = 0;
-        // The size is reread on every pass because aqg removes the entry at index, so the next
+        // The size is reread on every pass because Guitar_chord_coln_remove_predicate removes the entry at index, so the next
         // entry slides into the same slot and index must stay put.
-        while ((uint)index < ars((std.dt*)((nint)collection + 16)))
+        while ((uint)index < PredicateVector_Size((std.PredicateVector*)((nint)collection + 16)))
         {
-            if (*(int*)art((std.dt*)((nint)collection + 16), (uint)index) == 0)
+            if (*(int*)PredicateVector_At((std.PredicateVector*)((nint)collection + 16), (uint)index) == 0)
             {
-                aqg(collection, index);
+                Guitar_chord_coln_remove_predicate(collection, index);
             }
             else
             {
@@ -29,21 +29,21 @@ internal partial class Module1
             }
         }
     }
-    internal static unsafe BrideMex.Guitar_chord_note* bgj(BrideMex.Guitar_chord_note* note, BrideMex.Guitar* guitar, BrideMex.Chord_shape* chord_shape, int serial_val)
+    internal static unsafe BrideMex.Guitar_chord_note* Guitar_chord_note_construct(BrideMex.Guitar_chord_note* note, BrideMex.Guitar* guitar, BrideMex.Chord_shape* chord_shape, int serial_val)
     {
         // The serial value packs three bytes: bits 0-7 go to offset 8, bits 8-15 to offset 12,
         // bits 16-23 are the shape note number. For example 0x020503 gives 3, 5 and shape note 2.
-        bgb((BrideMex.Chord_note*)note);
+        Chord_note_construct((BrideMex.Chord_note*)note);
         *(int*)((nint)note + 8) = (int)(serial_val & 255);
         *(int*)((nint)note + 12) = (int)(serial_val >> 8 & 255);
         int shape_note_num = serial_val >> 16 & 255;
         sbyte is_first;
         BrideMex.Chord_shape_note* shape_note = null;
-        // A shape note number of 0 means no shape note, so bgc receives null.
+        // A shape note number of 0 means no shape note, so Chord_note_init receives null.
         if (chord_shape != null && shape_note_num != 0)
         {
-            int shape_index = bgf(chord_shape, shape_note_num);
-            shape_note = bge(chord_shape, shape_index);
+            int shape_index = Chord_shape_index_of_degree(chord_shape, shape_note_num);
+            shape_note = Chord_shape_get_note(chord_shape, shape_index);
         }
         if (shape_note_num == 1)
         {
@@ -54,23 +54,23 @@ internal partial class Module1
             is_first = 0;
         }
         *(sbyte*)((nint)note + 16) = (sbyte)is_first;
-        int pitch = bms(guitar, *(int*)((nint)note + 8), *(int*)((nint)note + 12));
-        bgc((BrideMex.Chord_note*)note, shape_note, pitch);
+        int pitch = Guitar_get_pitch(guitar, *(int*)((nint)note + 8), *(int*)((nint)note + 12));
+        Chord_note_init((BrideMex.Chord_note*)note, shape_note, pitch);
         return note;
     }
-    internal static unsafe bool bjd(BrideMex.Ok_shape* pred, int root_note, BrideMex.Chord_shape* chord_shape, BrideMex.cy* notes, int num_notes)
+    internal static unsafe bool Ok_shape_check(BrideMex.Ok_shape* pred, int root_note, BrideMex.Chord_shape* chord_shape, BrideMex.NotePtr* notes, int num_notes)
     {
-        // The root check runs only for a non-empty note list and when ame accepts the shape; it
+        // The root check runs only for a non-empty note list and when Chord_shape_has_root_note accepts the shape; it
         // offsets root_note by the root shape note's value before testing it.
-        if (num_notes > 0 && ame(chord_shape))
+        if (num_notes > 0 && Chord_shape_has_root_note(chord_shape))
         {
-            BrideMex.Chord_shape_note* root_shape_note = axh((BrideMex.Chord_note*)arb(notes));
-            if (root_shape_note != null && !bga(root_note + (int)ama(root_shape_note), bgg(chord_shape)))
+            BrideMex.Chord_shape_note* root_shape_note = Chord_note_get_value((BrideMex.Chord_note*)NotePtr_Get(notes));
+            if (root_shape_note != null && !Is_same_pitch_class(root_note + (int)Chord_shape_note_get_interval(root_shape_note), Chord_shape_get_root_note(chord_shape)))
             {
                 return false;
             }
         }
-        if (!bjc(pred, chord_shape, notes, num_notes))
+        if (!Ok_shape_has_root_and_enough_notes(pred, chord_shape, notes, num_notes))
         {
             return false;
         }
@@ -79,7 +79,7 @@ internal partial class Module1
         {
             // Adjacent notes above the second must be 2 to 12 pitch units apart; the unsigned cast
             // turns a descending pair into a huge value, so it also fails this range check.
-            uint interval = (uint)(amc((BrideMex.Chord_note*)arb((BrideMex.cy*)((nint)notes + position * 8))) - amc((BrideMex.Chord_note*)arb((BrideMex.cy*)((nint)notes + (position - 1) * 8))));
+            uint interval = (uint)(Chord_note_get_pitch((BrideMex.Chord_note*)NotePtr_Get((BrideMex.NotePtr*)((nint)notes + position * 8))) - Chord_note_get_pitch((BrideMex.Chord_note*)NotePtr_Get((BrideMex.NotePtr*)((nint)notes + (position - 1) * 8))));
             if (interval < 2u || interval > 12u)
             {
                 return false;
@@ -89,7 +89,7 @@ internal partial class Module1
         // An exact 12-unit gap between the two highest notes rejects the shape. With num_notes
         // below 2 this reads before the start of the array, so callers must pass at least two
         // notes.
-        uint top_interval = (uint)(amc((BrideMex.Chord_note*)arb((BrideMex.cy*)((nint)notes + (num_notes - 1) * 8))) - amc((BrideMex.Chord_note*)arb((BrideMex.cy*)((nint)notes + (num_notes - 2) * 8))));
+        uint top_interval = (uint)(Chord_note_get_pitch((BrideMex.Chord_note*)NotePtr_Get((BrideMex.NotePtr*)((nint)notes + (num_notes - 1) * 8))) - Chord_note_get_pitch((BrideMex.Chord_note*)NotePtr_Get((BrideMex.NotePtr*)((nint)notes + (num_notes - 2) * 8))));
         if (top_interval == 12u)
         {
             return false;
@@ -102,9 +102,9 @@ internal partial class Module1
             {
                 // A 13-unit span between any two notes is allowed only when the lower note's shape
                 // note value is 1.
-                if (amc((BrideMex.Chord_note*)arb((BrideMex.cy*)((nint)notes + upper * 8))) - amc((BrideMex.Chord_note*)arb((BrideMex.cy*)((nint)notes + lower * 8))) == 13)
+                if (Chord_note_get_pitch((BrideMex.Chord_note*)NotePtr_Get((BrideMex.NotePtr*)((nint)notes + upper * 8))) - Chord_note_get_pitch((BrideMex.Chord_note*)NotePtr_Get((BrideMex.NotePtr*)((nint)notes + lower * 8))) == 13)
                 {
-                    if (amb(axh((BrideMex.Chord_note*)arb((BrideMex.cy*)((nint)notes + lower * 8)))) != 1)
+                    if (Chord_shape_note_get_degree(Chord_note_get_value((BrideMex.Chord_note*)NotePtr_Get((BrideMex.NotePtr*)((nint)notes + lower * 8)))) != 1)
                     {
                         return false;
                     }
@@ -115,7 +115,7 @@ internal partial class Module1
         }
         return true;
     }
-    internal static unsafe bool bje(BrideMex.Chord_num_notes* pred, BrideMex.Guitar_chord* chord)
+    internal static unsafe bool Chord_num_notes_check(BrideMex.Chord_num_notes* pred, BrideMex.Guitar_chord* chord)
     {
         bool result;
         // Mode 0 requires an exact note count, mode 1 a minimum. Any other mode rejects the chord.
@@ -123,7 +123,7 @@ internal partial class Module1
         {
         case 0:
             sbyte equal;
-            if (amt((BrideMex.Basic_guitar_chord*)chord) == *(int*)((nint)pred + 4))
+            if (Basic_guitar_chord_get_num_notes((BrideMex.Basic_guitar_chord*)chord) == *(int*)((nint)pred + 4))
             {
                 equal = 1;
             }
@@ -135,7 +135,7 @@ internal partial class Module1
             break;
         case 1:
             sbyte at_least;
-            if (amt((BrideMex.Basic_guitar_chord*)chord) >= *(int*)((nint)pred + 4))
+            if (Basic_guitar_chord_get_num_notes((BrideMex.Basic_guitar_chord*)chord) >= *(int*)((nint)pred + 4))
             {
                 at_least = 1;
             }
@@ -151,15 +151,15 @@ internal partial class Module1
         }
         return result;
     }
-    internal static unsafe bool bjl(BrideMex.Allow_silent_gstrings* pred, BrideMex.Guitar_chord* chord)
+    internal static unsafe bool Allow_silent_gstrings_check(BrideMex.Allow_silent_gstrings* pred, BrideMex.Guitar_chord* chord)
     {
         bool result;
-        // Mode 0 allows no silent strings. Mode 1 lets the count at bgs fill the gap.
+        // Mode 0 allows no silent strings. Mode 1 lets the count at Guitar_chord_get_num_silent_gstrings_above_bass fill the gap.
         switch (*(int*)((nint)pred + 4))
         {
         case 0:
             sbyte no_silent;
-            if (bgr(chord) == bgt(chord))
+            if (Guitar_chord_get_num_silent_gstrings(chord) == Guitar_chord_get_num_outer_silent_gstrings(chord))
             {
                 no_silent = 1;
             }
@@ -171,7 +171,7 @@ internal partial class Module1
             break;
         case 1:
             sbyte with_silent;
-            if (bgr(chord) == bgt(chord) + bgs(chord))
+            if (Guitar_chord_get_num_silent_gstrings(chord) == Guitar_chord_get_num_outer_silent_gstrings(chord) + Guitar_chord_get_num_silent_gstrings_above_bass(chord))
             {
                 with_silent = 1;
             }
@@ -187,52 +187,52 @@ internal partial class Module1
         }
         return result;
     }
-    internal static unsafe void bjx(BrideMex.Complete_shape* pred)
+    internal static unsafe void Complete_shape_destroy(BrideMex.Complete_shape* pred)
     {
-        amx((BrideMex.Chord_predicate*)pred);
+        Chord_predicate_destroy((BrideMex.Chord_predicate*)pred);
     }
-    internal static unsafe void bln(BrideMex.No_barre_predicate* pred)
+    internal static unsafe void No_barre_predicate_destroy(BrideMex.No_barre_predicate* pred)
     {
-        amx((BrideMex.Chord_predicate*)pred);
+        Chord_predicate_destroy((BrideMex.Chord_predicate*)pred);
     }
-    internal static sbyte bmm(int digit)
+    internal static sbyte DigitToChar(int digit)
     {
         // Turns 0..9 into the matching ASCII digit.
         sbyte ch = (sbyte)(digit + 48);
         return ch;
     }
-    internal static unsafe void bmn(std.ag* str, int fret)
+    internal static unsafe void AppendFretText(std.@string* str, int fret)
     {
         // A fret of -1 is written as 'X'. Frets 10 and up get two digits, and values above 99
         // would be truncated.
         if (fret == -1)
         {
-            cat(str, (sbyte)88);
+            StringAppend(str, (sbyte)88);
         }
         else if (fret > 9)
         {
-            cat(str, bmm(fret / 10));
-            cat(str, bmm(fret % 10));
+            StringAppend(str, DigitToChar(fret / 10));
+            StringAppend(str, DigitToChar(fret % 10));
         }
         else
         {
-            cat(str, bmm(fret % 10));
+            StringAppend(str, DigitToChar(fret % 10));
         }
     }
-    internal static unsafe void bmt(BrideMex.Internal_error* error)
+    internal static unsafe void Internal_error_destroy(BrideMex.Internal_error* error)
     {
-        cad((std.ag*)error);
+        StringDestroy((std.@string*)error);
     }
-    internal static unsafe BrideMex.Internal_error* bgi(BrideMex.Internal_error* target, BrideMex.Internal_error* source)
+    internal static unsafe BrideMex.Internal_error* Internal_error_construct(BrideMex.Internal_error* target, BrideMex.Internal_error* source)
     {
-        cac((std.ag*)target, (std.ag*)source);
+        StringConstruct((std.@string*)target, (std.@string*)source);
         return target;
     }
-    internal static unsafe bool bmx(int* start_vec, int* end_vec, int* cur_vec, int* idxs, int num_idxs)
+    internal static unsafe bool NextCombination(int* start_vec, int* end_vec, int* cur_vec, int* idxs, int num_idxs)
     {
         int level = 0;
         // Odometer step over the positions listed in idxs: skip leading levels already at end-1,
-        // bump the first one that is not, and reset all lower levels to their start. For example
+        // bump the first one that is not, and reset __alloc_global_lock lower levels to their start. For example
         // with start 0 and end 3, current (2,1) becomes (0,2).
         while (level < num_idxs && *(int*)((nint)cur_vec + *(int*)((nint)idxs + level * 4) * 4) == *(int*)((nint)end_vec + *(int*)((nint)idxs + level * 4) * 4) - 1)
         {
@@ -252,12 +252,12 @@ internal partial class Module1
         }
         return true;
     }
-    internal static unsafe void bnb(BrideMex.Chord_evaluator* evaluator)
+    internal static unsafe void Chord_evaluator_count_open_and_silent(BrideMex.Chord_evaluator* evaluator)
     {
         *(int*)((nint)evaluator + 128) = 0;
         // Counts the leading notes whose fret equals the value at offset 0, stopping at the first
         // note that differs.
-        while (*(int*)((nint)evaluator + 128) < *(int*)((nint)evaluator + 124) && amj(cct((BrideMex.cy*)((nint)evaluator + 4 + *(int*)((nint)evaluator + 128) * 8))) == *(int*)((nint)evaluator))
+        while (*(int*)((nint)evaluator + 128) < *(int*)((nint)evaluator + 124) && Guitar_chord_note_get_fret(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 4 + *(int*)((nint)evaluator + 128) * 8))) == *(int*)((nint)evaluator))
         {
             *(int*)((nint)evaluator + 128) = *(int*)((nint)evaluator + 128) + 1;
         }
@@ -284,20 +284,20 @@ internal partial class Module1
         *(int*)((nint)evaluator + 136) = next_sounding - first_sounding - 1;
         *(int*)((nint)evaluator + 140) = 7 - *(int*)((nint)evaluator + 124);
     }
-    internal static unsafe bool bnc(BrideMex.Chord_evaluator* evaluator)
+    internal static unsafe bool Chord_evaluator_check_fingering(BrideMex.Chord_evaluator* evaluator)
     {
         *(int*)((nint)evaluator + 180) = *(int*)((nint)evaluator + 124) - *(int*)((nint)evaluator + 128);
-        if (!bnd(evaluator))
+        if (!Chord_evaluator_check_barres(evaluator))
         {
             return false;
         }
-        if (!bnh(evaluator))
+        if (!Chord_evaluator_check_fingers(evaluator))
         {
             return false;
         }
         return true;
     }
-    internal static unsafe bool bnd(BrideMex.Chord_evaluator* evaluator)
+    internal static unsafe bool Chord_evaluator_check_barres(BrideMex.Chord_evaluator* evaluator)
     {
         *(sbyte*)((nint)evaluator + 200) = 0;
         *(sbyte*)((nint)evaluator + 184) = 0;
@@ -306,28 +306,28 @@ internal partial class Module1
         {
             return true;
         }
-        bne(evaluator);
+        Chord_evaluator_find_low_barre(evaluator);
         // A high barre is tried only when more than three notes remain outside the low barre.
         if (*(int*)((nint)evaluator + 124) - *(int*)((nint)evaluator + 196) > 3)
         {
-            bnf(evaluator);
+            Chord_evaluator_find_high_barre(evaluator);
         }
-        // A high barre is refused unless the abq flag allows it.
-        if (*(byte*)((nint)evaluator + 200) != 0 && !abq)
+        // A high barre is refused unless the allow_high_barre flag allows it.
+        if (*(byte*)((nint)evaluator + 200) != 0 && !allow_high_barre)
         {
             return false;
         }
-        return bng(evaluator);
+        return Chord_evaluator_check_barre_layout(evaluator);
     }
-    internal static unsafe void bne(BrideMex.Chord_evaluator* evaluator)
+    internal static unsafe void Chord_evaluator_find_low_barre(BrideMex.Chord_evaluator* evaluator)
     {
         int index = *(int*)((nint)evaluator + 128);
-        *(int*)((nint)evaluator + 188) = amj(cct((BrideMex.cy*)((nint)evaluator + 4 + index * 8)));
-        *(int*)((nint)evaluator + 192) = ami(cct((BrideMex.cy*)((nint)evaluator + 4 + index * 8)));
+        *(int*)((nint)evaluator + 188) = Guitar_chord_note_get_fret(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 4 + index * 8)));
+        *(int*)((nint)evaluator + 192) = Guitar_chord_note_get_gstring(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 4 + index * 8)));
         index = index + 1;
         // The low barre covers the run of consecutive notes that share the first fingered note's
         // fret. It counts only if it spans more than one note.
-        while (index < *(int*)((nint)evaluator + 124) && amj(cct((BrideMex.cy*)((nint)evaluator + 4 + index * 8))) == *(int*)((nint)evaluator + 188))
+        while (index < *(int*)((nint)evaluator + 124) && Guitar_chord_note_get_fret(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 4 + index * 8))) == *(int*)((nint)evaluator + 188))
         {
             index = index + 1;
         }
@@ -343,18 +343,18 @@ internal partial class Module1
         }
         *(sbyte*)((nint)evaluator + 184) = has_barre;
     }
-    internal static unsafe void bnf(BrideMex.Chord_evaluator* evaluator)
+    internal static unsafe void Chord_evaluator_find_high_barre(BrideMex.Chord_evaluator* evaluator)
     {
         int index = *(int*)((nint)evaluator + 124) - 2;
-        *(int*)((nint)evaluator + 204) = amj(cct((BrideMex.cy*)((nint)evaluator + 4 + (*(int*)((nint)evaluator + 124) - 1) * 8)));
+        *(int*)((nint)evaluator + 204) = Guitar_chord_note_get_fret(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 4 + (*(int*)((nint)evaluator + 124) - 1) * 8)));
         // The high barre extends down from the last note over notes that share its fret, but
         // covers at most two notes and never reaches into the low barre.
-        while (index >= *(int*)((nint)evaluator + 128) + *(int*)((nint)evaluator + 196) && amj(cct((BrideMex.cy*)((nint)evaluator + 4 + index * 8))) == *(int*)((nint)evaluator + 204) && *(int*)((nint)evaluator + 124) - 1 - index < 2)
+        while (index >= *(int*)((nint)evaluator + 128) + *(int*)((nint)evaluator + 196) && Guitar_chord_note_get_fret(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 4 + index * 8))) == *(int*)((nint)evaluator + 204) && *(int*)((nint)evaluator + 124) - 1 - index < 2)
         {
             index = index - 1;
         }
         *(int*)((nint)evaluator + 216) = index + 1;
-        *(int*)((nint)evaluator + 208) = ami(cct((BrideMex.cy*)((nint)evaluator + 4 + *(int*)((nint)evaluator + 216) * 8)));
+        *(int*)((nint)evaluator + 208) = Guitar_chord_note_get_gstring(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 4 + *(int*)((nint)evaluator + 216) * 8)));
         *(int*)((nint)evaluator + 212) = *(int*)((nint)evaluator + 124) - 1 - index;
         sbyte has_barre;
         if (*(int*)((nint)evaluator + 212) > 1)
@@ -367,7 +367,7 @@ internal partial class Module1
         }
         *(sbyte*)((nint)evaluator + 200) = has_barre;
     }
-    internal static unsafe bool bng(BrideMex.Chord_evaluator* evaluator)
+    internal static unsafe bool Chord_evaluator_check_barre_layout(BrideMex.Chord_evaluator* evaluator)
     {
         // Rejects a barre layout when more than three notes stay outside a single barre, or more
         // than two outside both barres, or when no barre was found.
@@ -380,7 +380,7 @@ internal partial class Module1
         {
             // No note may sit on a higher string at a lower fret than a barre, because the barre
             // finger covers that position.
-            if (*(byte*)((nint)evaluator + 184) != 0 && ami(cct((BrideMex.cy*)((nint)evaluator + 4 + index * 8))) > *(int*)((nint)evaluator + 192) && amj(cct((BrideMex.cy*)((nint)evaluator + 4 + index * 8))) < *(int*)((nint)evaluator + 188) || *(byte*)((nint)evaluator + 200) != 0 && ami(cct((BrideMex.cy*)((nint)evaluator + 4 + index * 8))) > *(int*)((nint)evaluator + 208) && amj(cct((BrideMex.cy*)((nint)evaluator + 4 + index * 8))) < *(int*)((nint)evaluator + 204))
+            if (*(byte*)((nint)evaluator + 184) != 0 && Guitar_chord_note_get_gstring(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 4 + index * 8))) > *(int*)((nint)evaluator + 192) && Guitar_chord_note_get_fret(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 4 + index * 8))) < *(int*)((nint)evaluator + 188) || *(byte*)((nint)evaluator + 200) != 0 && Guitar_chord_note_get_gstring(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 4 + index * 8))) > *(int*)((nint)evaluator + 208) && Guitar_chord_note_get_fret(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 4 + index * 8))) < *(int*)((nint)evaluator + 204))
             {
                 return false;
             }
@@ -388,12 +388,12 @@ internal partial class Module1
         }
         return true;
     }
-    internal static unsafe bool bnh(BrideMex.Chord_evaluator* evaluator)
+    internal static unsafe bool Chord_evaluator_check_fingers(BrideMex.Chord_evaluator* evaluator)
     {
         // First tries the current barres. If that fails and one barre is missing, it retries after
-        // adding that barre, low before high, and each retry must also pass bng.
-        bni(evaluator);
-        if (bnj(evaluator))
+        // adding that barre, low before high, and each retry must also pass Chord_evaluator_check_barre_layout.
+        Chord_evaluator_collect_fingers(evaluator);
+        if (Chord_evaluator_check_finger_spread(evaluator))
         {
             return true;
         }
@@ -403,11 +403,11 @@ internal partial class Module1
         }
         if (*(byte*)((nint)evaluator + 184) == 0)
         {
-            bne(evaluator);
-            if (*(byte*)((nint)evaluator + 184) != 0 && bng(evaluator))
+            Chord_evaluator_find_low_barre(evaluator);
+            if (*(byte*)((nint)evaluator + 184) != 0 && Chord_evaluator_check_barre_layout(evaluator))
             {
-                bni(evaluator);
-                if (bnj(evaluator))
+                Chord_evaluator_collect_fingers(evaluator);
+                if (Chord_evaluator_check_finger_spread(evaluator))
                 {
                     return true;
                 }
@@ -419,11 +419,11 @@ internal partial class Module1
         }
         if (*(byte*)((nint)evaluator + 200) == 0)
         {
-            bnf(evaluator);
-            if (*(byte*)((nint)evaluator + 200) != 0 && bng(evaluator))
+            Chord_evaluator_find_high_barre(evaluator);
+            if (*(byte*)((nint)evaluator + 200) != 0 && Chord_evaluator_check_barre_layout(evaluator))
             {
-                bni(evaluator);
-                if (bnj(evaluator))
+                Chord_evaluator_collect_fingers(evaluator);
+                if (Chord_evaluator_check_finger_spread(evaluator))
                 {
                     return true;
                 }
@@ -431,14 +431,14 @@ internal partial class Module1
         }
         return false;
     }
-    internal static unsafe void bni(BrideMex.Chord_evaluator* evaluator)
+    internal static unsafe void Chord_evaluator_collect_fingers(BrideMex.Chord_evaluator* evaluator)
     {
         *(int*)((nint)evaluator + 176) = 0;
         int index = 0;
         // Collects up to four finger positions, starting from the first note not at the offset-0
-        // fret. A low barre counts once for all of its notes, and collection stops once it reaches
+        // fret. A low barre counts once for __alloc_global_lock of its notes, and collection stops once it reaches
         // the high barre's first note.
-        while (index < *(int*)((nint)evaluator + 124) && amj(cct((BrideMex.cy*)((nint)evaluator + 4 + index * 8))) == *(int*)((nint)evaluator))
+        while (index < *(int*)((nint)evaluator + 124) && Guitar_chord_note_get_fret(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 4 + index * 8))) == *(int*)((nint)evaluator))
         {
             index = index + 1;
         }
@@ -446,7 +446,7 @@ internal partial class Module1
         {
             return;
         }
-        bol((BrideMex.cy*)((nint)evaluator + 144 + *(int*)((nint)evaluator + 176) * 8), (BrideMex.cy*)((nint)evaluator + 4 + index * 8));
+        NotePtr_Assign((BrideMex.NotePtr*)((nint)evaluator + 144 + *(int*)((nint)evaluator + 176) * 8), (BrideMex.NotePtr*)((nint)evaluator + 4 + index * 8));
         *(int*)((nint)evaluator + 176) = *(int*)((nint)evaluator + 176) + 1;
         if (*(byte*)((nint)evaluator + 184) != 0)
         {
@@ -460,7 +460,7 @@ internal partial class Module1
         {
             return;
         }
-        bol((BrideMex.cy*)((nint)evaluator + 144 + *(int*)((nint)evaluator + 176) * 8), (BrideMex.cy*)((nint)evaluator + 4 + index * 8));
+        NotePtr_Assign((BrideMex.NotePtr*)((nint)evaluator + 144 + *(int*)((nint)evaluator + 176) * 8), (BrideMex.NotePtr*)((nint)evaluator + 4 + index * 8));
         *(int*)((nint)evaluator + 176) = *(int*)((nint)evaluator + 176) + 1;
         int count = 0;
         while (count < 2)
@@ -470,7 +470,7 @@ internal partial class Module1
             {
                 return;
             }
-            bol((BrideMex.cy*)((nint)evaluator + 144 + *(int*)((nint)evaluator + 176) * 8), (BrideMex.cy*)((nint)evaluator + 4 + index * 8));
+            NotePtr_Assign((BrideMex.NotePtr*)((nint)evaluator + 144 + *(int*)((nint)evaluator + 176) * 8), (BrideMex.NotePtr*)((nint)evaluator + 4 + index * 8));
             *(int*)((nint)evaluator + 176) = *(int*)((nint)evaluator + 176) + 1;
             if (*(byte*)((nint)evaluator + 200) != 0 && index >= *(int*)((nint)evaluator + 216))
             {
@@ -479,7 +479,7 @@ internal partial class Module1
             count = count + 1;
         }
     }
-    internal static unsafe bool bnj(BrideMex.Chord_evaluator* evaluator)
+    internal static unsafe bool Chord_evaluator_check_finger_spread(BrideMex.Chord_evaluator* evaluator)
     {
         // Fewer than four fingers always fit. Otherwise, from the third finger on, each finger may
         // sit at most one fret above the previous one.
@@ -490,7 +490,7 @@ internal partial class Module1
         int index = 2;
         while (index < *(int*)((nint)evaluator + 176))
         {
-            if (amj(cct((BrideMex.cy*)((nint)evaluator + 144 + index * 8))) - amj(cct((BrideMex.cy*)((nint)evaluator + 144 + (index - 1) * 8))) > 1)
+            if (Guitar_chord_note_get_fret(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 144 + index * 8))) - Guitar_chord_note_get_fret(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 144 + (index - 1) * 8))) > 1)
             {
                 return false;
             }
@@ -498,7 +498,7 @@ internal partial class Module1
         }
         return true;
     }
-    internal static unsafe bool bnk(BrideMex.Chord_evaluator* evaluator)
+    internal static unsafe bool Chord_evaluator_calculate_penalty(BrideMex.Chord_evaluator* evaluator)
     {
         float low_barre_penalty = 10000F;
         float high_barre_penalty = 50000F;
@@ -521,21 +521,21 @@ internal partial class Module1
         }
         *(float*)((nint)evaluator + 224) = *(float*)((nint)evaluator + 224) + (float)*(int*)((nint)evaluator + 180) * note_penalty;
         *(float*)((nint)evaluator + 224) = *(float*)((nint)evaluator + 224) + (float)(*(int*)((nint)evaluator + 140) - *(int*)((nint)evaluator + 132)) * string_penalty;
-        *(float*)((nint)evaluator + 224) = *(float*)((nint)evaluator + 224) + bnl(evaluator);
+        *(float*)((nint)evaluator + 224) = *(float*)((nint)evaluator + 224) + Chord_evaluator_calculate_finger_distance(evaluator);
         return *(byte*)((nint)evaluator + 220) != 0;
     }
-    internal static unsafe float bnl(BrideMex.Chord_evaluator* evaluator)
+    internal static unsafe float Chord_evaluator_calculate_finger_distance(BrideMex.Chord_evaluator* evaluator)
     {
         float total = 0F;
         int index = 1;
         while (index < *(int*)((nint)evaluator + 176))
         {
-            int fret_step = amj(cct((BrideMex.cy*)((nint)evaluator + 144 + index * 8))) - amj(cct((BrideMex.cy*)((nint)evaluator + 144 + (index - 1) * 8)));
+            int fret_step = Guitar_chord_note_get_fret(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 144 + index * 8))) - Guitar_chord_note_get_fret(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 144 + (index - 1) * 8)));
             if (fret_step < 0)
             {
                 fret_step = -fret_step;
             }
-            int string_step = ami(cct((BrideMex.cy*)((nint)evaluator + 144 + index * 8))) - ami(cct((BrideMex.cy*)((nint)evaluator + 144 + (index - 1) * 8)));
+            int string_step = Guitar_chord_note_get_gstring(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 144 + index * 8))) - Guitar_chord_note_get_gstring(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 144 + (index - 1) * 8)));
             if (string_step < 0)
             {
                 string_step = -string_step;
@@ -547,14 +547,14 @@ internal partial class Module1
         }
         float scale = 50F;
         total = total * scale;
-        // Compute the penalty only after bni has filled the finger list; an empty list or one with
+        // Compute the penalty only after Chord_evaluator_collect_fingers has filled the finger list; an empty list or one with
         // a single finger gives 0.
         return total;
     }
-    internal static unsafe void bnm(BrideMex.Chord_evaluator* evaluator, BrideMex.Guitar_chord* chord)
+    internal static unsafe void Chord_evaluator_copy_to_chord(BrideMex.Chord_evaluator* evaluator, BrideMex.Guitar_chord* chord)
     {
-        *(int*)((nint)chord + 72) = amj(arb((BrideMex.cy*)((nint)evaluator + 4)));
-        *(int*)((nint)chord + 76) = amj(arb((BrideMex.cy*)((nint)evaluator + 4 + (*(int*)((nint)evaluator + 124) - 1) * 8)));
+        *(int*)((nint)chord + 72) = Guitar_chord_note_get_fret(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 4)));
+        *(int*)((nint)chord + 76) = Guitar_chord_note_get_fret(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 4 + (*(int*)((nint)evaluator + 124) - 1) * 8)));
         if (*(byte*)((nint)evaluator + 184) != 0)
         {
             *(int*)((nint)chord + 88) = *(int*)((nint)evaluator + 188);
@@ -581,31 +581,31 @@ internal partial class Module1
         *(int*)((nint)chord + 144) = *(int*)((nint)evaluator + 132);
         *(float*)((nint)chord + 152) = *(float*)((nint)evaluator + 224);
     }
-    internal static unsafe void bnz(std.ga* entry)
+    internal static unsafe void RootShape_Destroy(std.RootShape* entry)
     {
-        arj((BrideMex.cm*)((nint)entry + 4));
+        ShapePtr_Destruct((BrideMex.ShapePtr*)((nint)entry + 4));
     }
-    internal static unsafe std.ga* boa(std.ga* target, std.ga* source)
+    internal static unsafe std.RootShape* RootShape_CopyConstruct(std.RootShape* target, std.RootShape* source)
     {
         *(int*)((nint)target) = *(int*)((nint)source);
-        arh((BrideMex.cm*)((nint)target + 4), (BrideMex.cm*)((nint)source + 4));
+        ShapePtr_CopyConstruct((BrideMex.ShapePtr*)((nint)target + 4), (BrideMex.ShapePtr*)((nint)source + 4));
         return target;
     }
-    internal static unsafe void bob(std.kh* entry)
+    internal static unsafe void RootShapePair_Destroy(std.RootShapeChordsPair* entry)
     {
-        bnz((std.ga*)entry);
+        RootShape_Destroy((std.RootShape*)entry);
     }
-    internal static unsafe void boc(std.ds* entry)
+    internal static unsafe void RootShapeMapValue_Destroy(std.RootShapeMapEntry* entry)
     {
-        bnz((std.ga*)entry);
+        RootShape_Destroy((std.RootShape*)entry);
     }
-    internal static unsafe BrideMex.cy* bok(BrideMex.cy* handle)
+    internal static unsafe BrideMex.NotePtr* NotePtr_Construct(BrideMex.NotePtr* handle)
     {
         *(int*)((nint)handle) = 0;
         *(int*)((nint)handle + 4) = 0;
         return handle;
     }
-    internal static unsafe BrideMex.cy* bok(BrideMex.cy* handle, BrideMex.Guitar_chord_note* new_val)
+    internal static unsafe BrideMex.NotePtr* NotePtr_Construct(BrideMex.NotePtr* handle, BrideMex.Guitar_chord_note* new_val)
     {
         *(int*)((nint)handle) = (int)new_val;
         // A new handle starts with a reference count of 1. If allocation fails, the count pointer
@@ -622,243 +622,243 @@ internal partial class Module1
         }
         return handle;
     }
-    internal static unsafe BrideMex.cy* bol(BrideMex.cy* target, BrideMex.cy* handle)
+    internal static unsafe BrideMex.NotePtr* NotePtr_Assign(BrideMex.NotePtr* target, BrideMex.NotePtr* handle)
     {
-        // Assigning a handle that already holds the same pointer returns early, so atu never
+        // Assigning a handle that already holds the same pointer returns early, so NotePtr_Release never
         // releases the object that is about to be shared again.
         if (*(int*)((nint)target) == *(int*)((nint)handle))
         {
             return target;
         }
-        atu(target);
-        bpv(target, handle);
+        NotePtr_Release(target);
+        NotePtr_Acquire(target, handle);
         return target;
     }
-    internal static unsafe BrideMex.Guitar_chord_note* cct(BrideMex.cy* handle)
+    internal static unsafe BrideMex.Guitar_chord_note* NotePtr_Get(BrideMex.NotePtr* handle)
     {
         BrideMex.Guitar_chord_note* note = (BrideMex.Guitar_chord_note*)*(int*)((nint)handle);
         return note;
     }
-    internal static unsafe BrideMex.Guitar_chord_note* bom(BrideMex.cy* handle)
+    internal static unsafe BrideMex.Guitar_chord_note* NotePtr_Dereference(BrideMex.NotePtr* handle)
     {
         BrideMex.Guitar_chord_note* note = (BrideMex.Guitar_chord_note*)*(int*)((nint)handle);
         return note;
     }
-    internal static unsafe void boo(BrideMex.dq* candidate, BrideMex.Chord_shape* shape_val, BrideMex.cy* notes_val, int num_notes_val)
+    internal static unsafe void Chord_init(BrideMex.Chord* candidate, BrideMex.Chord_shape* shape_val, BrideMex.NotePtr* notes_val, int num_notes_val)
     {
         *(int*)((nint)candidate + 4) = (int)shape_val;
         *(int*)((nint)candidate + 64) = num_notes_val;
         int index = 0;
         while (index < *(int*)((nint)candidate + 64))
         {
-            bol((BrideMex.cy*)((nint)candidate + 8 + index * 8), (BrideMex.cy*)((nint)notes_val + index * 8));
+            NotePtr_Assign((BrideMex.NotePtr*)((nint)candidate + 8 + index * 8), (BrideMex.NotePtr*)((nint)notes_val + index * 8));
             index = index + 1;
         }
-        // bpw runs after all notes are copied in, so it sees the complete set.
-        bpw(candidate);
+        // Chord_calculate_musical_score runs after __alloc_global_lock notes are copied in, so it sees the complete set.
+        Chord_calculate_musical_score(candidate);
     }
-    internal static unsafe BrideMex.Chord_shape* bop(BrideMex.dq* candidate)
+    internal static unsafe BrideMex.Chord_shape* Chord_get_shape(BrideMex.Chord* candidate)
     {
         BrideMex.Chord_shape* shape = (BrideMex.Chord_shape*)*(int*)((nint)candidate + 4);
         return shape;
     }
-    internal static unsafe float boq(BrideMex.dq* candidate)
+    internal static unsafe float Chord_get_musical_score(BrideMex.Chord* candidate)
     {
         float score = *(float*)((nint)candidate + 68);
         return score;
     }
-    internal static unsafe int* bor(std.dc* vec, uint _Pos)
+    internal static unsafe int* IntVector_At(std.IntVector* vec, uint _Pos)
     {
         // Positions past the size go to the CRT invalid-parameter handler before the element
         // address is computed.
-        if (_Pos >= asm(vec))
+        if (_Pos >= IntVector_Size(vec))
         {
             _invalid_parameter_noinfo();
         }
         int* element = (int*)(*(int*)((nint)vec + 12) + (int)(_Pos * 4u));
         return element;
     }
-    internal static unsafe std.ct.iterator* bou(std.ct* tree, std.ct.iterator* result)
+    internal static unsafe std.RootShapeMap.iterator* RootShapeMap_Begin(std.RootShapeMap* tree, std.RootShapeMap.iterator* result)
     {
-        brd(result, *bqi(tree), tree);
-        std.ct.iterator* iterator = result;
+        RootShapeMapIterator_Construct(result, *RootShapeMap_Leftmost(tree), tree);
+        std.RootShapeMap.iterator* iterator = result;
         return iterator;
     }
-    internal static unsafe std.ct.iterator* bov(std.ct* tree, std.ct.iterator* result)
+    internal static unsafe std.RootShapeMap.iterator* RootShapeMap_End(std.RootShapeMap* tree, std.RootShapeMap.iterator* result)
     {
-        brd(result, *(std.ex._Node**)((nint)tree + 24), tree);
-        std.ct.iterator* iterator = result;
+        RootShapeMapIterator_Construct(result, *(std.RootShapeTree._Node**)((nint)tree + 24), tree);
+        std.RootShapeMap.iterator* iterator = result;
         return iterator;
     }
-    internal static unsafe void boy(std.ct* tree)
+    internal static unsafe void RootShapeMap_Clear(std.RootShapeMap* tree)
     {
         // Clearing the tree: every node under the root is freed, then root, leftmost and rightmost
         // are reset to the head node and the size to 0.
-        bqg(tree, *(std.ex._Node**)bqn(tree));
-        *(int*)bqn(tree) = *(int*)((nint)tree + 24);
+        RootShapeMap_EraseSubtree(tree, *(std.RootShapeTree._Node**)RootShapeMap_Root(tree));
+        *(int*)RootShapeMap_Root(tree) = *(int*)((nint)tree + 24);
         *(int*)((nint)tree + 28) = 0;
-        *(int*)bqi(tree) = *(int*)((nint)tree + 24);
-        *(int*)bqm(tree) = *(int*)((nint)tree + 24);
+        *(int*)RootShapeMap_Leftmost(tree) = *(int*)((nint)tree + 24);
+        *(int*)RootShapeMap_Rightmost(tree) = *(int*)((nint)tree + 24);
     }
-    internal static unsafe std.db* bpa(std.db* queue)
+    internal static unsafe std.RootShapeQueue* RootShapeQueue_Construct(std.RootShapeQueue* queue)
     {
-        bqv((std.dr*)queue);
+        RootShapeDeque_Construct((std.RootShapeDeque*)queue);
         return queue;
     }
-    internal static unsafe bool bpb(std.db* queue)
+    internal static unsafe bool RootShapeQueue_Empty(std.RootShapeQueue* queue)
     {
-        bool empty = bqx((std.dr*)queue);
+        bool empty = RootShapeDeque_Empty((std.RootShapeDeque*)queue);
         return empty;
     }
-    internal static unsafe uint bpc(std.db* queue)
+    internal static unsafe uint RootShapeQueue_Size(std.RootShapeQueue* queue)
     {
-        uint size = bqw((std.dr*)queue);
+        uint size = RootShapeDeque_Size((std.RootShapeDeque*)queue);
         return size;
     }
-    internal static unsafe std.ga* bpd(std.db* queue)
+    internal static unsafe std.RootShape* RootShapeQueue_Front(std.RootShapeQueue* queue)
     {
-        std.ga* front = bqy((std.dr*)queue);
+        std.RootShape* front = RootShapeDeque_Front((std.RootShapeDeque*)queue);
         return front;
     }
-    internal static unsafe void bpe(std.db* queue, std.ga* _Val)
+    internal static unsafe void RootShapeQueue_Push(std.RootShapeQueue* queue, std.RootShape* _Val)
     {
-        bra((std.dr*)queue, _Val);
+        RootShapeDeque_PushBack((std.RootShapeDeque*)queue, _Val);
     }
-    internal static unsafe void bpf(std.db* queue)
+    internal static unsafe void RootShapeQueue_Pop(std.RootShapeQueue* queue)
     {
-        bqz((std.dr*)queue);
+        RootShapeDeque_PopFront((std.RootShapeDeque*)queue);
     }
-    internal static unsafe std.ds* bph(std.ct.iterator* iterator)
+    internal static unsafe std.RootShapeMapEntry* RootShapeMapIterator_Dereference(std.RootShapeMap.iterator* iterator)
     {
-        std.ds* value = bre(iterator);
+        std.RootShapeMapEntry* value = RootShapeMapIterator_Deref(iterator);
         return value;
     }
-    internal static unsafe std.ct.iterator* bpi(std.ct.iterator* iterator)
+    internal static unsafe std.RootShapeMap.iterator* RootShapeMapIterator_Increment(std.RootShapeMap.iterator* iterator)
     {
-        brg((std.ct.const_iterator*)iterator);
-        std.ct.iterator* result = iterator;
+        RootShapeMapConstIterator_Increment((std.RootShapeMap.const_iterator*)iterator);
+        std.RootShapeMap.iterator* result = iterator;
         return result;
     }
-    internal static unsafe bool bpj(std.ct.const_iterator* iterator, std.ct.const_iterator* _Right)
+    internal static unsafe bool RootShapeMapConstIterator_Equals(std.RootShapeMap.const_iterator* iterator, std.RootShapeMap.const_iterator* _Right)
     {
         // Iterators must be valid and belong to the same container before they are compared.
-        if (!alw((std._Iterator_base_aux*)iterator) || !alv((std._Iterator_base_aux*)iterator, (std._Iterator_base_aux*)_Right))
+        if (!IteratorBaseAux_HasContainer((std._Iterator_base_aux*)iterator) || !IteratorBaseAux_SameContainer((std._Iterator_base_aux*)iterator, (std._Iterator_base_aux*)_Right))
         {
             _invalid_parameter_noinfo();
         }
         return *(int*)((nint)iterator + 4) == *(int*)((nint)_Right + 4);
     }
-    internal static unsafe bool bpk(std.ct.const_iterator* iterator, std.ct.const_iterator* _Right)
+    internal static unsafe bool RootShapeMapConstIterator_NotEquals(std.RootShapeMap.const_iterator* iterator, std.RootShapeMap.const_iterator* _Right)
     {
-        return !bpj(iterator, _Right);
+        return !RootShapeMapConstIterator_Equals(iterator, _Right);
     }
-    internal static unsafe std.kd* bpl(std.cz* vec, std.kd* result)
+    internal static unsafe std.GuitarChordVectorIterator* GuitarChordVector_Begin(std.GuitarChordVector* vec, std.GuitarChordVectorIterator* result)
     {
-        brn(result, (BrideMex.Guitar_chord**)*(int*)((nint)vec + 12), (std._Container_base_aux*)vec);
-        std.kd* iterator = result;
+        GuitarChordVectorIterator_Construct(result, (BrideMex.Guitar_chord**)*(int*)((nint)vec + 12), (std._Container_base_aux*)vec);
+        std.GuitarChordVectorIterator* iterator = result;
         return iterator;
     }
-    internal static unsafe std.kd* bpm(std.cz* vec, std.kd* result)
+    internal static unsafe std.GuitarChordVectorIterator* GuitarChordVector_End(std.GuitarChordVector* vec, std.GuitarChordVectorIterator* result)
     {
-        brn(result, (BrideMex.Guitar_chord**)*(int*)((nint)vec + 16), (std._Container_base_aux*)vec);
-        std.kd* iterator = result;
+        GuitarChordVectorIterator_Construct(result, (BrideMex.Guitar_chord**)*(int*)((nint)vec + 16), (std._Container_base_aux*)vec);
+        std.GuitarChordVectorIterator* iterator = result;
         return iterator;
     }
-    internal static unsafe BrideMex.Guitar_chord** ccv(std.cz* vec, uint _Pos)
+    internal static unsafe BrideMex.Guitar_chord** GuitarChordVector_At(std.GuitarChordVector* vec, uint _Pos)
     {
-        if (_Pos >= arn(vec))
+        if (_Pos >= GuitarChordVector_Size(vec))
         {
             _invalid_parameter_noinfo();
         }
         BrideMex.Guitar_chord** element = (BrideMex.Guitar_chord**)(*(int*)((nint)vec + 12) + (int)(_Pos * (uint)sizeof(BrideMex.Guitar_chord*)));
         return element;
     }
-    internal static unsafe BrideMex.Chord_predicate** ccw(std.dt* vec, uint _Pos)
+    internal static unsafe BrideMex.Chord_predicate** PredicateVector_At(std.PredicateVector* vec, uint _Pos)
     {
-        if (_Pos >= ars(vec))
+        if (_Pos >= PredicateVector_Size(vec))
         {
             _invalid_parameter_noinfo();
         }
         BrideMex.Chord_predicate** element = (BrideMex.Chord_predicate**)(*(int*)((nint)vec + 12) + (int)(_Pos * 4u));
         return element;
     }
-    internal static unsafe void bpp(std.ej* container)
+    internal static unsafe void RootShapeTreeHolder_Destruct(std.RootShapeTreeValueBase* container)
     {
-        bpr((std.ev*)container);
+        RootShapeTreeBase_Destruct((std.RootShapeTreeNodePtrBase*)container);
     }
-    internal static unsafe void bpq(std.ek* container)
+    internal static unsafe void RootShapeDequeBase_Destruct(std.RootShapeDequeValueBase* container)
     {
-        bps((std.ew*)container);
+        RootShapeDequeContainerBase_Destruct((std.RootShapeDequeMapBase*)container);
     }
-    internal static unsafe void bpr(std.ev* container)
+    internal static unsafe void RootShapeTreeBase_Destruct(std.RootShapeTreeNodePtrBase* container)
     {
-        bpt((std.ex*)container);
+        RootShapeTree_Destruct((std.RootShapeTree*)container);
     }
-    internal static unsafe void bps(std.ew* container)
+    internal static unsafe void RootShapeDequeContainerBase_Destruct(std.RootShapeDequeMapBase* container)
     {
-        brc((std.fo*)container);
+        RootShapeDequeAuxBase_Destruct((std.RootShapeDequeAuxBase*)container);
     }
-    internal static unsafe void bpt(std.ex* container)
+    internal static unsafe void RootShapeTree_Destruct(std.RootShapeTree* container)
     {
-        bpu((std.ey*)container);
+        RootShapeTreeValue_Destruct((std.RootShapeMapTraits*)container);
     }
-    internal static unsafe void bpu(std.ey* container)
+    internal static unsafe void RootShapeTreeValue_Destruct(std.RootShapeMapTraits* container)
     {
-        bqr((std.fn*)container);
+        RootShapeTreeAuxBase_Destruct((std.RootShapeMapAuxBase*)container);
     }
-    internal static unsafe sbyte* bpx(std.ex._Node* _Pnode)
+    internal static unsafe sbyte* RootShapeTreeNode_Color(std.RootShapeTree._Node* _Pnode)
     {
         sbyte* color = (sbyte*)((nint)_Pnode + 28);
         return color;
     }
-    internal static unsafe sbyte* bpy(std.ex._Node* _Pnode)
+    internal static unsafe sbyte* RootShapeTreeNode_IsNil(std.RootShapeTree._Node* _Pnode)
     {
         sbyte* is_nil = (sbyte*)((nint)_Pnode + 29);
         return is_nil;
     }
-    internal static unsafe std.ga* bpz(std.ex._Node* _Pnode)
+    internal static unsafe std.RootShape* RootShapeTreeNode_Key(std.RootShapeTree._Node* _Pnode)
     {
-        std.ga* key = bqq(bro(_Pnode));
+        std.RootShape* key = RootShapeMap_KeyOf(MapNode_Value(_Pnode));
         return key;
     }
-    internal static unsafe std.ex._Node** bqa(std.ex._Node* _Pnode)
+    internal static unsafe std.RootShapeTree._Node** RootShapeTreeNode_Left(std.RootShapeTree._Node* _Pnode)
     {
-        std.ex._Node** left = (std.ex._Node**)((nint)_Pnode);
+        std.RootShapeTree._Node** left = (std.RootShapeTree._Node**)((nint)_Pnode);
         return left;
     }
-    internal static unsafe std.ex._Node** bqb(std.ex._Node* _Pnode)
+    internal static unsafe std.RootShapeTree._Node** RootShapeTreeNode_Parent(std.RootShapeTree._Node* _Pnode)
     {
-        std.ex._Node** parent = (std.ex._Node**)((nint)_Pnode + 4);
+        std.RootShapeTree._Node** parent = (std.RootShapeTree._Node**)((nint)_Pnode + 4);
         return parent;
     }
-    internal static unsafe std.ex._Node** bqc(std.ex._Node* _Pnode)
+    internal static unsafe std.RootShapeTree._Node** RootShapeTreeNode_Right(std.RootShapeTree._Node* _Pnode)
     {
-        std.ex._Node** right = (std.ex._Node**)((nint)_Pnode + 8);
+        std.RootShapeTree._Node** right = (std.RootShapeTree._Node**)((nint)_Pnode + 8);
         return right;
     }
-    internal static unsafe std.ct.iterator* bqf(std.ct* tree, std.ct.iterator* result, std.ga* _Keyval)
+    internal static unsafe std.RootShapeMap.iterator* RootShapeMap_LowerBound(std.RootShapeMap* tree, std.RootShapeMap.iterator* result, std.RootShape* _Keyval)
     {
-        brd(result, brr(tree, _Keyval), tree);
-        std.ct.iterator* iterator = result;
+        RootShapeMapIterator_Construct(result, RootShapeTree_LBound(tree, _Keyval), tree);
+        std.RootShapeMap.iterator* iterator = result;
         return iterator;
     }
-    internal static unsafe void bqg(std.ct* tree, std.ex._Node* _Rootnode)
+    internal static unsafe void RootShapeMap_EraseSubtree(std.RootShapeMap* tree, std.RootShapeTree._Node* _Rootnode)
     {
-        std.ex._Node* node = _Rootnode;
+        std.RootShapeTree._Node* node = _Rootnode;
         // Frees the right subtree recursively and walks down the left subtree iteratively,
         // stopping at the nil sentinel, which is never freed.
-        while (*bpy(node) == 0)
+        while (*RootShapeTreeNode_IsNil(node) == 0)
         {
-            bqg(tree, *bqc(node));
-            node = *bqa(node);
-            bqu((std.fy*)((nint)tree + 12), _Rootnode);
-            bqt((std.fy*)((nint)tree + 12), _Rootnode, 1u);
+            RootShapeMap_EraseSubtree(tree, *RootShapeTreeNode_Right(node));
+            node = *RootShapeTreeNode_Left(node);
+            MapNodeAllocator_Destroy((std.MapNodeAllocator*)((nint)tree + 12), _Rootnode);
+            MapNodeAllocator_Deallocate((std.MapNodeAllocator*)((nint)tree + 12), _Rootnode, 1u);
             _Rootnode = node;
         }
     }
-    internal static unsafe std.ex._Node** bqi(std.ct* tree)
+    internal static unsafe std.RootShapeTree._Node** RootShapeMap_Leftmost(std.RootShapeMap* tree)
     {
-        std.ex._Node** head = bqa(*(std.ex._Node**)((nint)tree + 24));
+        std.RootShapeTree._Node** head = RootShapeTreeNode_Left(*(std.RootShapeTree._Node**)((nint)tree + 24));
         return head;
     }
 }

@@ -3,19 +3,19 @@ using std;
 
 partial class Module1
 {
-    internal static unsafe int* bxn(Guitar_chord** first)
+    internal static unsafe int* ChordDistanceType(Guitar_chord** first)
     {
         int* result = null;
         return result;
     }
 
-    internal static unsafe Guitar_chord** bxo(Guitar_chord** first)
+    internal static unsafe Guitar_chord** ChordValueType(Guitar_chord** first)
     {
         Guitar_chord** result = null;
         return result;
     }
 
-    internal static unsafe void bxp(Guitar_chord** _First, Guitar_chord** _Last, Less_by_pl_score _Pred, int* distanceType, Guitar_chord** valueType)
+    internal static unsafe void ChordHeap_MakeByPlayability(Guitar_chord** _First, Guitar_chord** _Last, Less_by_pl_score _Pred, int* distanceType, Guitar_chord** valueType)
     {
         // The byte distance divided by the pointer size counts elements. For example, 40 bytes
         // apart gives 10 chords with 4-byte pointers.
@@ -28,29 +28,29 @@ partial class Module1
             hole--;
             // Each parent is sifted down only after its subtrees are heaps, which is why the holes
             // go downward to index 0.
-            byp(_First, hole, count, *(_First + hole), _Pred);
+            ChordHeap_AdjustByPlayability(_First, hole, count, *(_First + hole), _Pred);
         }
     }
 
-    internal static unsafe void bxq(Guitar_chord** _First, Guitar_chord** _Last, Less_by_pl_score _Pred)
+    internal static unsafe void ChordHeap_SortByPlayability(Guitar_chord** _First, Guitar_chord** _Last, Less_by_pl_score _Pred)
     {
         // The loop stops when one element is left, because a single element is already in place.
         while (1 < (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)))
         {
             // This moves the current top to _Last - 1, and the next step shrinks the range so the
             // sorted tail is left alone.
-            byq(_First, _Last, _Pred);
+            ChordHeap_PopByPlayability(_First, _Last, _Pred);
             _Last = _Last - 1;
         }
     }
 
-    internal static unsafe void bxs(Guitar_chord** _First, Guitar_chord** _Mid, Guitar_chord** _Last, Less_by_mus_score _Pred)
+    internal static unsafe void ChordMedianOfNine_ByMusicalScore(Guitar_chord** _First, Guitar_chord** _Mid, Guitar_chord** _Last, Less_by_mus_score _Pred)
     {
         // Ranges of 40 chords or fewer take a single median of three, and larger ranges take a
         // median of nine.
         if (40 >= (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)))
         {
-            bys(_First, _Mid, _Last, _Pred);
+            ChordMedianByMusicalScore(_First, _Mid, _Last, _Pred);
         }
         else
         {
@@ -59,107 +59,107 @@ partial class Module1
             uint num = checked((uint)((int)(checked(unchecked((long)(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)) + 1L) / 8L)));
             // The expression (num * 4) / 4 turns a byte offset back into an element count, so the
             // pointer moves num elements.
-            bys(_First, _First + (int)(num * 4u) / 4L, _First + (int)(num * 2u * 4u) / 4L, _Pred);
-            bys(_Mid - (int)(num * 4u) / 4L, _Mid, _Mid + (int)(num * 4u) / 4L, _Pred);
-            bys(_Last - (int)(num * 2u * 4u) / 4L, _Last - (int)(num * 4u) / 4L, _Last, _Pred);
+            ChordMedianByMusicalScore(_First, _First + (int)(num * 4u) / 4L, _First + (int)(num * 2u * 4u) / 4L, _Pred);
+            ChordMedianByMusicalScore(_Mid - (int)(num * 4u) / 4L, _Mid, _Mid + (int)(num * 4u) / 4L, _Pred);
+            ChordMedianByMusicalScore(_Last - (int)(num * 2u * 4u) / 4L, _Last - (int)(num * 4u) / 4L, _Last, _Pred);
             // This last call takes the median of the three medians, which leaves the pivot
             // candidate at _Mid.
-            bys(_First + (int)(num * 4u) / 4L, _Mid, _Last - (int)(num * 4u) / 4L, _Pred);
+            ChordMedianByMusicalScore(_First + (int)(num * 4u) / 4L, _Mid, _Last - (int)(num * 4u) / 4L, _Pred);
         }
     }
 
-    internal static unsafe void bxt(Guitar_chord** _First, Guitar_chord** _Last, Less_by_mus_score _Pred, int* distanceType, Guitar_chord** valueType)
+    internal static unsafe void ChordHeap_MakeByMusicalScore(Guitar_chord** _First, Guitar_chord** _Last, Less_by_mus_score _Pred, int* distanceType, Guitar_chord** valueType)
     {
-        // This builds the heap in the same way as bxp, but with the mus-score ordering.
+        // This builds the heap in the same way as ChordHeap_MakeByPlayability, but with the mus-score ordering.
         int count = (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*));
         int hole = count / 2;
         while (0 < hole)
         {
             hole--;
-            byt(_First, hole, count, *(_First + hole), _Pred);
+            ChordHeap_AdjustByMusicalScore(_First, hole, count, *(_First + hole), _Pred);
         }
     }
 
-    internal static unsafe void bxu(Guitar_chord** _First, Guitar_chord** _Last, Less_by_mus_score _Pred)
+    internal static unsafe void ChordHeap_SortByMusicalScore(Guitar_chord** _First, Guitar_chord** _Last, Less_by_mus_score _Pred)
     {
         while (1 < (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)))
         {
-            byu(_First, _Last, _Pred);
+            ChordHeap_PopByMusicalScore(_First, _Last, _Pred);
             _Last = _Last - 1;
         }
     }
 
-    internal static unsafe void bxw(Guitar_chord** _First, Guitar_chord** _Mid, Guitar_chord** _Last, Less_by_fret _Pred)
+    internal static unsafe void ChordMedianOfNine_ByFret(Guitar_chord** _First, Guitar_chord** _Mid, Guitar_chord** _Last, Less_by_fret _Pred)
     {
-        // This follows the same pivot rule as bxs, but orders by fret.
+        // This follows the same pivot rule as ChordMedianOfNine_ByMusicalScore, but orders by fret.
         if (40 >= (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)))
         {
-            byv(_First, _Mid, _Last, _Pred);
+            ChordMedianByFret(_First, _Mid, _Last, _Pred);
         }
         else
         {
             uint num = checked((uint)((int)(checked(unchecked((long)(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)) + 1L) / 8L)));
-            byv(_First, _First + (int)(num * 4u) / 4L, _First + (int)(num * 2u * 4u) / 4L, _Pred);
-            byv(_Mid - (int)(num * 4u) / 4L, _Mid, _Mid + (int)(num * 4u) / 4L, _Pred);
-            byv(_Last - (int)(num * 2u * 4u) / 4L, _Last - (int)(num * 4u) / 4L, _Last, _Pred);
-            byv(_First + (int)(num * 4u) / 4L, _Mid, _Last - (int)(num * 4u) / 4L, _Pred);
+            ChordMedianByFret(_First, _First + (int)(num * 4u) / 4L, _First + (int)(num * 2u * 4u) / 4L, _Pred);
+            ChordMedianByFret(_Mid - (int)(num * 4u) / 4L, _Mid, _Mid + (int)(num * 4u) / 4L, _Pred);
+            ChordMedianByFret(_Last - (int)(num * 2u * 4u) / 4L, _Last - (int)(num * 4u) / 4L, _Last, _Pred);
+            ChordMedianByFret(_First + (int)(num * 4u) / 4L, _Mid, _Last - (int)(num * 4u) / 4L, _Pred);
         }
     }
 
-    internal static unsafe void bxx(Guitar_chord** _First, Guitar_chord** _Last, Less_by_fret _Pred, int* distanceType, Guitar_chord** valueType)
+    internal static unsafe void ChordHeap_MakeByFret(Guitar_chord** _First, Guitar_chord** _Last, Less_by_fret _Pred, int* distanceType, Guitar_chord** valueType)
     {
-        // This builds the heap in the same way as bxp, but with the fret ordering.
+        // This builds the heap in the same way as ChordHeap_MakeByPlayability, but with the fret ordering.
         int count = (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*));
         int hole = count / 2;
         while (0 < hole)
         {
             hole--;
-            byw(_First, hole, count, *(_First + hole), _Pred);
+            ChordHeap_AdjustByFret(_First, hole, count, *(_First + hole), _Pred);
         }
     }
 
-    internal static unsafe void bxy(Guitar_chord** _First, Guitar_chord** _Last, Less_by_fret _Pred)
+    internal static unsafe void ChordHeap_SortByFret(Guitar_chord** _First, Guitar_chord** _Last, Less_by_fret _Pred)
     {
         while (1 < (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)))
         {
-            byx(_First, _Last, _Pred);
+            ChordHeap_PopByFret(_First, _Last, _Pred);
             _Last = _Last - 1;
         }
     }
 
-    internal static unsafe random_access_iterator_tag* bya(random_access_iterator_tag* tag, Guitar_chord*** iterator)
+    internal static unsafe random_access_iterator_tag* ChordIteratorCategory(random_access_iterator_tag* tag, Guitar_chord*** iterator)
     {
         random_access_iterator_tag* result = tag;
         return result;
     }
 
-    internal static unsafe random_access_iterator_tag* byc(random_access_iterator_tag* tag, std.ga*** iterator)
+    internal static unsafe random_access_iterator_tag* RootShapeBlockIteratorCategory(random_access_iterator_tag* tag, std.RootShape*** iterator)
     {
         random_access_iterator_tag* result = tag;
         return result;
     }
 
-    internal static unsafe void byf(cy* _First, cy* _Mid, cy* _Last)
+    internal static unsafe void NotePtrMedian(NotePtr* _First, NotePtr* _Mid, NotePtr* _Last)
     {
         // These are three compare-and-swap steps. They leave the median of the three at _Mid, with
         // the smallest at _First and the largest at _Last.
-        if (bgd(_Mid, _First))
+        if (Chord_note_less_by_pitch(_Mid, _First))
         {
-            bxb(_Mid, _First);
+            NotePtr_Swap(_Mid, _First);
         }
-        if (bgd(_Last, _Mid))
+        if (Chord_note_less_by_pitch(_Last, _Mid))
         {
-            bxb(_Last, _Mid);
+            NotePtr_Swap(_Last, _Mid);
         }
         // _First is checked again because the second swap may have moved a smaller value into
         // _Mid.
-        if (bgd(_Mid, _First))
+        if (Chord_note_less_by_pitch(_Mid, _First))
         {
-            bxb(_Mid, _First);
+            NotePtr_Swap(_Mid, _First);
         }
     }
 
-    internal static unsafe void byo(Guitar_chord** _Left, Guitar_chord** _Right)
+    internal static unsafe void ChordSwap(Guitar_chord** _Left, Guitar_chord** _Right)
     {
         // Swapping a slot with itself is skipped.
         if ((long)_Left != (long)_Right)
@@ -173,7 +173,7 @@ partial class Module1
     /// <summary>
     /// This writes *_Val into _Count slots starting at _First. A count of 0 writes nothing.
     /// </summary>
-    internal static unsafe void byb(Guitar_chord** _First, uint _Count, Guitar_chord** _Val, _Range_checked_iterator_tag rangeCheck)
+    internal static unsafe void ChordFillN(Guitar_chord** _First, uint _Count, Guitar_chord** _Val, _Range_checked_iterator_tag rangeCheck)
     {
         while (0u < _Count)
         {
@@ -183,7 +183,7 @@ partial class Module1
         }
     }
 
-    internal static unsafe void byd(std.ga** _First, uint _Count, std.ga** _Val, _Range_checked_iterator_tag rangeCheck)
+    internal static unsafe void RootShapeBlockFillN(std.RootShape** _First, uint _Count, std.RootShape** _Val, _Range_checked_iterator_tag rangeCheck)
     {
         while (0u < _Count)
         {
@@ -193,7 +193,7 @@ partial class Module1
         }
     }
 
-    internal static unsafe Guitar_chord** byy(Guitar_chord** _First, Guitar_chord** _Last, Guitar_chord** _Dest, el* valueType, _Scalar_ptr_iterator_tag ptrCategory, _Range_checked_iterator_tag rangeCheck)
+    internal static unsafe Guitar_chord** ChordCopy(Guitar_chord** _First, Guitar_chord** _Last, Guitar_chord** _Dest, CopyBackwardCategoryTag* valueType, _Scalar_ptr_iterator_tag ptrCategory, _Range_checked_iterator_tag rangeCheck)
     {
         // The count is checked to be non-negative, so a _Last before _First throws instead of
         // copying.
@@ -208,33 +208,33 @@ partial class Module1
         return result;
     }
 
-    internal static unsafe random_access_iterator_tag* bzb(random_access_iterator_tag* tag, cy** first, cy** last)
+    internal static unsafe random_access_iterator_tag* NotePtrIteratorRandom(random_access_iterator_tag* tag, NotePtr** first, NotePtr** last)
     {
         random_access_iterator_tag* result = tag;
         return result;
     }
 
-    internal static unsafe _Nonscalar_ptr_iterator_tag bzc(cy** first, cy** last)
+    internal static unsafe _Nonscalar_ptr_iterator_tag NotePtrPtrCategory(NotePtr** first, NotePtr** last)
     {
         _Nonscalar_ptr_iterator_tag result = default(_Nonscalar_ptr_iterator_tag);
         return result;
     }
 
-    internal static unsafe void bzh(Guitar_chord** _First, Guitar_chord** _Last, Less_by_pl_score _Pred, Guitar_chord** valueType)
+    internal static unsafe void ChordHeap_PopToEndByPlayability(Guitar_chord** _First, Guitar_chord** _Last, Less_by_pl_score _Pred, Guitar_chord** valueType)
     {
         // The last element is saved as _Val before its slot is overwritten, and the heap range
         // then becomes [_First, _Last - 1).
-        bzp(_First, _Last - 1, _Last - 1, *(_Last - 1), _Pred, bxn(_First));
+        ChordHeap_PopToByPlayability(_First, _Last - 1, _Last - 1, *(_Last - 1), _Pred, ChordDistanceType(_First));
     }
 
-    internal static unsafe void bzj(Guitar_chord** _First, Guitar_chord** _Last, Less_by_mus_score _Pred, Guitar_chord** valueType)
+    internal static unsafe void ChordHeap_PopToEndByMusicalScore(Guitar_chord** _First, Guitar_chord** _Last, Less_by_mus_score _Pred, Guitar_chord** valueType)
     {
-        bzq(_First, _Last - 1, _Last - 1, *(_Last - 1), _Pred, bxn(_First));
+        ChordHeap_PopToByMusicalScore(_First, _Last - 1, _Last - 1, *(_Last - 1), _Pred, ChordDistanceType(_First));
     }
 
-    internal static unsafe void bzl(Guitar_chord** _First, Guitar_chord** _Last, Less_by_fret _Pred, Guitar_chord** valueType)
+    internal static unsafe void ChordHeap_PopToEndByFret(Guitar_chord** _First, Guitar_chord** _Last, Less_by_fret _Pred, Guitar_chord** valueType)
     {
-        bzr(_First, _Last - 1, _Last - 1, *(_Last - 1), _Pred, bxn(_First));
+        ChordHeap_PopToByFret(_First, _Last - 1, _Last - 1, *(_Last - 1), _Pred, ChordDistanceType(_First));
     }
 
     /// <summary>
@@ -242,33 +242,33 @@ partial class Module1
     /// moved to the right is read before it is overwritten. It returns the new start of the
     /// destination.
     /// </summary>
-    internal static unsafe cy* bzn(cy* _First, cy* _Last, cy* _Dest, forward_iterator_tag iteratorCategory, _Nonscalar_ptr_iterator_tag ptrCategory, _Range_checked_iterator_tag rangeCheck)
+    internal static unsafe NotePtr* NotePtrCopyBackward(NotePtr* _First, NotePtr* _Last, NotePtr* _Dest, forward_iterator_tag iteratorCategory, _Nonscalar_ptr_iterator_tag ptrCategory, _Range_checked_iterator_tag rangeCheck)
     {
         while ((long)_First != (long)_Last)
         {
             _Dest = _Dest - 1;
             _Last = _Last - 1;
-            bol(_Dest, _Last);
+            NotePtr_Assign(_Dest, _Last);
         }
-        cy* result = _Dest;
+        NotePtr* result = _Dest;
         return result;
     }
 
-    internal static unsafe void bzp(Guitar_chord** _First, Guitar_chord** _Last, Guitar_chord** _Dest, Guitar_chord* _Val, Less_by_pl_score _Pred, int* distanceType)
+    internal static unsafe void ChordHeap_PopToByPlayability(Guitar_chord** _First, Guitar_chord** _Last, Guitar_chord** _Dest, Guitar_chord* _Val, Less_by_pl_score _Pred, int* distanceType)
     {
         *_Dest = *_First;
-        byp(_First, 0, (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)), _Val, _Pred);
+        ChordHeap_AdjustByPlayability(_First, 0, (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)), _Val, _Pred);
     }
 
-    internal static unsafe void bzq(Guitar_chord** _First, Guitar_chord** _Last, Guitar_chord** _Dest, Guitar_chord* _Val, Less_by_mus_score _Pred, int* distanceType)
+    internal static unsafe void ChordHeap_PopToByMusicalScore(Guitar_chord** _First, Guitar_chord** _Last, Guitar_chord** _Dest, Guitar_chord* _Val, Less_by_mus_score _Pred, int* distanceType)
     {
         *_Dest = *_First;
-        byt(_First, 0, (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)), _Val, _Pred);
+        ChordHeap_AdjustByMusicalScore(_First, 0, (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)), _Val, _Pred);
     }
 
-    internal static unsafe void bzr(Guitar_chord** _First, Guitar_chord** _Last, Guitar_chord** _Dest, Guitar_chord* _Val, Less_by_fret _Pred, int* distanceType)
+    internal static unsafe void ChordHeap_PopToByFret(Guitar_chord** _First, Guitar_chord** _Last, Guitar_chord** _Dest, Guitar_chord* _Val, Less_by_fret _Pred, int* distanceType)
     {
         *_Dest = *_First;
-        byw(_First, 0, (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)), _Val, _Pred);
+        ChordHeap_AdjustByFret(_First, 0, (int)(checked(unchecked((long)_Last) - unchecked((long)_First)) / sizeof(Guitar_chord*)), _Val, _Pred);
     }
 }

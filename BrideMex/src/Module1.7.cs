@@ -8,31 +8,31 @@ using std;
 internal partial class Module1
 {
     [FixedAddressValueType]
-    internal static bool lz;
+    internal static bool DefaultDomainInitializedPerProcess;
 
     [FixedAddressValueType]
-    internal static bool mb;
+    internal static bool DefaultDomainInitializedNative;
 
     [FixedAddressValueType]
-    internal static bool ma;
+    internal static bool IsDefaultDomain;
 
     [FixedAddressValueType]
-    internal static bool mk;
+    internal static bool InitializedNativeFromCCTOR;
 
     [FixedAddressValueType]
-    internal static int lr;
+    internal static int ModuleInitialized;
 
     [FixedAddressValueType]
-    internal static unsafe _Fac_node* og;
+    internal static unsafe _Fac_node* _Fac_head;
 
     [FixedAddressValueType]
-    internal static uint pu;
+    internal static uint __exit_list_size;
 
     [FixedAddressValueType]
-    internal static unsafe delegate*<void>* pv;
+    internal static unsafe delegate*<void>* __onexitbegin_m;
 
     [FixedAddressValueType]
-    internal static unsafe delegate*<void>* pw;
+    internal static unsafe delegate*<void>* __onexitend_m;
 
     [FixedAddressValueType]
     internal static uint __native_dllmain_reason = uint.MaxValue;
@@ -43,74 +43,74 @@ internal partial class Module1
     [FixedAddressValueType]
     internal static __enative_startup_state __native_startup_state;
 
-    // Lock objects of the C runtime's numbered locks (cag/cah), made on first use.
+    // Lock objects of the C runtime's numbered locks (_Lockit_ctor/_Lockit_dtor), made on first use.
     private static readonly ConcurrentDictionary<int, object> crtLocks = new ConcurrentDictionary<int, object>();
 
     // True when the module has per-process managed state to set up.
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool aiw()
+    internal static bool DefaultDomain_HasPerProcess()
     {
         return true;
     }
 
     // True when the module has native code to start; the C runtime here is managed.
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool aix()
+    internal static bool DefaultDomain_HasNative()
     {
         return false;
     }
 
-    internal static void aja()
+    internal static void DefaultDomain_Initialize()
     {
-        // Marks the default domain's per-process (lz) and native (mb) start-up as done; mk records
-        // that this module started the C runtime, so that ajq ends it.
-        if (!aiy())
+        // Marks the default domain's per-process (DefaultDomainInitializedPerProcess) and native (DefaultDomainInitializedNative) start-up as done; InitializedNativeFromCCTOR records
+        // that this module started the C runtime, so that _UninitializeDefaultDomain ends it.
+        if (!DefaultDomain_NeedsInitialization())
         {
             return;
         }
 
-        if (aiw())
+        if (DefaultDomain_HasPerProcess())
         {
-            lz = true;
+            DefaultDomainInitializedPerProcess = true;
         }
 
-        if (aix() && !mb)
+        if (DefaultDomain_HasNative() && !DefaultDomainInitializedNative)
         {
             if (__native_startup_state == __enative_startup_state.__uninitialized)
             {
                 __native_startup_state = __enative_startup_state.__initialized;
-                mk = true;
+                InitializedNativeFromCCTOR = true;
             }
 
-            mb = true;
+            DefaultDomainInitializedNative = true;
         }
     }
 
-    internal unsafe static void ajo(f.LanguageSupport* a)
+    internal unsafe static void LanguageSupport_InitializeCore(CrtImplementationDetails.LanguageSupport* a)
     {
-        // Runs the start-up steps in order; each leaves in the handle the message for its failure.
-        ma = AppDomain.CurrentDomain.IsDefaultAppDomain();
-        firstState = f.Progress.State.Started;
-        ajj(a);
-        firstState = f.Progress.State.Finished;
-        ajz((i*)(void*)a, "The C++ module failed to load during process initialization.\n");
-        secondState = f.Progress.State.Started;
+        // Runs the start-up steps in order; each leaves in the AtExitLockHandle the message for its failure.
+        IsDefaultDomain = AppDomain.CurrentDomain.IsDefaultAppDomain();
+        DefaultAppDomainInitProgress = CrtImplementationDetails.Progress.State.Started;
+        LanguageSupport_InitializeDefaultAppDomain(a);
+        DefaultAppDomainInitProgress = CrtImplementationDetails.Progress.State.Finished;
+        GcRoot_Assign((GcRoot*)(void*)a, "The C++ module failed to load during process initialization.\n");
+        PerProcessInitProgress = CrtImplementationDetails.Progress.State.Started;
         _initatexit_m();
-        secondState = f.Progress.State.Finished;
-        ajz((i*)(void*)a, "The C++ module failed to load during appdomain initialization.\n");
-        thirdState = f.Progress.State.Started;
+        PerProcessInitProgress = CrtImplementationDetails.Progress.State.Finished;
+        GcRoot_Assign((GcRoot*)(void*)a, "The C++ module failed to load during appdomain initialization.\n");
+        PerAppDomainInitProgress = CrtImplementationDetails.Progress.State.Started;
         _initatexit_app_domain();
-        thirdState = f.Progress.State.Finished;
-        fourthState = f.Progress.State.Started;
-        ajn(a);
-        fourthState = f.Progress.State.Finished;
-        lr = 1;
+        PerAppDomainInitProgress = CrtImplementationDetails.Progress.State.Finished;
+        UnloadRegistrationProgress = CrtImplementationDetails.Progress.State.Started;
+        LanguageSupport_InitializeUninitializer(a);
+        UnloadRegistrationProgress = CrtImplementationDetails.Progress.State.Finished;
+        ModuleInitialized = 1;
     }
 
-    internal unsafe static void ajr()
+    internal unsafe static void LanguageSupport_UninitializeDefaultDomain()
     {
         // The last module instance is gone: undo the default domain's start-up.
-        ajq(null);
+        _UninitializeDefaultDomain(null);
     }
 
     internal unsafe static void _app_exit_callback()
@@ -120,7 +120,7 @@ internal partial class Module1
 
     internal unsafe static void _exit_callback()
     {
-        RunExitTable(ref pv, ref pw, ref pu);
+        RunExitTable(ref __onexitbegin_m, ref __onexitend_m, ref __exit_list_size);
     }
 
     // Calls the functions of an exit table (encoded begin and end) in reverse order of
@@ -149,14 +149,14 @@ internal partial class Module1
             Marshal.FreeHGlobal((IntPtr)first);
             begin = end = null;
             size = 0;
-            alg();
+            AtExitLock_RemoveRef();
         }
     }
 
     internal unsafe static int _atexit_m_appdomain(delegate*<void> pf)
     {
-        // Appends pf to the app-domain exit table, doubling the table when it is full.
-        bool locked = alj();
+        // Appends pf to the Guitar_get_capo-domain exit table, doubling the table when it is full.
+        bool locked = __global_lock();
         try
         {
             delegate*<void>* begin = (delegate*<void>*)_decode_pointer(__onexitbegin_app_domain);
@@ -183,50 +183,50 @@ internal partial class Module1
         {
             if (locked)
             {
-                alk();
+                __global_unlock();
             }
         }
     }
 
-    internal unsafe static void aku(_Fac_node* a)
+    internal unsafe static void FacNode_Destruct(_Fac_node* a)
     {
         // Drops the node's reference to its facet and frees the facet when that was the last one.
         delete(FacetDecref((locale.facet*)((int*)a)[1]));
     }
 
-    internal unsafe static void alb(object value)
+    internal unsafe static void AtExitLock_Set(object ModuleUninitialized)
     {
-        if (handle == null)
+        if (AtExitLockHandle == null)
         {
-            handle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
+            AtExitLockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(ModuleUninitialized)).ToPointer();
         }
         else
         {
-            GCHandle h = GCHandle.FromIntPtr((IntPtr)handle);
-            h.Target = value;
+            GCHandle h = GCHandle.FromIntPtr((IntPtr)AtExitLockHandle);
+            h.Target = ModuleUninitialized;
         }
     }
 
-    internal unsafe static object alc()
+    internal unsafe static object AtExitLock_Get()
     {
-        return handle == null ? null : GCHandle.FromIntPtr((IntPtr)handle).Target;
+        return AtExitLockHandle == null ? null : GCHandle.FromIntPtr((IntPtr)AtExitLockHandle).Target;
     }
 
-    internal unsafe static void ald()
+    internal unsafe static void AtExitLock_Destruct()
     {
-        if (handle != null)
+        if (AtExitLockHandle != null)
         {
-            GCHandle.FromIntPtr((IntPtr)handle).Free();
-            handle = null;
+            GCHandle.FromIntPtr((IntPtr)AtExitLockHandle).Free();
+            AtExitLockHandle = null;
         }
     }
 
-    internal static void bzw(string message, Exception innerException)
+    internal static void ThrowModuleLoadException(string message, Exception innerException)
     {
         throw new TypeLoadException(message, innerException);
     }
 
-    internal static void bzy(Exception innerException, Exception cleanupException)
+    internal static void ThrowNestedModuleLoadException(Exception innerException, Exception cleanupException)
     {
         // The load failed and so did the cleanup after it: the load failure is the inner
         // exception, the cleanup failure (if known) is kept in Data.
@@ -235,19 +235,19 @@ internal partial class Module1
         throw ex;
     }
 
-    internal static void bzz(EventHandler handler)
+    internal static void RegisterModuleUninitializer(EventHandler handler)
     {
-        // ajs runs once whichever event comes first.
+        // LanguageSupport_DomainUnload runs once whichever event comes first.
         AppDomain.CurrentDomain.DomainUnload += handler;
         AppDomain.CurrentDomain.ProcessExit += handler;
     }
 
-    internal static void cag(int item)
+    internal static void _Lockit_ctor(int item)
     {
         Monitor.Enter(crtLocks.GetOrAdd(item, _ => new object()));
     }
 
-    internal static void cah(int item)
+    internal static void _Lockit_dtor(int item)
     {
         Monitor.Exit(crtLocks[item]);
     }

@@ -4,34 +4,10 @@ using std;
 // Library pieces: counted pointers, vectors, set<int> and map nodes, the queue, strings, sort.
 internal partial class Module1
 {
-    // The container of an iterator: its +0 slot holds the container's owned aux (see alt).
-    internal static unsafe _Container_base_aux* alu(_Iterator_base_aux* a)
+    // The container of an iterator: its +0 slot holds the container's owned aux (see IteratorBaseAux_SetContainer).
+    internal static unsafe _Container_base_aux* IteratorBaseAux_GetContainer(_Iterator_base_aux* a)
     {
-        _Container_base_aux* result = *(int*)a == 0 ? null : alq((_Aux_cont*)*(int*)a);
-        return result;
-    }
-
-    internal static unsafe dd* aqy(dn* a, uint _Pos)
-    {
-        dd* result = WStringVector_At(a, _Pos);
-        return result;
-    }
-
-    internal static unsafe cm* ara(dp* a, uint _Pos)
-    {
-        cm* result = ShapePtrVector_At(a, _Pos);
-        return result;
-    }
-
-    internal static unsafe Guitar_chord_note* arb(cy* a)
-    {
-        Guitar_chord_note* result = cct(a);
-        return result;
-    }
-
-    internal static unsafe Chord_predicate** art(dt* a, uint _Pos)
-    {
-        Chord_predicate** result = ccw(a, _Pos);
+        _Container_base_aux* result = *(int*)a == 0 ? null : AuxCont_GetCont((_Aux_cont*)*(int*)a);
         return result;
     }
 
@@ -71,38 +47,38 @@ internal partial class Module1
     }
 
     // Sizes from the first/last slots at +12/+16.
-    internal static unsafe uint aqz(dp* a)
+    internal static unsafe uint ShapePtrVector_Size(ShapePtrVector* a)
     {
         uint result = (uint)((*(int*)((nint)a + 16) - *(int*)((nint)a + 12)) >> 3);
         return result;
     }
 
-    internal static unsafe uint arn(cz* a)
+    internal static unsafe uint GuitarChordVector_Size(GuitarChordVector* a)
     {
         uint result = (uint)((*(int*)((nint)a + 16) - *(int*)((nint)a + 12)) / sizeof(Guitar_chord*));
         return result;
     }
 
-    internal static unsafe uint ars(dt* a)
+    internal static unsafe uint PredicateVector_Size(PredicateVector* a)
     {
         uint result = (uint)((*(int*)((nint)a + 16) - *(int*)((nint)a + 12)) >> 2);
         return result;
     }
 
-    internal static unsafe uint ash(dn* a)
+    internal static unsafe uint WStringVector_Size(WStringVector* a)
     {
         uint result = (uint)((*(int*)((nint)a + 16) - *(int*)((nint)a + 12)) / 28);
         return result;
     }
 
-    internal static unsafe uint asm(dc* a)
+    internal static unsafe uint IntVector_Size(IntVector* a)
     {
         uint result = (uint)((*(int*)((nint)a + 16) - *(int*)((nint)a + 12)) >> 2);
         return result;
     }
 
     // cm: +0 Chord_shape*, +4 int* count.
-    internal static unsafe cm* arh(cm* a, cm* b)
+    internal static unsafe ShapePtr* ShapePtr_CopyConstruct(ShapePtr* a, ShapePtr* b)
     {
         *(int*)a = *(int*)b;
         int* count = (int*)*(int*)((nint)b + 4);
@@ -113,17 +89,17 @@ internal partial class Module1
         return a;
     }
 
-    internal static unsafe cm* ari(cm* a, cm* b)
+    internal static unsafe ShapePtr* ShapePtr_Assign(ShapePtr* a, ShapePtr* b)
     {
         if (a != b) {
-            arj(a);
-            arh(a, b);
+            ShapePtr_Destruct(a);
+            ShapePtr_CopyConstruct(a, b);
         }
         return a;
     }
 
     // The last owner destroys the shape.
-    internal static unsafe void arj(cm* a)
+    internal static unsafe void ShapePtr_Destruct(ShapePtr* a)
     {
         int* count = (int*)*(int*)((nint)a + 4);
         if (count != null && --(*count) == 0) {
@@ -136,14 +112,14 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe Chord_shape* ark(cm* a)
+    internal static unsafe Chord_shape* ShapePtr_Get(ShapePtr* a)
     {
         Chord_shape* result = (Chord_shape*)*(int*)a;
         return result;
     }
 
     // cy: +0 Guitar_chord_note*, +4 int* count (null in an empty handle).
-    internal static unsafe void atu(cy* a)
+    internal static unsafe void NotePtr_Release(NotePtr* a)
     {
         int* count = (int*)*(int*)((nint)a + 4);
         if (count != null && --(*count) == 0) {
@@ -154,7 +130,7 @@ internal partial class Module1
         *(int*)((nint)a + 4) = 0;
     }
 
-    internal static unsafe void bpv(cy* a, cy* b)
+    internal static unsafe void NotePtr_Acquire(NotePtr* a, NotePtr* b)
     {
         *(int*)a = *(int*)b;
         int* count = (int*)*(int*)((nint)b + 4);
@@ -165,18 +141,13 @@ internal partial class Module1
     }
 
     // vector<Guitar_chord*> dtor: the chords belong to others.
-    internal static unsafe void arm(cz* a)
+    internal static unsafe void GuitarChordVector_Tidy(GuitarChordVector* a)
     {
         int* v = (int*)((nint)a + 12);
         if (v[0] != 0) {
             delete((void*)v[0]);
         }
         v[0] = v[1] = v[2] = 0;
-    }
-
-    internal static unsafe void azd(dp* a)
-    {
-        ShapePtrVector_Tidy(a);
     }
 
     internal static unsafe void azg(ie* a)
@@ -192,7 +163,7 @@ internal partial class Module1
         *(int*)a = 0;
     }
 
-    internal static unsafe void azx(fd* a)
+    internal static unsafe void VectorAuxBase_Destruct(VectorAuxBase* a)
     {
         *(int*)a = 0;
     }
@@ -202,12 +173,12 @@ internal partial class Module1
         *(int*)a = 0;
     }
 
-    internal static unsafe void bqr(fn* a)
+    internal static unsafe void RootShapeTreeAuxBase_Destruct(RootShapeMapAuxBase* a)
     {
         *(int*)a = 0;
     }
 
-    internal static unsafe void brc(fo* a)
+    internal static unsafe void RootShapeDequeAuxBase_Destruct(RootShapeDequeAuxBase* a)
     {
         *(int*)a = 0;
     }
@@ -218,14 +189,9 @@ internal partial class Module1
         return result;
     }
 
-    internal static void bba()
+    internal static void Vector_Xlen()
     {
         throw new System.InvalidOperationException("vector<T> too long");
-    }
-
-    internal static void bbi()
-    {
-        bba();
     }
 
     // The head node: no links, black, not nil (IntSet_Init marks it nil).
@@ -235,15 +201,15 @@ internal partial class Module1
         return bda(TreeNodeAllocator_Allocate((ji*)((nint)a + 12), 1u), null, null, null, &value, 1);
     }
 
-    internal static unsafe dd* bdw(uint _Count, int _Unused)
+    internal static unsafe wstring* WString_Allocate(uint _Count, int _Unused)
     {
-        dd* result = (dd*)@new(_Count * 28u);
+        wstring* result = (wstring*)@new(_Count * 28u);
         return result;
     }
 
-    internal static unsafe cm* bec(uint _Count, int _Unused)
+    internal static unsafe ShapePtr* ShapePtr_Allocate(uint _Count, int _Unused)
     {
-        cm* result = (cm*)@new(_Count * 8u);
+        ShapePtr* result = (ShapePtr*)@new(_Count * 8u);
         return result;
     }
 
@@ -253,147 +219,131 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe void bdr(dd* _First, dd* _Last, eb* _Al)
+    internal static unsafe void WString_DestroyRange(wstring* _First, wstring* _Last, WStringAllocator* _Al)
     {
-        bdr(_First, _Last, _Al, bel(&_First, &_Last));
+        WString_DestroyRange(_First, _Last, _Al, WString_PtrCategory(&_First, &_Last));
     }
 
-    internal static unsafe void bdx(cm* _First, cm* _Last, it* _Al)
+    internal static unsafe void ShapePtr_DestroyRange(ShapePtr* _First, ShapePtr* _Last, ShapePtrAllocator* _Al)
     {
-        bdx(_First, _Last, _Al, ben(&_First, &_Last));
+        ShapePtr_DestroyRange(_First, _Last, _Al, ShapePtr_PtrCategory(&_First, &_Last));
     }
 
     // Uninitialized fill and copy: copy-construct into raw memory.
-    internal static unsafe void bdp(dd* _Ptr, uint _Count, dd* _Val, eb* _Al)
+    internal static unsafe void WString_UninitFillN(wstring* _Ptr, uint _Count, wstring* _Val, WStringAllocator* _Al)
     {
-        for (; _Count > 0u; _Count--, _Ptr = (dd*)((nint)_Ptr + 28)) {
-            bfb(_Al, _Ptr, _Val);
+        for (; _Count > 0u; _Count--, _Ptr = (wstring*)((nint)_Ptr + 28)) {
+            WStringAllocator_Construct(_Al, _Ptr, _Val);
         }
     }
 
-    internal static unsafe void bdq(cm* _Ptr, uint _Count, cm* _Val, it* _Al)
+    internal static unsafe void ShapePtr_UninitFillN(ShapePtr* _Ptr, uint _Count, ShapePtr* _Val, ShapePtrAllocator* _Al)
     {
-        for (; _Count > 0u; _Count--, _Ptr = (cm*)((nint)_Ptr + 8)) {
-            bfd(_Al, _Ptr, _Val);
+        for (; _Count > 0u; _Count--, _Ptr = (ShapePtr*)((nint)_Ptr + 8)) {
+            ShapePtrAllocator_Construct(_Al, _Ptr, _Val);
         }
     }
 
-    internal static unsafe dd* bek(cq _First, cq _Last, dd* _Ptr, eb* _Al)
+    internal static unsafe wstring* WString_UninitializedCopy(WStringVectorConstIterator _First, WStringVectorConstIterator _Last, wstring* _Ptr, WStringAllocator* _Al)
     {
-        dd* result = bep(bff(&_First), bff(&_Last), _Ptr, _Al);
+        wstring* result = WString_UninitCopy(WStringVectorIterator_CheckedBase(&_First), WStringVectorIterator_CheckedBase(&_Last), _Ptr, _Al);
         return result;
     }
 
-    internal static unsafe dd* bep(dd* _First, dd* _Last, dd* _Ptr, eb* _Al)
+    internal static unsafe wstring* WString_UninitCopy(wstring* _First, wstring* _Last, wstring* _Ptr, WStringAllocator* _Al)
     {
-        for (; _First != _Last; _First = (dd*)((nint)_First + 28), _Ptr = (dd*)((nint)_Ptr + 28)) {
-            bfb(_Al, _Ptr, _First);
-        }
-        return _Ptr;
-    }
-
-    internal static unsafe cm* bev(cm* _First, cm* _Last, cm* _Ptr, it* _Al)
-    {
-        for (; _First != _Last; _First = (cm*)((nint)_First + 8), _Ptr = (cm*)((nint)_Ptr + 8)) {
-            bfd(_Al, _Ptr, _First);
+        for (; _First != _Last; _First = (wstring*)((nint)_First + 28), _Ptr = (wstring*)((nint)_Ptr + 28)) {
+            WStringAllocator_Construct(_Al, _Ptr, _First);
         }
         return _Ptr;
     }
 
-    internal static unsafe cm* bfu(cm* _First, cm* _Last, cm* _Dest, it* _Al)
+    internal static unsafe ShapePtr* ShapePtr_UninitCopy(ShapePtr* _First, ShapePtr* _Last, ShapePtr* _Ptr, ShapePtrAllocator* _Al)
     {
-        cm* result = bev(_First, _Last, _Dest, _Al);
+        for (; _First != _Last; _First = (ShapePtr*)((nint)_First + 8), _Ptr = (ShapePtr*)((nint)_Ptr + 8)) {
+            ShapePtrAllocator_Construct(_Al, _Ptr, _First);
+        }
+        return _Ptr;
+    }
+
+    // map<ga, vector<Guitar_chord*>*>: head +24, size +28, nodes as std.RootShapeTree._Node.
+    internal static unsafe RootShapeTree._Node* MapNode_Link(RootShapeTree._Node** slot)
+    {
+        RootShapeTree._Node* result = (RootShapeTree._Node*)*(int*)slot;
         return result;
     }
 
-    internal static unsafe void bfm(dd* _Ptr, dd* _Val)
+    internal static unsafe RootShapeTree._Node** RootShapeMap_Rightmost(RootShapeMap* a)
     {
-        WideStringConstruct(_Ptr, _Val);
-    }
-
-    internal static unsafe void bfo(cm* _Ptr, cm* _Val)
-    {
-        arh(_Ptr, _Val);
-    }
-
-    // map<ga, vector<Guitar_chord*>*>: head +24, size +28, nodes as std.ex._Node.
-    internal static unsafe ex._Node* MapNode_Link(ex._Node** slot)
-    {
-        ex._Node* result = (ex._Node*)*(int*)slot;
+        RootShapeTree._Node** result = RootShapeTreeNode_Right((RootShapeTree._Node*)*(int*)((nint)a + 24));
         return result;
     }
 
-    internal static unsafe ex._Node** bqm(ct* a)
+    internal static unsafe RootShapeTree._Node** RootShapeMap_Root(RootShapeMap* a)
     {
-        ex._Node** result = bqc((ex._Node*)*(int*)((nint)a + 24));
+        RootShapeTree._Node** result = RootShapeTreeNode_Parent((RootShapeTree._Node*)*(int*)((nint)a + 24));
         return result;
     }
 
-    internal static unsafe ex._Node** bqn(ct* a)
+    internal static unsafe RootShape* RootShapeMap_KeyOf(RootShapeMapEntry* a)
     {
-        ex._Node** result = bqb((ex._Node*)*(int*)((nint)a + 24));
+        RootShape* result = (RootShape*)a;
         return result;
     }
 
-    internal static unsafe ga* bqq(ds* a)
+    internal static unsafe RootShapeMapEntry* MapNode_Value(RootShapeTree._Node* _Pnode)
     {
-        ga* result = (ga*)a;
+        RootShapeMapEntry* result = (RootShapeMapEntry*)((nint)_Pnode + 12);
         return result;
     }
 
-    internal static unsafe ds* bro(ex._Node* _Pnode)
-    {
-        ds* result = (ds*)((nint)_Pnode + 12);
-        return result;
-    }
-
-    internal static unsafe void bqt(fy* a, ex._Node* _Ptr, uint count)
+    internal static unsafe void MapNodeAllocator_Deallocate(MapNodeAllocator* a, RootShapeTree._Node* _Ptr, uint count)
     {
         delete(_Ptr);
     }
 
-    internal static unsafe void bqu(fy* a, ex._Node* _Ptr)
+    internal static unsafe void MapNodeAllocator_Destroy(MapNodeAllocator* a, RootShapeTree._Node* _Ptr)
     {
-        boc(bro(_Ptr));
+        RootShapeMapValue_Destroy(MapNode_Value(_Ptr));
     }
 
-    internal static unsafe ds* bre(ct.iterator* a)
+    internal static unsafe RootShapeMapEntry* RootShapeMapIterator_Deref(RootShapeMap.iterator* a)
     {
-        ds* result = bro((ex._Node*)*(int*)((nint)a + 4));
+        RootShapeMapEntry* result = MapNode_Value((RootShapeTree._Node*)*(int*)((nint)a + 4));
         return result;
     }
 
-    internal static unsafe void bot(ct* a)
+    internal static unsafe void RootShapeMap_Tidy(RootShapeMap* a)
     {
-        boy(a);
-        bqt((fy*)((nint)a + 12), (ex._Node*)*(int*)((nint)a + 24), 1u);
+        RootShapeMap_Clear(a);
+        MapNodeAllocator_Deallocate((MapNodeAllocator*)((nint)a + 12), (RootShapeTree._Node*)*(int*)((nint)a + 24), 1u);
         *(int*)((nint)a + 24) = 0;
     }
 
-    internal static unsafe ct.iterator* brd(ct.iterator* a, ex._Node* _Pnode, ct* _Tree)
+    internal static unsafe RootShapeMap.iterator* RootShapeMapIterator_Construct(RootShapeMap.iterator* a, RootShapeTree._Node* _Pnode, RootShapeMap* _Tree)
     {
-        als((_Iterator_base_aux*)a);
-        alt((_Iterator_base_aux*)a, (_Container_base_aux*)_Tree);
+        IteratorBaseAux_Construct((_Iterator_base_aux*)a);
+        IteratorBaseAux_SetContainer((_Iterator_base_aux*)a, (_Container_base_aux*)_Tree);
         *(int*)((nint)a + 4) = (int)_Pnode;
         return a;
     }
 
     // ++: the leftmost node of the right subtree, else the first ancestor reached from its left.
-    internal static unsafe ct.const_iterator* brg(ct.const_iterator* a)
+    internal static unsafe RootShapeMap.const_iterator* RootShapeMapConstIterator_Increment(RootShapeMap.const_iterator* a)
     {
-        ex._Node* node = (ex._Node*)*(int*)((nint)a + 4);
-        ex._Node* next;
-        if (*bpy(node) != 0) {
+        RootShapeTree._Node* node = (RootShapeTree._Node*)*(int*)((nint)a + 4);
+        RootShapeTree._Node* next;
+        if (*RootShapeTreeNode_IsNil(node) != 0) {
             _invalid_parameter_noinfo();
             return a;
         }
-        if (*bpy(next = MapNode_Link(bqc(node))) == 0) {
-            while (*bpy(MapNode_Link(bqa(next))) == 0) {
-                next = MapNode_Link(bqa(next));
+        if (*RootShapeTreeNode_IsNil(next = MapNode_Link(RootShapeTreeNode_Right(node))) == 0) {
+            while (*RootShapeTreeNode_IsNil(MapNode_Link(RootShapeTreeNode_Left(next))) == 0) {
+                next = MapNode_Link(RootShapeTreeNode_Left(next));
             }
         }
         else {
-            while (*bpy(next = MapNode_Link(bqb(node))) == 0 && node == MapNode_Link(bqc(next))) {
+            while (*RootShapeTreeNode_IsNil(next = MapNode_Link(RootShapeTreeNode_Parent(node))) == 0 && node == MapNode_Link(RootShapeTreeNode_Right(next))) {
                 node = next;
             }
         }
@@ -402,54 +352,54 @@ internal partial class Module1
     }
 
     // ga order: root pitch, then shape address.
-    internal static unsafe bool GaLess(ga* a, ga* b)
+    internal static unsafe bool GaLess(RootShape* a, RootShape* b)
     {
         bool result = *(int*)a != *(int*)b ? *(int*)a < *(int*)b : (uint)*(int*)((nint)a + 4) < (uint)*(int*)((nint)b + 4);
         return result;
     }
 
     // Lower bound: the first node whose key is not less than _Keyval, or the head.
-    internal static unsafe ex._Node* brr(ct* a, ga* _Keyval)
+    internal static unsafe RootShapeTree._Node* RootShapeTree_LBound(RootShapeMap* a, RootShape* _Keyval)
     {
-        ex._Node* where = (ex._Node*)*(int*)((nint)a + 24);
-        ex._Node* node = MapNode_Link(bqn(a));
-        while (*bpy(node) == 0) {
-            if (GaLess(bpz(node), _Keyval)) {
-                node = MapNode_Link(bqc(node));
+        RootShapeTree._Node* where = (RootShapeTree._Node*)*(int*)((nint)a + 24);
+        RootShapeTree._Node* node = MapNode_Link(RootShapeMap_Root(a));
+        while (*RootShapeTreeNode_IsNil(node) == 0) {
+            if (GaLess(RootShapeTreeNode_Key(node), _Keyval)) {
+                node = MapNode_Link(RootShapeTreeNode_Right(node));
             }
             else {
                 where = node;
-                node = MapNode_Link(bqa(node));
+                node = MapNode_Link(RootShapeTreeNode_Left(node));
             }
         }
         return where;
     }
 
     // deque<ga> as a ring of 12-byte elements: +4 size, +12 buffer, +16 capacity, +20 first index.
-    internal static unsafe void bqv(dr* a)
+    internal static unsafe void RootShapeDeque_Construct(RootShapeDeque* a)
     {
         VectorInit(a);
     }
 
-    internal static unsafe uint bqw(dr* a)
+    internal static unsafe uint RootShapeDeque_Size(RootShapeDeque* a)
     {
         uint result = (uint)((int*)a)[1];
         return result;
     }
 
-    internal static unsafe bool bqx(dr* a)
+    internal static unsafe bool RootShapeDeque_Empty(RootShapeDeque* a)
     {
         bool result = ((int*)a)[1] == 0;
         return result;
     }
 
-    internal static unsafe ga* bqy(dr* a)
+    internal static unsafe RootShape* RootShapeDeque_Front(RootShapeDeque* a)
     {
-        ga* result = (ga*)(((int*)a)[3] + ((int*)a)[5] * 12);
+        RootShape* result = (RootShape*)(((int*)a)[3] + ((int*)a)[5] * 12);
         return result;
     }
 
-    internal static unsafe void bra(dr* a, ga* _Val)
+    internal static unsafe void RootShapeDeque_PushBack(RootShapeDeque* a, RootShape* _Val)
     {
         int* d = (int*)a;
         if (d[1] == d[4]) {
@@ -465,22 +415,22 @@ internal partial class Module1
             d[4] = cap;
             d[5] = 0;
         }
-        boa((ga*)(d[3] + (d[5] + d[1]) % d[4] * 12), _Val);
+        RootShape_CopyConstruct((RootShape*)(d[3] + (d[5] + d[1]) % d[4] * 12), _Val);
         d[1]++;
     }
 
-    internal static unsafe void bqz(dr* a)
+    internal static unsafe void RootShapeDeque_PopFront(RootShapeDeque* a)
     {
         int* d = (int*)a;
-        bnz(bqy(a));
+        RootShape_Destroy(RootShapeDeque_Front(a));
         d[5] = (d[5] + 1) % d[4];
         d[1]--;
     }
 
-    internal static unsafe void bpg(dr* a)
+    internal static unsafe void RootShapeDeque_Tidy(RootShapeDeque* a)
     {
-        while (!bqx(a)) {
-            bqz(a);
+        while (!RootShapeDeque_Empty(a)) {
+            RootShapeDeque_PopFront(a);
         }
         if (((int*)a)[3] != 0) {
             delete((void*)((int*)a)[3]);
@@ -489,88 +439,19 @@ internal partial class Module1
     }
 
     // vector<Guitar_chord*> iterator (kd): +0 aux, +4 pointer.
-    internal static unsafe kd* brn(kd* a, Guitar_chord** _Ptr, _Container_base_aux* _Pvector)
+    internal static unsafe GuitarChordVectorIterator* GuitarChordVectorIterator_Construct(GuitarChordVectorIterator* a, Guitar_chord** _Ptr, _Container_base_aux* _Pvector)
     {
-        als((_Iterator_base_aux*)a);
+        IteratorBaseAux_Construct((_Iterator_base_aux*)a);
         if (_Pvector == null || (uint)*(int*)((nint)_Pvector + 12) > (uint)(nint)_Ptr || (uint)(nint)_Ptr > (uint)*(int*)((nint)_Pvector + 16)) {
             _invalid_parameter_noinfo();
         }
-        alt((_Iterator_base_aux*)a, _Pvector);
+        IteratorBaseAux_SetContainer((_Iterator_base_aux*)a, _Pvector);
         *(int*)((nint)a + 4) = (int)_Ptr;
         return a;
     }
 
-    // std::string / std::wstring over the library imports.
-    internal static unsafe ag* cac(ag* a, ag* b)
-    {
-        ag* result = StringConstruct(a, b);
-        return result;
-    }
-
-    internal static unsafe void cad(ag* a)
-    {
-        StringDestroy(a);
-    }
-
-    internal static unsafe sbyte* cae(ag* a)
-    {
-        sbyte* result = StringCStr(a);
-        return result;
-    }
-
-    internal static unsafe void cal(dd* a)
-    {
-        WideStringDestroy(a);
-    }
-
-    internal static unsafe char* cam(dd* a)
-    {
-        char* result = WideStringCStr(a);
-        return result;
-    }
-
-    internal static unsafe ag* cat(ag* a, sbyte ch)
-    {
-        ag* result = StringAppend(a, ch);
-        return result;
-    }
-
-    internal static unsafe sbyte* cau(ag* a, uint _Off)
-    {
-        sbyte* result = StringAt(a, _Off);
-        return result;
-    }
-
-    internal static unsafe uint cav(ag* a)
-    {
-        uint result = StringLength(a);
-        return result;
-    }
-
-    internal static unsafe dd* caw(dd* a, char ch)
-    {
-        dd* result = WideStringAppend(a, ch);
-        return result;
-    }
-
-    internal static unsafe void cax(dd* a)
-    {
-        WideStringClear(a);
-    }
-
-    internal static unsafe dd* caz(dd* a, dd* b)
-    {
-        dd* result = WideStringAssign(a, b);
-        return result;
-    }
-
-    internal static unsafe void cba(dd* a, dd* b)
-    {
-        WideStringSwap(a, b);
-    }
-
     // Sorting vector<Guitar_chord*>.
-    internal static unsafe void bxb(cy* _Left, cy* _Right)
+    internal static unsafe void NotePtr_Swap(NotePtr* _Left, NotePtr* _Right)
     {
         long temp = *(long*)_Left;
         *(long*)_Left = *(long*)_Right;
@@ -604,54 +485,54 @@ internal partial class Module1
     internal static unsafe void ChordMedian(Guitar_chord** _First, Guitar_chord** _Mid, Guitar_chord** _Last, delegate*<Guitar_chord*, Guitar_chord*, bool> less)
     {
         if (less(*_Mid, *_First)) {
-            byo(_Mid, _First);
+            ChordSwap(_Mid, _First);
         }
         if (less(*_Last, *_Mid)) {
-            byo(_Last, _Mid);
+            ChordSwap(_Last, _Mid);
         }
         if (less(*_Mid, *_First)) {
-            byo(_Mid, _First);
+            ChordSwap(_Mid, _First);
         }
     }
 
-    internal static unsafe void byp(Guitar_chord** _First, int _Hole, int _Bottom, Guitar_chord* _Val, Less_by_pl_score _Pred)
+    internal static unsafe void ChordHeap_AdjustByPlayability(Guitar_chord** _First, int _Hole, int _Bottom, Guitar_chord* _Val, Less_by_pl_score _Pred)
     {
-        ChordHeap_Adjust(_First, _Hole, _Bottom, _Val, &bgu);
+        ChordHeap_Adjust(_First, _Hole, _Bottom, _Val, &Guitar_chord_less_by_pl_score);
     }
 
-    internal static unsafe void byt(Guitar_chord** _First, int _Hole, int _Bottom, Guitar_chord* _Val, Less_by_mus_score _Pred)
+    internal static unsafe void ChordHeap_AdjustByMusicalScore(Guitar_chord** _First, int _Hole, int _Bottom, Guitar_chord* _Val, Less_by_mus_score _Pred)
     {
-        ChordHeap_Adjust(_First, _Hole, _Bottom, _Val, &bgv);
+        ChordHeap_Adjust(_First, _Hole, _Bottom, _Val, &Guitar_chord_less_by_mus_score);
     }
 
-    internal static unsafe void byw(Guitar_chord** _First, int _Hole, int _Bottom, Guitar_chord* _Val, Less_by_fret _Pred)
+    internal static unsafe void ChordHeap_AdjustByFret(Guitar_chord** _First, int _Hole, int _Bottom, Guitar_chord* _Val, Less_by_fret _Pred)
     {
-        ChordHeap_Adjust(_First, _Hole, _Bottom, _Val, &bgw);
+        ChordHeap_Adjust(_First, _Hole, _Bottom, _Val, &Guitar_chord_less_by_fret);
     }
 
-    internal static unsafe void byq(Guitar_chord** _First, Guitar_chord** _Last, Less_by_pl_score _Pred)
+    internal static unsafe void ChordHeap_PopByPlayability(Guitar_chord** _First, Guitar_chord** _Last, Less_by_pl_score _Pred)
     {
-        bzh(_First, _Last, _Pred, bxo(_First));
+        ChordHeap_PopToEndByPlayability(_First, _Last, _Pred, ChordValueType(_First));
     }
 
-    internal static unsafe void byu(Guitar_chord** _First, Guitar_chord** _Last, Less_by_mus_score _Pred)
+    internal static unsafe void ChordHeap_PopByMusicalScore(Guitar_chord** _First, Guitar_chord** _Last, Less_by_mus_score _Pred)
     {
-        bzj(_First, _Last, _Pred, bxo(_First));
+        ChordHeap_PopToEndByMusicalScore(_First, _Last, _Pred, ChordValueType(_First));
     }
 
-    internal static unsafe void byx(Guitar_chord** _First, Guitar_chord** _Last, Less_by_fret _Pred)
+    internal static unsafe void ChordHeap_PopByFret(Guitar_chord** _First, Guitar_chord** _Last, Less_by_fret _Pred)
     {
-        bzl(_First, _Last, _Pred, bxo(_First));
+        ChordHeap_PopToEndByFret(_First, _Last, _Pred, ChordValueType(_First));
     }
 
-    internal static unsafe void bys(Guitar_chord** _First, Guitar_chord** _Mid, Guitar_chord** _Last, Less_by_mus_score _Pred)
+    internal static unsafe void ChordMedianByMusicalScore(Guitar_chord** _First, Guitar_chord** _Mid, Guitar_chord** _Last, Less_by_mus_score _Pred)
     {
-        ChordMedian(_First, _Mid, _Last, &bgv);
+        ChordMedian(_First, _Mid, _Last, &Guitar_chord_less_by_mus_score);
     }
 
-    internal static unsafe void byv(Guitar_chord** _First, Guitar_chord** _Mid, Guitar_chord** _Last, Less_by_fret _Pred)
+    internal static unsafe void ChordMedianByFret(Guitar_chord** _First, Guitar_chord** _Mid, Guitar_chord** _Last, Less_by_fret _Pred)
     {
-        ChordMedian(_First, _Mid, _Last, &bgw);
+        ChordMedian(_First, _Mid, _Last, &Guitar_chord_less_by_fret);
     }
 
     // Insertions. An empty vector is 24 zero bytes with +0 pointing at itself, its own aux.
@@ -684,40 +565,40 @@ internal partial class Module1
         return v[1] - size;
     }
 
-    internal static unsafe void WStringVector_PushBack(dn* a, dd* val)
+    internal static unsafe void WStringVector_PushBack(WStringVector* a, wstring* val)
     {
         int* v = (int*)((nint)a + 12);
         if (v[1] == v[2]) {
-            dd* first = (dd*)v[0];
-            dd* last = (dd*)v[1];
-            uint count = ash(a);
+            wstring* first = (wstring*)v[0];
+            wstring* last = (wstring*)v[1];
+            uint count = WStringVector_Size(a);
             WStringVector_Buy(a, count == 0u ? 1u : 2u * count);
-            v[1] = (int)bds(a, first, last, (dd*)v[0]);
+            v[1] = (int)WStringVector_UninitializedCopy(a, first, last, (wstring*)v[0]);
             if (first != null) {
                 WStringVector_Destroy(a, first, last);
                 delete(first);
             }
         }
-        bfm((dd*)v[1], val);
+        WideStringConstruct((wstring*)v[1], val);
         v[1] += 28;
     }
 
-    internal static unsafe void ShapePtrVector_PushBack(dp* a, cm* val)
+    internal static unsafe void ShapePtrVector_PushBack(ShapePtrVector* a, ShapePtr* val)
     {
-        arh((cm*)VectorAppend(a, 8), val);
+        ShapePtr_CopyConstruct((ShapePtr*)VectorAppend(a, 8), val);
     }
 
-    internal static unsafe void GuitarChordVector_PushBack(cz* a, Guitar_chord* val)
+    internal static unsafe void GuitarChordVector_PushBack(GuitarChordVector* a, Guitar_chord* val)
     {
         *(Guitar_chord**)VectorAppend(a, sizeof(Guitar_chord*)) = val;
     }
 
-    internal static unsafe void GuitarChordVector_Clear(cz* a)
+    internal static unsafe void GuitarChordVector_Clear(GuitarChordVector* a)
     {
         *(int*)((nint)a + 16) = *(int*)((nint)a + 12);
     }
 
-    internal static unsafe void PredicateVector_Insert(dt* a, uint pos, Chord_predicate* val)
+    internal static unsafe void PredicateVector_Insert(PredicateVector* a, uint pos, Chord_predicate* val)
     {
         int slot = VectorAppend(a, 4);
         int at = *(int*)((nint)a + 12) + (int)pos * 4;
@@ -727,7 +608,7 @@ internal partial class Module1
         *(int*)at = (int)val;
     }
 
-    internal static unsafe void PredicateVector_Erase(dt* a, uint pos)
+    internal static unsafe void PredicateVector_Erase(PredicateVector* a, uint pos)
     {
         int* v = (int*)((nint)a + 12);
         v[1] -= 4;

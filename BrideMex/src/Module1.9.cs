@@ -11,7 +11,7 @@ internal partial class Module1
     /// every such chord.
     /// </summary>
     [FixedAddressValueType]
-    internal static bool abq;
+    internal static bool allow_high_barre;
 
     /// <summary>
     /// The chord types: name, formula in the syntax of Tetra_chord_shape_parse_note_part (b or !
@@ -55,7 +55,7 @@ internal partial class Module1
 
     static readonly int[] major_scale_steps = { 0, 2, 4, 5, 7, 9, 11 };
 
-    internal static unsafe void WideString_Construct(dd* a, string val)
+    internal static unsafe void WideString_Construct(wstring* a, string val)
     {
         WideStringConstruct(a);
         fixed (char* chars = val)
@@ -64,7 +64,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void String_Construct(ag* a, string val)
+    internal static unsafe void String_Construct(@string* a, string val)
     {
         sbyte* chars = stackalloc sbyte[val.Length + 1];
         for (int i = 0; i < val.Length; i++)
@@ -75,13 +75,13 @@ internal partial class Module1
         StringConstruct(a, chars);
     }
 
-    internal static unsafe void ayf(Tetra_chord_shape* a, int degree, int alteration, bool optional)
+    internal static unsafe void Tetra_chord_shape_fill_note_slot(Tetra_chord_shape* a, int degree, int alteration, bool optional)
     {
         int idx = Tetra_chord_shape_get_notes_idx_by_degree(a, degree);
         Chord_shape_note* note = (Chord_shape_note*)((nint)a + 92 + idx * 12);
         *(int*)((nint)note + 4) = degree;
         *(int*)((nint)note + 8) = 0;
-        axf(note, alteration);
+        Chord_shape_note_set_alteration(note, alteration);
         *(sbyte*)((nint)a + 220 + idx) = (sbyte)(optional ? 1 : 0);
     }
 
@@ -89,44 +89,39 @@ internal partial class Module1
     /// The note lies its degree's major-scale step above the root, moved by the alteration:
     /// b3 gives 3, 9 gives 14.
     /// </summary>
-    internal static unsafe void axf(Chord_shape_note* a, int alteration)
+    internal static unsafe void Chord_shape_note_set_alteration(Chord_shape_note* a, int alteration)
     {
-        int degree = amb(a);
+        int degree = Chord_shape_note_get_degree(a);
         *(int*)a = major_scale_steps[(degree - 1) % 7] + 12 * ((degree - 1) / 7) + alteration;
     }
 
-    internal static unsafe Chord_shape_note* axh(Chord_note* a)
+    internal static unsafe void Chord_shape_destroy(Chord_shape* a)
     {
-        return Chord_note_get_value(a);
-    }
-
-    internal static unsafe void axn(Chord_shape* a)
-    {
-        WideStringDestroy((dd*)((nint)a + 4));
-        WideStringDestroy((dd*)((nint)a + 32));
-        WStringVector_Tidy((dn*)((nint)a + 60));
+        WideStringDestroy((wstring*)((nint)a + 4));
+        WideStringDestroy((wstring*)((nint)a + 32));
+        WStringVector_Tidy((WStringVector*)((nint)a + 60));
     }
 
     /// <summary>
     /// The class id at +0 is 1 for a Tetra_chord_shape (0 for a plain Chord_shape), so that
-    /// bpw reaches the override of calculate_od.
+    /// Chord_calculate_musical_score reaches the override of calculate_od.
     /// </summary>
     internal static unsafe Tetra_chord_shape* Tetra_chord_shape_construct(Tetra_chord_shape* a, string[] chord_type)
     {
         *(int*)a = 1;
-        WideString_Construct((dd*)((nint)a + 4), chord_type[0]);
+        WideString_Construct((wstring*)((nint)a + 4), chord_type[0]);
         byte* formula_buffer = stackalloc byte[28];
-        ag* formula = (ag*)formula_buffer;
+        @string* formula = (@string*)formula_buffer;
         String_Construct(formula, chord_type[1]);
-        WideStringConstruct((dd*)((nint)a + 32));
-        Chord_shape_generate_orig_formula_str((dd*)((nint)a + 32), formula, false);
+        WideStringConstruct((wstring*)((nint)a + 32));
+        Chord_shape_generate_orig_formula_str((wstring*)((nint)a + 32), formula, false);
         VectorInit((void*)((nint)a + 60));
         byte* symbol_buffer = stackalloc byte[28];
-        dd* symbol = (dd*)symbol_buffer;
+        wstring* symbol = (wstring*)symbol_buffer;
         for (int i = 2; i < chord_type.Length; i++)
         {
             WideString_Construct(symbol, chord_type[i]);
-            WStringVector_PushBack((dn*)((nint)a + 60), symbol);
+            WStringVector_PushBack((WStringVector*)((nint)a + 60), symbol);
             WideStringDestroy(symbol);
         }
         *(sbyte*)((nint)a + 84) = 0;
@@ -135,7 +130,7 @@ internal partial class Module1
         int idx = 0;
         int degree, alteration;
         bool optional;
-        while ((uint)idx < cav(formula))
+        while ((uint)idx < StringLength(formula))
         {
             Tetra_chord_shape_parse_note_part(a, formula, &idx, &degree, &alteration, &optional);
             if (degree == 0)
@@ -144,7 +139,7 @@ internal partial class Module1
             }
             Tetra_chord_shape_set_note(a, degree, alteration, optional);
         }
-        cad(formula);
+        StringDestroy(formula);
         return a;
     }
 
@@ -162,13 +157,13 @@ internal partial class Module1
         Tetra_chord_shape_get_notes(a, &notes, &count);
         for (int k = 0; k < count; k++)
         {
-            Chord_shape_note* shape_note = bge((Chord_shape*)a, k);
-            int degree = amb(shape_note);
+            Chord_shape_note* shape_note = Chord_shape_get_note((Chord_shape*)a, k);
+            int degree = Chord_shape_note_get_degree(shape_note);
             bool optional = Tetra_chord_shape_get_note_optional(a, degree);
             int times = 0;
             for (int i = 0; i < arg_num_notes; i++)
             {
-                if (axh(arg_notes[i]) == shape_note)
+                if (Chord_note_get_value(arg_notes[i]) == shape_note)
                 {
                     times++;
                 }
@@ -183,7 +178,7 @@ internal partial class Module1
                 od -= 15F;
             }
         }
-        if (arg_num_notes > 0 && axh(arg_notes[0]) != null && amb(axh(arg_notes[0])) == 1)
+        if (arg_num_notes > 0 && Chord_note_get_value(arg_notes[0]) != null && Chord_shape_note_get_degree(Chord_note_get_value(arg_notes[0])) == 1)
         {
             od += 5F;
         }
@@ -193,14 +188,14 @@ internal partial class Module1
     /// <summary>
     /// Position of the degree in the shape's notes (in the order they were set), or -1.
     /// </summary>
-    internal static unsafe int bgf(Chord_shape* a, int degree)
+    internal static unsafe int Chord_shape_index_of_degree(Chord_shape* a, int degree)
     {
         Chord_shape_note** notes = null;
         int count;
         Tetra_chord_shape_get_notes((Tetra_chord_shape*)a, &notes, &count);
         for (int i = 0; i < count; i++)
         {
-            if (amb(bge(a, i)) == degree)
+            if (Chord_shape_note_get_degree(Chord_shape_get_note(a, i)) == degree)
             {
                 return i;
             }
@@ -208,7 +203,7 @@ internal partial class Module1
         return -1;
     }
 
-    internal static unsafe Chord_shape_note* bge(Chord_shape* a, int idx)
+    internal static unsafe Chord_shape_note* Chord_shape_get_note(Chord_shape* a, int idx)
     {
         if (idx < 0)
         {
@@ -225,17 +220,17 @@ internal partial class Module1
     {
         VectorInit(a);
         byte* shape_ptr_buffer = stackalloc byte[8];
-        cm* shape_ptr = (cm*)shape_ptr_buffer;
+        ShapePtr* shape_ptr = (ShapePtr*)shape_ptr_buffer;
         for (int i = 0; i < chord_types.Length; i++)
         {
             ShapePtr_Construct(shape_ptr, (Chord_shape*)Tetra_chord_shape_construct((Tetra_chord_shape*)@new(264u), chord_types[i]));
-            ShapePtrVector_PushBack((dp*)a, shape_ptr);
-            arj(shape_ptr);
+            ShapePtrVector_PushBack((ShapePtrVector*)a, shape_ptr);
+            ShapePtr_Destruct(shape_ptr);
         }
         return a;
     }
 
-    internal static unsafe int bms(Guitar* guitar, int fret, int gstring)
+    internal static unsafe int Guitar_get_pitch(Guitar* guitar, int fret, int gstring)
     {
         return ((int*)guitar)[3 + gstring] + fret;
     }
@@ -247,9 +242,9 @@ internal partial class Module1
     internal static unsafe Classical_guitar* Classical_guitar_construct(Classical_guitar* a)
     {
         *(int*)a = 0;
-        apo((Guitar*)a, apm((Guitar*)a));
-        apq((Guitar*)a, 0);
-        apr((Guitar*)a, 4);
+        Guitar_set_num_frets((Guitar*)a, Guitar_get_default_num_frets((Guitar*)a));
+        Guitar_set_capo((Guitar*)a, 0);
+        Guitar_set_max_chord_span((Guitar*)a, 4);
         int* standard = (int*)((nint)a + 48);
         standard[0] = 40;
         standard[1] = 45;
@@ -258,21 +253,21 @@ internal partial class Module1
         standard[4] = 59;
         standard[5] = 64;
         standard[6] = 0;
-        apl((Guitar*)a, standard, 6);
+        Guitar_set_tuning((Guitar*)a, standard, 6);
         return a;
     }
 
-    internal static unsafe void bie(Guitar* a)
+    internal static unsafe void Guitar_destroy(Guitar* a)
     {
         *(int*)a = 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool bgm(Basic_guitar_chord* a, int gstring)
+    internal static unsafe bool Basic_guitar_chord_has_note_on_gstring(Basic_guitar_chord* a, int gstring)
     {
         for (int i = 0; i < *(int*)((nint)a + 64); i++)
         {
-            if (ami(cct((cy*)((nint)a + 8 + i * 8))) == gstring)
+            if (Guitar_chord_note_get_gstring(NotePtr_Get((NotePtr*)((nint)a + 8 + i * 8))) == gstring)
             {
                 return true;
             }
@@ -280,14 +275,14 @@ internal partial class Module1
         return false;
     }
 
-    internal static unsafe cy* amm(Basic_guitar_chord* a)
+    internal static unsafe NotePtr* Basic_guitar_chord_get_bass_note(Basic_guitar_chord* a)
     {
-        return (cy*)((nint)a + 8);
+        return (NotePtr*)((nint)a + 8);
     }
 
-    internal static unsafe cy* amn(Basic_guitar_chord* a)
+    internal static unsafe NotePtr* Basic_guitar_chord_get_top_note(Basic_guitar_chord* a)
     {
-        return (cy*)((nint)a + 8 + (*(int*)((nint)a + 64) - 1) * 8);
+        return (NotePtr*)((nint)a + 8 + (*(int*)((nint)a + 64) - 1) * 8);
     }
 
     internal static unsafe Guitar_chord* Guitar_chord_construct(Guitar_chord* a)
@@ -296,40 +291,40 @@ internal partial class Module1
         {
             *(int*)((nint)a + i) = 0;
         }
-        StringConstruct((ag*)((nint)a + 108));
+        StringConstruct((@string*)((nint)a + 108));
         return a;
     }
 
-    internal static unsafe void amu(Basic_guitar_chord* a)
+    internal static unsafe void Basic_guitar_chord_destroy(Basic_guitar_chord* a)
     {
         for (int i = 0; i < 7; i++)
         {
-            atu((cy*)((nint)a + 8 + i * 8));
+            NotePtr_Release((NotePtr*)((nint)a + 8 + i * 8));
         }
-        cad((ag*)((nint)a + 108));
+        StringDestroy((@string*)((nint)a + 108));
     }
 
     /// <summary>
     /// Every degree that the chord's shape requires (not optional) is sounded.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool bmr(Guitar_chord* chord)
+    internal static unsafe bool Guitar_chord_has_required_degrees(Guitar_chord* chord)
     {
-        Tetra_chord_shape* shape = (Tetra_chord_shape*)bop((dq*)chord);
+        Tetra_chord_shape* shape = (Tetra_chord_shape*)Chord_get_shape((Chord*)chord);
         Chord_shape_note** notes = null;
         int count;
         Tetra_chord_shape_get_notes(shape, &notes, &count);
         for (int k = 0; k < count; k++)
         {
-            Chord_shape_note* shape_note = bge((Chord_shape*)shape, k);
-            if (Tetra_chord_shape_get_note_optional(shape, amb(shape_note)))
+            Chord_shape_note* shape_note = Chord_shape_get_note((Chord_shape*)shape, k);
+            if (Tetra_chord_shape_get_note_optional(shape, Chord_shape_note_get_degree(shape_note)))
             {
                 continue;
             }
             bool found = false;
             for (int i = 0; i < *(int*)((nint)chord + 64); i++)
             {
-                found = found || axh((Chord_note*)cct((cy*)((nint)chord + 8 + i * 8))) == shape_note;
+                found = found || Chord_note_get_value((Chord_note*)NotePtr_Get((NotePtr*)((nint)chord + 8 + i * 8))) == shape_note;
             }
             if (!found)
             {
@@ -340,11 +335,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The notes (by pitch) make a voicing of the shape: at least three notes (all of them for a
+    /// The notes (by pitch) make a voicing of the shape: at least three notes (__alloc_global_lock of them for a
     /// shape of fewer), the root among them.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool bjc(Ok_shape* pred, Chord_shape* chord_shape, cy* notes, int num_notes)
+    internal static unsafe bool Ok_shape_has_root_and_enough_notes(Ok_shape* pred, Chord_shape* chord_shape, NotePtr* notes, int num_notes)
     {
         Chord_shape_note** shape_notes = null;
         int shape_count;
@@ -355,7 +350,7 @@ internal partial class Module1
         }
         for (int i = 0; i < num_notes; i++)
         {
-            if (amb(axh((Chord_note*)cct((cy*)((nint)notes + i * 8)))) == 1)
+            if (Chord_shape_note_get_degree(Chord_note_get_value((Chord_note*)NotePtr_Get((NotePtr*)((nint)notes + i * 8)))) == 1)
             {
                 return true;
             }
@@ -363,7 +358,7 @@ internal partial class Module1
         return false;
     }
 
-    internal static unsafe Chord_evaluator* Chord_evaluator_construct(Chord_evaluator* a, cy* notes, int num_notes, int open_fret)
+    internal static unsafe Chord_evaluator* Chord_evaluator_construct(Chord_evaluator* a, NotePtr* notes, int num_notes, int open_fret)
     {
         for (int i = 0; i < 228; i += 4)
         {
@@ -373,23 +368,23 @@ internal partial class Module1
         *(int*)((nint)a + 124) = num_notes;
         for (int i = 0; i < num_notes; i++)
         {
-            bol((cy*)((nint)a + 4 + i * 8), (cy*)((nint)notes + i * 8));
-            *(sbyte*)((nint)a + 116 + ami(cct((cy*)((nint)notes + i * 8)))) = 1;
+            NotePtr_Assign((NotePtr*)((nint)a + 4 + i * 8), (NotePtr*)((nint)notes + i * 8));
+            *(sbyte*)((nint)a + 116 + Guitar_chord_note_get_gstring(NotePtr_Get((NotePtr*)((nint)notes + i * 8)))) = 1;
             // The notes are kept by fret, then by string.
             for (int j = i; j > 0; j--)
             {
-                Guitar_chord_note* lower = cct((cy*)((nint)a + 4 + (j - 1) * 8));
-                Guitar_chord_note* upper = cct((cy*)((nint)a + 4 + j * 8));
-                if (amj(lower) < amj(upper) || (amj(lower) == amj(upper) && ami(lower) < ami(upper)))
+                Guitar_chord_note* lower = NotePtr_Get((NotePtr*)((nint)a + 4 + (j - 1) * 8));
+                Guitar_chord_note* upper = NotePtr_Get((NotePtr*)((nint)a + 4 + j * 8));
+                if (Guitar_chord_note_get_fret(lower) < Guitar_chord_note_get_fret(upper) || (Guitar_chord_note_get_fret(lower) == Guitar_chord_note_get_fret(upper) && Guitar_chord_note_get_gstring(lower) < Guitar_chord_note_get_gstring(upper)))
                 {
                     break;
                 }
-                bxb((cy*)((nint)a + 4 + (j - 1) * 8), (cy*)((nint)a + 4 + j * 8));
+                NotePtr_Swap((NotePtr*)((nint)a + 4 + (j - 1) * 8), (NotePtr*)((nint)a + 4 + j * 8));
             }
         }
-        bnb(a);
-        *(sbyte*)((nint)a + 220) = (sbyte)(bnc(a) ? 1 : 0);
-        bnk(a);
+        Chord_evaluator_count_open_and_silent(a);
+        *(sbyte*)((nint)a + 220) = (sbyte)(Chord_evaluator_check_fingering(a) ? 1 : 0);
+        Chord_evaluator_calculate_penalty(a);
         return a;
     }
 
@@ -397,22 +392,22 @@ internal partial class Module1
     {
         for (int i = 0; i < 7; i++)
         {
-            atu((cy*)((nint)a + 4 + i * 8));
+            NotePtr_Release((NotePtr*)((nint)a + 4 + i * 8));
         }
         for (int i = 0; i < 4; i++)
         {
-            atu((cy*)((nint)a + 144 + i * 8));
+            NotePtr_Release((NotePtr*)((nint)a + 144 + i * 8));
         }
     }
 
-    internal static unsafe void bpw(dq* a)
+    internal static unsafe void Chord_calculate_musical_score(Chord* a)
     {
-        Chord_shape* shape = bop(a);
+        Chord_shape* shape = Chord_get_shape(a);
         int num_notes = *(int*)((nint)a + 64);
         Chord_note** notes = stackalloc Chord_note*[7];
         for (int i = 0; i < num_notes; i++)
         {
-            notes[i] = (Chord_note*)cct((cy*)((nint)a + 8 + i * 8));
+            notes[i] = (Chord_note*)NotePtr_Get((NotePtr*)((nint)a + 8 + i * 8));
         }
         *(float*)((nint)a + 68) = (shape != null && *(int*)shape == 1) ? Tetra_chord_shape_calculate_od((Tetra_chord_shape*)shape, notes, num_notes) : Chord_shape_calculate_od(shape, notes, num_notes);
     }
@@ -431,17 +426,17 @@ internal partial class Module1
         }
         for (int i = 0; i < *(int*)((nint)chord + 64); i++)
         {
-            Guitar_chord_note* note = cct((cy*)((nint)chord + 8 + i * 8));
-            frets[ami(note)] = amj(note);
-            two_digits = two_digits || amj(note) > 9;
+            Guitar_chord_note* note = NotePtr_Get((NotePtr*)((nint)chord + 8 + i * 8));
+            frets[Guitar_chord_note_get_gstring(note)] = Guitar_chord_note_get_fret(note);
+            two_digits = two_digits || Guitar_chord_note_get_fret(note) > 9;
         }
         for (int s = 0; s < num_strings; s++)
         {
             if (s > 0 && two_digits)
             {
-                cat((ag*)((nint)chord + 108), (sbyte)'-');
+                StringAppend((@string*)((nint)chord + 108), (sbyte)'-');
             }
-            bmn((ag*)((nint)chord + 108), frets[s]);
+            AppendFretText((@string*)((nint)chord + 108), frets[s]);
         }
     }
 
@@ -449,29 +444,29 @@ internal partial class Module1
     /// Builds the chord of the notes (any order) if they pass the shape check and the evaluator
     /// finds a fingering; returns null otherwise. The notes are sorted by pitch in place.
     /// </summary>
-    internal static unsafe Guitar_chord* Guitar_chord_create(Guitar* guitar, Chord_shape* shape, int root_note, cy* notes, int num_notes, bool check_shape)
+    internal static unsafe Guitar_chord* Guitar_chord_create(Guitar* guitar, Chord_shape* shape, int root_note, NotePtr* notes, int num_notes, bool check_shape)
     {
         for (int i = 1; i < num_notes; i++)
         {
-            for (int j = i; j > 0 && bgd((cy*)((nint)notes + j * 8), (cy*)((nint)notes + (j - 1) * 8)); j--)
+            for (int j = i; j > 0 && Chord_note_less_by_pitch((NotePtr*)((nint)notes + j * 8), (NotePtr*)((nint)notes + (j - 1) * 8)); j--)
             {
-                bxb((cy*)((nint)notes + j * 8), (cy*)((nint)notes + (j - 1) * 8));
+                NotePtr_Swap((NotePtr*)((nint)notes + j * 8), (NotePtr*)((nint)notes + (j - 1) * 8));
             }
         }
-        if (check_shape && (num_notes < 2 || !bjd(null, root_note, shape, notes, num_notes)))
+        if (check_shape && (num_notes < 2 || !Ok_shape_check(null, root_note, shape, notes, num_notes)))
         {
             return null;
         }
         byte* evaluator_buffer = stackalloc byte[228];
         Chord_evaluator* evaluator = (Chord_evaluator*)evaluator_buffer;
-        Chord_evaluator_construct(evaluator, notes, num_notes, app(guitar));
+        Chord_evaluator_construct(evaluator, notes, num_notes, Guitar_get_capo(guitar));
         Guitar_chord* chord = null;
         if (*(sbyte*)((nint)evaluator + 220) != 0)
         {
             chord = Guitar_chord_construct((Guitar_chord*)@new(156u));
-            boo((dq*)chord, shape, notes, num_notes);
-            bnm(evaluator, chord);
-            Guitar_chord_make_text(chord, apk(guitar));
+            Chord_init((Chord*)chord, shape, notes, num_notes);
+            Chord_evaluator_copy_to_chord(evaluator, chord);
+            Guitar_chord_make_text(chord, Guitar_get_num_gstrings(guitar));
         }
         Chord_evaluator_destroy(evaluator);
         return chord;
@@ -483,16 +478,16 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int Chord_generator_serial(Guitar* guitar, Chord_shape* shape, int root_note, int fret, int gstring)
     {
-        int pitch = bms(guitar, fret, gstring);
+        int pitch = Guitar_get_pitch(guitar, fret, gstring);
         Chord_shape_note** notes = null;
         int count;
         Tetra_chord_shape_get_notes((Tetra_chord_shape*)shape, &notes, &count);
         for (int k = 0; k < count; k++)
         {
-            Chord_shape_note* shape_note = bge(shape, k);
-            if (bga(pitch, root_note + (int)ama(shape_note)))
+            Chord_shape_note* shape_note = Chord_shape_get_note(shape, k);
+            if (Is_same_pitch_class(pitch, root_note + (int)Chord_shape_note_get_interval(shape_note)))
             {
-                return fret | gstring << 8 | amb(shape_note) << 16;
+                return fret | gstring << 8 | Chord_shape_note_get_degree(shape_note) << 16;
             }
         }
         return -1;
@@ -501,7 +496,7 @@ internal partial class Module1
     internal static unsafe Chord_generator* Chord_generator_construct(Chord_generator* a, Guitar* guitar, Guitar_chord_coln* chord_coln)
     {
         *(int*)((nint)a + 4) = (int)chord_coln;
-        biu(a, guitar);
+        Chord_generator_set_guitar(a, guitar);
         return a;
     }
 
@@ -510,29 +505,29 @@ internal partial class Module1
     /// is silent, open (at the capo) or fretted within a window of the maximum chord span, and
     /// each window keeps the chords whose lowest fretted note lies on its first fret.
     /// </summary>
-    internal static unsafe void bod(Chord_generator* a)
+    internal static unsafe void Chord_generator_generate_chords(Chord_generator* a)
     {
-        Guitar* guitar = apt(a);
+        Guitar* guitar = Chord_generator_get_guitar(a);
         Guitar_chord_coln* chord_coln = (Guitar_chord_coln*)*(int*)((nint)a + 4);
         Guitar_chord_coln_clear(chord_coln);
-        Chord_shape* shape = ark((cm*)((nint)chord_coln + 8));
+        Chord_shape* shape = ShapePtr_Get((ShapePtr*)((nint)chord_coln + 8));
         if (guitar == null || shape == null)
         {
             return;
         }
         int root_note = *(int*)((nint)chord_coln + 4);
-        int num_strings = apk(guitar);
-        int capo = app(guitar);
+        int num_strings = Guitar_get_num_gstrings(guitar);
+        int capo = Guitar_get_capo(guitar);
         int* serials = stackalloc int[7 * 32];
         int* start_vec = stackalloc int[7];
         int* end_vec = stackalloc int[7];
         int* cur_vec = stackalloc int[7];
         int* idxs = stackalloc int[7];
         byte* notes_buffer = stackalloc byte[7 * 8];
-        cy* notes = (cy*)notes_buffer;
-        for (int window = capo + 1; window <= apn(guitar); window++)
+        NotePtr* notes = (NotePtr*)notes_buffer;
+        for (int window = capo + 1; window <= Guitar_get_num_frets(guitar); window++)
         {
-            int last_fret = Math.Min(window + bif(guitar) - 1, apn(guitar));
+            int last_fret = Math.Min(window + Guitar_get_max_chord_span(guitar) - 1, Guitar_get_num_frets(guitar));
             for (int s = 0; s < num_strings; s++)
             {
                 int count = 0;
@@ -574,21 +569,21 @@ internal partial class Module1
                     int serial = serials[s * 32 + cur_vec[s]];
                     if (serial != -1)
                     {
-                        bok((cy*)((nint)notes + num_notes * 8), bgj((Guitar_chord_note*)@new(20u), guitar, shape, serial));
+                        NotePtr_Construct((NotePtr*)((nint)notes + num_notes * 8), Guitar_chord_note_construct((Guitar_chord_note*)@new(20u), guitar, shape, serial));
                         num_notes++;
                     }
                 }
                 Guitar_chord* chord = Guitar_chord_create(guitar, shape, root_note, notes, num_notes, true);
                 if (chord != null)
                 {
-                    GuitarChordVector_PushBack((cz*)*(int*)((nint)chord_coln + 40), chord);
+                    GuitarChordVector_PushBack((GuitarChordVector*)*(int*)((nint)chord_coln + 40), chord);
                 }
                 for (int i = 0; i < num_notes; i++)
                 {
-                    atu((cy*)((nint)notes + i * 8));
+                    NotePtr_Release((NotePtr*)((nint)notes + i * 8));
                 }
             }
-            while (bmx(start_vec, end_vec, cur_vec, idxs, num_strings));
+            while (NextCombination(start_vec, end_vec, cur_vec, idxs, num_strings));
         }
     }
 
@@ -612,63 +607,63 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void Guitar_chord_coln_clear(Guitar_chord_coln* a)
     {
-        cz* chords = (cz*)*(int*)((nint)a + 40);
-        for (uint i = 0; i < arn(chords); i++)
+        GuitarChordVector* chords = (GuitarChordVector*)*(int*)((nint)a + 40);
+        for (uint i = 0; i < GuitarChordVector_Size(chords); i++)
         {
-            amv(*ccv(chords, i));
-            delete(*ccv(chords, i));
+            Guitar_chord_destroy(*GuitarChordVector_At(chords, i));
+            delete(*GuitarChordVector_At(chords, i));
         }
         GuitarChordVector_Clear(chords);
-        GuitarChordVector_Clear((cz*)((nint)a + 44));
+        GuitarChordVector_Clear((GuitarChordVector*)((nint)a + 44));
         *(sbyte*)a = 0;
     }
 
     internal static unsafe void Guitar_chord_coln_destroy(Guitar_chord_coln* a)
     {
         Guitar_chord_coln_clear(a);
-        for (int i = 0; i < aqh(a); i++)
+        for (int i = 0; i < Guitar_chord_coln_get_num_predicates(a); i++)
         {
-            apz(a, i);
+            Guitar_chord_coln_delete_predicate(a, i);
         }
         delete((void*)*(int*)((nint)a + 28));
-        arm((cz*)*(int*)((nint)a + 40));
+        GuitarChordVector_Tidy((GuitarChordVector*)*(int*)((nint)a + 40));
         delete((void*)*(int*)((nint)a + 40));
-        arm((cz*)((nint)a + 44));
-        arj((cm*)((nint)a + 8));
+        GuitarChordVector_Tidy((GuitarChordVector*)((nint)a + 44));
+        ShapePtr_Destruct((ShapePtr*)((nint)a + 8));
     }
 
     /// <summary>
     /// Keeps, in the order chosen at +68, the chords that pass every predicate; a shape that
     /// fails a predicate's shape check keeps none.
     /// </summary>
-    internal static unsafe void boh(Guitar_chord_coln* a)
+    internal static unsafe void Guitar_chord_coln_filter_and_sort(Guitar_chord_coln* a)
     {
-        cz* filtered = (cz*)((nint)a + 44);
-        cz* chords = (cz*)*(int*)((nint)a + 40);
+        GuitarChordVector* filtered = (GuitarChordVector*)((nint)a + 44);
+        GuitarChordVector* chords = (GuitarChordVector*)*(int*)((nint)a + 40);
         GuitarChordVector_Clear(filtered);
-        if (ark((cm*)((nint)a + 8)) == null)
+        if (ShapePtr_Get((ShapePtr*)((nint)a + 8)) == null)
         {
             return;
         }
-        for (int k = 0; k < aqh(a); k++)
+        for (int k = 0; k < Guitar_chord_coln_get_num_predicates(a); k++)
         {
-            Chord_predicate* predicate = (Chord_predicate*)*(int*)ccw((dt*)((nint)a + 16), (uint)k);
-            if (predicate != null && !Chord_predicate_check_shape(predicate, (cm*)((nint)a + 8)))
+            Chord_predicate* predicate = (Chord_predicate*)*(int*)PredicateVector_At((PredicateVector*)((nint)a + 16), (uint)k);
+            if (predicate != null && !Chord_predicate_check_shape(predicate, (ShapePtr*)((nint)a + 8)))
             {
                 return;
             }
         }
-        for (uint i = 0; i < arn(chords); i++)
+        for (uint i = 0; i < GuitarChordVector_Size(chords); i++)
         {
             bool passes = true;
-            for (int k = 0; k < aqh(a) && passes; k++)
+            for (int k = 0; k < Guitar_chord_coln_get_num_predicates(a) && passes; k++)
             {
-                Chord_predicate* predicate = (Chord_predicate*)*(int*)ccw((dt*)((nint)a + 16), (uint)k);
-                passes = predicate == null || Chord_predicate_check(predicate, *ccv(chords, i));
+                Chord_predicate* predicate = (Chord_predicate*)*(int*)PredicateVector_At((PredicateVector*)((nint)a + 16), (uint)k);
+                passes = predicate == null || Chord_predicate_check(predicate, *GuitarChordVector_At(chords, i));
             }
             if (passes)
             {
-                GuitarChordVector_PushBack(filtered, *ccv(chords, i));
+                GuitarChordVector_PushBack(filtered, *GuitarChordVector_At(chords, i));
             }
         }
         Guitar_chord** first = (Guitar_chord**)*(int*)((nint)filtered + 12);
@@ -690,24 +685,24 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool Note_pitch_predicate_compare(Note_pitch_predicate* a, int pitch)
     {
-        switch (anh(a))
+        switch (Note_pitch_predicate_get_mode(a))
         {
-            case Note_pitch_predicate.Mode.Higher: return pitch > anj(a);
-            case Note_pitch_predicate.Mode.Lower: return pitch < anj(a);
-            case Note_pitch_predicate.Mode.Not_higher: return pitch <= anj(a);
-            default: return pitch >= anj(a);
+            case Note_pitch_predicate.Mode.Higher: return pitch > Note_pitch_predicate_get_ref_pitch(a);
+            case Note_pitch_predicate.Mode.Lower: return pitch < Note_pitch_predicate_get_ref_pitch(a);
+            case Note_pitch_predicate.Mode.Not_higher: return pitch <= Note_pitch_predicate_get_ref_pitch(a);
+            default: return pitch >= Note_pitch_predicate_get_ref_pitch(a);
         }
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool Fret_predicate_compare(Fret_predicate* a, int fret)
     {
-        switch (aos(a))
+        switch (Fret_predicate_get_mode(a))
         {
-            case Fret_predicate.Mode.Greater: return fret > aou(a);
-            case Fret_predicate.Mode.Less: return fret < aou(a);
-            case Fret_predicate.Mode.Not_greater: return fret <= aou(a);
-            default: return fret >= aou(a);
+            case Fret_predicate.Mode.Greater: return fret > Fret_predicate_get_ref_fret(a);
+            case Fret_predicate.Mode.Less: return fret < Fret_predicate_get_ref_fret(a);
+            case Fret_predicate.Mode.Not_greater: return fret <= Fret_predicate_get_ref_fret(a);
+            default: return fret >= Fret_predicate_get_ref_fret(a);
         }
     }
 
@@ -719,35 +714,35 @@ internal partial class Module1
     {
         switch ((Chord_predicate_id)(*(int*)a))
         {
-            case Chord_predicate_id.Id_complete_shape: return bgy((Complete_shape*)a, chord);
-            case Chord_predicate_id.Id_chord_num_notes: return bje((Chord_num_notes*)a, chord);
-            case Chord_predicate_id.Id_allow_silent_gstrings: return bjl((Allow_silent_gstrings*)a, chord);
-            case Chord_predicate_id.Id_chord_inversion: return bhj((Chord_inversion*)a, chord);
-            case Chord_predicate_id.Id_chord_top_note_degree: return bhp((Chord_top_note_degree*)a, chord);
-            case Chord_predicate_id.Id_top_note_pitch_predicate: return Note_pitch_predicate_compare((Note_pitch_predicate*)a, amc((Chord_note*)cct(anr((Top_note_pitch_predicate*)a, chord))));
-            case Chord_predicate_id.Id_bass_note_pitch_predicate: return Note_pitch_predicate_compare((Note_pitch_predicate*)a, amc((Chord_note*)cct(anx((Bass_note_pitch_predicate*)a, chord))));
-            case Chord_predicate_id.Id_start_fret_predicate: return Fret_predicate_compare((Fret_predicate*)a, aoz((Start_fret_predicate*)a, chord));
-            case Chord_predicate_id.Id_end_fret_predicate: return Fret_predicate_compare((Fret_predicate*)a, apf((End_fret_predicate*)a, chord));
-            case Chord_predicate_id.Id_ignore_gstring_predicate: return bhv((Ignore_gstring_predicate*)a, chord);
-            case Chord_predicate_id.Id_no_barre_predicate: return bia((No_barre_predicate*)a, chord);
-            default: return aof((Note_predicate*)a, chord);
+            case Chord_predicate_id.Id_complete_shape: return Complete_shape_check((Complete_shape*)a, chord);
+            case Chord_predicate_id.Id_chord_num_notes: return Chord_num_notes_check((Chord_num_notes*)a, chord);
+            case Chord_predicate_id.Id_allow_silent_gstrings: return Allow_silent_gstrings_check((Allow_silent_gstrings*)a, chord);
+            case Chord_predicate_id.Id_chord_inversion: return Chord_inversion_check((Chord_inversion*)a, chord);
+            case Chord_predicate_id.Id_chord_top_note_degree: return Chord_top_note_degree_check((Chord_top_note_degree*)a, chord);
+            case Chord_predicate_id.Id_top_note_pitch_predicate: return Note_pitch_predicate_compare((Note_pitch_predicate*)a, Chord_note_get_pitch((Chord_note*)NotePtr_Get(Top_note_pitch_predicate_get_chord_note((Top_note_pitch_predicate*)a, chord))));
+            case Chord_predicate_id.Id_bass_note_pitch_predicate: return Note_pitch_predicate_compare((Note_pitch_predicate*)a, Chord_note_get_pitch((Chord_note*)NotePtr_Get(Bass_note_pitch_predicate_get_chord_note((Bass_note_pitch_predicate*)a, chord))));
+            case Chord_predicate_id.Id_start_fret_predicate: return Fret_predicate_compare((Fret_predicate*)a, Start_fret_predicate_get_chord_fret((Start_fret_predicate*)a, chord));
+            case Chord_predicate_id.Id_end_fret_predicate: return Fret_predicate_compare((Fret_predicate*)a, End_fret_predicate_get_chord_fret((End_fret_predicate*)a, chord));
+            case Chord_predicate_id.Id_ignore_gstring_predicate: return Ignore_gstring_predicate_check((Ignore_gstring_predicate*)a, chord);
+            case Chord_predicate_id.Id_no_barre_predicate: return No_barre_predicate_check((No_barre_predicate*)a, chord);
+            default: return Note_predicate_check((Note_predicate*)a, chord);
         }
     }
 
     /// <summary>
     /// The predicate's check of a shape, chosen by the class id at +0; the others accept every
-    /// shape (ana).
+    /// shape (Chord_predicate_check_shape_default).
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool Chord_predicate_check_shape(Chord_predicate* a, cm* chord_shape)
+    internal static unsafe bool Chord_predicate_check_shape(Chord_predicate* a, ShapePtr* chord_shape)
     {
         switch ((Chord_predicate_id)(*(int*)a))
         {
-            case Chord_predicate_id.Id_chord_inversion: return bhk((Chord_inversion*)a, chord_shape);
-            case Chord_predicate_id.Id_chord_top_note_degree: return bhq((Chord_top_note_degree*)a, chord_shape);
-            case Chord_predicate_id.Id_ignore_gstring_predicate: return bhw((Ignore_gstring_predicate*)a, chord_shape);
-            case Chord_predicate_id.Id_no_barre_predicate: return bib((No_barre_predicate*)a, chord_shape);
-            default: return ana(a, chord_shape);
+            case Chord_predicate_id.Id_chord_inversion: return Chord_inversion_check_shape((Chord_inversion*)a, chord_shape);
+            case Chord_predicate_id.Id_chord_top_note_degree: return Chord_top_note_degree_check_shape((Chord_top_note_degree*)a, chord_shape);
+            case Chord_predicate_id.Id_ignore_gstring_predicate: return Ignore_gstring_predicate_check_shape((Ignore_gstring_predicate*)a, chord_shape);
+            case Chord_predicate_id.Id_no_barre_predicate: return No_barre_predicate_check_shape((No_barre_predicate*)a, chord_shape);
+            default: return Chord_predicate_check_shape_default(a, chord_shape);
         }
     }
 
@@ -764,7 +759,7 @@ internal partial class Module1
         return predicate;
     }
 
-    internal static unsafe void amx(Chord_predicate* a)
+    internal static unsafe void Chord_predicate_destroy(Chord_predicate* a)
     {
     }
 
@@ -772,36 +767,36 @@ internal partial class Module1
     /// Destroys (by the class id at +0) and deletes the predicate in the slot, leaving the slot
     /// as it is.
     /// </summary>
-    internal static unsafe void apz(Guitar_chord_coln* a, int idx)
+    internal static unsafe void Guitar_chord_coln_delete_predicate(Guitar_chord_coln* a, int idx)
     {
-        Chord_predicate* predicate = (Chord_predicate*)*(int*)ccw((dt*)((nint)a + 16), (uint)idx);
+        Chord_predicate* predicate = (Chord_predicate*)*(int*)PredicateVector_At((PredicateVector*)((nint)a + 16), (uint)idx);
         if (predicate == null)
         {
             return;
         }
         switch ((Chord_predicate_id)(*(int*)predicate))
         {
-            case Chord_predicate_id.Id_complete_shape: bjx((Complete_shape*)predicate); break;
-            case Chord_predicate_id.Id_chord_num_notes: bhd((Chord_num_notes*)predicate); break;
-            case Chord_predicate_id.Id_allow_silent_gstrings: bhh((Allow_silent_gstrings*)predicate); break;
-            case Chord_predicate_id.Id_chord_inversion: bhn((Chord_inversion*)predicate); break;
-            case Chord_predicate_id.Id_chord_top_note_degree: bht((Chord_top_note_degree*)predicate); break;
-            case Chord_predicate_id.Id_top_note_pitch_predicate: anv((Top_note_pitch_predicate*)predicate); break;
-            case Chord_predicate_id.Id_bass_note_pitch_predicate: aob((Bass_note_pitch_predicate*)predicate); break;
-            case Chord_predicate_id.Id_start_fret_predicate: apd((Start_fret_predicate*)predicate); break;
-            case Chord_predicate_id.Id_end_fret_predicate: apj((End_fret_predicate*)predicate); break;
-            case Chord_predicate_id.Id_ignore_gstring_predicate: bhz((Ignore_gstring_predicate*)predicate); break;
-            case Chord_predicate_id.Id_no_barre_predicate: bln((No_barre_predicate*)predicate); break;
-            case Chord_predicate_id.Id_top_note_predicate: aom((Top_note_predicate*)predicate); break;
-            default: aoq((Bass_note_predicate*)predicate); break;
+            case Chord_predicate_id.Id_complete_shape: Complete_shape_destroy((Complete_shape*)predicate); break;
+            case Chord_predicate_id.Id_chord_num_notes: Chord_num_notes_destroy((Chord_num_notes*)predicate); break;
+            case Chord_predicate_id.Id_allow_silent_gstrings: Allow_silent_gstrings_destroy((Allow_silent_gstrings*)predicate); break;
+            case Chord_predicate_id.Id_chord_inversion: Chord_inversion_destroy((Chord_inversion*)predicate); break;
+            case Chord_predicate_id.Id_chord_top_note_degree: Chord_top_note_degree_destroy((Chord_top_note_degree*)predicate); break;
+            case Chord_predicate_id.Id_top_note_pitch_predicate: Top_note_pitch_predicate_destroy((Top_note_pitch_predicate*)predicate); break;
+            case Chord_predicate_id.Id_bass_note_pitch_predicate: Bass_note_pitch_predicate_destroy((Bass_note_pitch_predicate*)predicate); break;
+            case Chord_predicate_id.Id_start_fret_predicate: Start_fret_predicate_destroy((Start_fret_predicate*)predicate); break;
+            case Chord_predicate_id.Id_end_fret_predicate: End_fret_predicate_destroy((End_fret_predicate*)predicate); break;
+            case Chord_predicate_id.Id_ignore_gstring_predicate: Ignore_gstring_predicate_destroy((Ignore_gstring_predicate*)predicate); break;
+            case Chord_predicate_id.Id_no_barre_predicate: No_barre_predicate_destroy((No_barre_predicate*)predicate); break;
+            case Chord_predicate_id.Id_top_note_predicate: Top_note_predicate_destroy((Top_note_predicate*)predicate); break;
+            default: Bass_note_predicate_destroy((Bass_note_predicate*)predicate); break;
         }
         delete(predicate);
     }
 
-    internal static unsafe void aqg(Guitar_chord_coln* a, int idx)
+    internal static unsafe void Guitar_chord_coln_remove_predicate(Guitar_chord_coln* a, int idx)
     {
-        apz(a, idx);
-        PredicateVector_Erase((dt*)((nint)a + 16), (uint)idx);
+        Guitar_chord_coln_delete_predicate(a, idx);
+        PredicateVector_Erase((PredicateVector*)((nint)a + 16), (uint)idx);
         *(sbyte*)a = 0;
     }
 }

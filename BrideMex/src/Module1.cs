@@ -12,25 +12,25 @@ internal partial class Module1
 	/// the same reason, and dropping it would let the field move under such pointers.
 	/// </summary>
 	[FixedAddressValueType]
-	internal static int counter;
+	internal static int ModuleInstanceCount;
 
 	[FixedAddressValueType]
-	internal static f.Progress.State firstState;
+	internal static CrtImplementationDetails.Progress.State DefaultAppDomainInitProgress;
 
 	[FixedAddressValueType]
-	internal static bool flag;
+	internal static bool IsDefaultDomainUnused;
 
 	[FixedAddressValueType]
-	internal static f.Progress.State secondState;
+	internal static CrtImplementationDetails.Progress.State PerProcessInitProgress;
 
 	[FixedAddressValueType]
-	internal static int value;
+	internal static int ModuleUninitialized;
 
 	[FixedAddressValueType]
-	internal static f.Progress.State thirdState;
+	internal static CrtImplementationDetails.Progress.State PerAppDomainInitProgress;
 
 	[FixedAddressValueType]
-	internal static f.Progress.State fourthState;
+	internal static CrtImplementationDetails.Progress.State UnloadRegistrationProgress;
 
 	[FixedAddressValueType]
 	internal static uint __exit_list_size_app_domain;
@@ -42,10 +42,10 @@ internal partial class Module1
 	internal static unsafe delegate*<void>* __onexitend_app_domain;
 
 	[FixedAddressValueType]
-	internal static unsafe void* handle;
+	internal static unsafe void* AtExitLockHandle;
 
 	[FixedAddressValueType]
-	internal static int handleCount;
+	internal static int AtExitLockRefCount;
 
 	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl)]
 	[SuppressUnmanagedCodeSecurity]
@@ -119,13 +119,13 @@ internal partial class Module1
 	/// one matching destroy call.
 	/// </summary>
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial ag* StringConstruct(ag* p0, ag* p1);
+	public static unsafe partial @string* StringConstruct(@string* p0, @string* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial void StringDestroy(ag* p0);
+	public static unsafe partial void StringDestroy(@string* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial sbyte* StringCStr(ag* p0);
+	public static unsafe partial sbyte* StringCStr(@string* p0);
 
 	/// <summary>
 	/// uint stands in for a 32-bit size_t here and in the other size parameters, and ThisCall only
@@ -186,39 +186,39 @@ internal partial class Module1
 	public static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial ag* StringConstruct(ag* p0);
+	public static unsafe partial @string* StringConstruct(@string* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial ag* StringConstruct(ag* p0, sbyte* p1);
+	public static unsafe partial @string* StringConstruct(@string* p0, sbyte* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial dd* WideStringConstruct(dd* p0, dd* p1);
+	public static unsafe partial wstring* WideStringConstruct(wstring* p0, wstring* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial void WideStringDestroy(dd* p0);
+	public static unsafe partial void WideStringDestroy(wstring* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial char* WideStringCStr(dd* p0);
-
-	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe bb* BufferConstruct(bb* p0);
+	public static unsafe partial char* WideStringCStr(wstring* p0);
 
 	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe dz* CopyConstruct(dz* p0, dz* p1);
+	public static extern unsafe CharBuffer* BufferConstruct(CharBuffer* p0);
 
 	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void BufferAssign(bb* p0, sbyte* p1, uint p2);
+	public static extern unsafe OpaqueString* CopyConstruct(OpaqueString* p0, OpaqueString* p1);
 
 	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe sbyte* BufferAt(bb* p0, uint p1);
+	public static extern unsafe void BufferAssign(CharBuffer* p0, sbyte* p1, uint p2);
 
 	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe uint BufferSize(bb* p0);
+	public static extern unsafe sbyte* BufferAt(CharBuffer* p0, uint p1);
+
+	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+	[SuppressUnmanagedCodeSecurity]
+	public static extern unsafe uint BufferSize(CharBuffer* p0);
 
 	[DllImport("msvcr90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
@@ -303,42 +303,42 @@ internal partial class Module1
 
 	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void FileStreamDestroy(ii* p0);
+	public static extern unsafe void FileStreamDestroy(ofstream* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial ag* StringAppend(ag* p0, sbyte* p1);
+	public static unsafe partial @string* StringAppend(@string* p0, sbyte* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial sbyte* StringAt(ag* p0, uint p1);
+	public static unsafe partial sbyte* StringAt(@string* p0, uint p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial uint StringLength(ag* p0);
+	public static unsafe partial uint StringLength(@string* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial dd* WideStringConstruct(dd* p0);
+	public static unsafe partial wstring* WideStringConstruct(wstring* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial dd* WideStringAppend(dd* p0, char* p1);
+	public static unsafe partial wstring* WideStringAppend(wstring* p0, char* p1);
 
 	/// <summary>
 	/// U2 sends the char as one 16-bit unit, matching wchar_t. The other overload appends a
 	/// zero-terminated wide string instead.
 	/// </summary>
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial dd* WideStringAppend(dd* p0, [MarshalAs(UnmanagedType.U2)] char p1);
+	public static unsafe partial wstring* WideStringAppend(wstring* p0, [MarshalAs(UnmanagedType.U2)] char p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial void WideStringClear(dd* p0);
+	public static unsafe partial void WideStringClear(wstring* p0);
 
 	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe ii* FileStreamConstruct(ii* p0, sbyte* p1, int p2, int p3, int p4);
+	public static extern unsafe ofstream* FileStreamConstruct(ofstream* p0, sbyte* p1, int p2, int p3, int p4);
 
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial dd* WideStringAssign(dd* p0, dd* p1);
+	public static unsafe partial wstring* WideStringAssign(wstring* p0, wstring* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial void WideStringSwap(dd* p0, dd* p1);
+	public static unsafe partial void WideStringSwap(wstring* p0, wstring* p1);
 
 	/// <summary>
 	/// The 16-bit parameter matches wchar_t on Windows. A nonzero result means a decimal digit.
@@ -354,7 +354,7 @@ internal partial class Module1
 	public static partial int abs(int p0);
 
 	/// <summary>
-	/// isdigit and isspace expect a value in 0 to 255 or EOF. A sign-extended sbyte such as -23
+	/// isdigit and isspace expect a ModuleUninitialized in 0 to 255 or EOF. A sign-extended sbyte such as -23
 	/// falls outside that range and is undefined in C, so widen the character through byte first.
 	/// </summary>
 	[SuppressUnmanagedCodeSecurity]
@@ -370,7 +370,7 @@ internal partial class Module1
 	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static extern unsafe bool StringEquals(ag* p0, sbyte* p1);
+	public static extern unsafe bool StringEquals(@string* p0, sbyte* p1);
 
 	/// <summary>
 	/// U1 for the same one-byte native bool as the other comparison.
@@ -378,18 +378,18 @@ internal partial class Module1
 	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static extern unsafe bool StringNotEquals(ag* p0, sbyte* p1);
+	public static extern unsafe bool StringNotEquals(@string* p0, sbyte* p1);
 
 	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe ag* StringAssign(ag* p0, sbyte* p1);
+	public static extern unsafe @string* StringAssign(@string* p0, sbyte* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	public static unsafe partial ag* StringAppend(ag* p0, sbyte p1);
+	public static unsafe partial @string* StringAppend(@string* p0, sbyte p1);
 
 	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe void StringClear(ag* p0);
+	public static extern unsafe void StringClear(@string* p0);
 
 	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
@@ -397,11 +397,11 @@ internal partial class Module1
 
 	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe int StreamStatus(an* p0);
+	public static extern unsafe int StreamStatus(ostream* p0);
 
 	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe an* StreamPut(an* p0, sbyte p1);
+	public static extern unsafe ostream* StreamPut(ostream* p0, sbyte p1);
 
 	/// <summary>
 	/// This and the Cdecl StringEquals overloads are non-member functions, so both operands go on
@@ -409,7 +409,7 @@ internal partial class Module1
 	/// </summary>
 	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	public static extern unsafe an* StreamWriteString(an* p0, ag* p1);
+	public static extern unsafe ostream* StreamWriteString(ostream* p0, @string* p1);
 
 	/// <summary>
 	/// U1 for the same one-byte native bool as the other comparison.
@@ -417,5 +417,5 @@ internal partial class Module1
 	[DllImport("msvcp90.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static extern unsafe bool StringEquals(ag* p0, ag* p1);
+	public static extern unsafe bool StringEquals(@string* p0, @string* p1);
 }

@@ -62,100 +62,100 @@ internal partial class Module1
 		return s;
 	}
 
-	public static unsafe partial ag* StringConstruct(ag* p0)
+	public static unsafe partial @string* StringConstruct(@string* p0)
 	{
-		return (ag*)StrInit(p0, 1);
+		return (@string*)StrInit(p0, 1);
 	}
 
-	public static unsafe partial ag* StringConstruct(ag* p0, ag* p1)
-	{
-		StrInit(p0, 1);
-		return (ag*)StrAppend(p0, 1, StrPtr(p1, 1), *(uint*)((nint)p1 + 20));
-	}
-
-	public static unsafe partial ag* StringConstruct(ag* p0, sbyte* p1)
+	public static unsafe partial @string* StringConstruct(@string* p0, @string* p1)
 	{
 		StrInit(p0, 1);
-		return (ag*)StrAppend(p0, 1, (byte*)p1, StrLen((byte*)p1, 1));
+		return (@string*)StrAppend(p0, 1, StrPtr(p1, 1), *(uint*)((nint)p1 + 20));
 	}
 
-	public static unsafe partial void StringDestroy(ag* p0)
+	public static unsafe partial @string* StringConstruct(@string* p0, sbyte* p1)
+	{
+		StrInit(p0, 1);
+		return (@string*)StrAppend(p0, 1, (byte*)p1, StrLen((byte*)p1, 1));
+	}
+
+	public static unsafe partial void StringDestroy(@string* p0)
 	{
 		StrTidy(p0, 1);
 	}
 
-	public static unsafe partial sbyte* StringCStr(ag* p0)
+	public static unsafe partial sbyte* StringCStr(@string* p0)
 	{
 		return (sbyte*)StrPtr(p0, 1);
 	}
 
-	public static unsafe partial ag* StringAppend(ag* p0, sbyte* p1)
+	public static unsafe partial @string* StringAppend(@string* p0, sbyte* p1)
 	{
-		return (ag*)StrAppend(p0, 1, (byte*)p1, StrLen((byte*)p1, 1));
+		return (@string*)StrAppend(p0, 1, (byte*)p1, StrLen((byte*)p1, 1));
 	}
 
-	public static unsafe partial ag* StringAppend(ag* p0, sbyte p1)
+	public static unsafe partial @string* StringAppend(@string* p0, sbyte p1)
 	{
-		return (ag*)StrAppend(p0, 1, (byte*)&p1, 1);
+		return (@string*)StrAppend(p0, 1, (byte*)&p1, 1);
 	}
 
-	public static unsafe partial sbyte* StringAt(ag* p0, uint p1)
+	public static unsafe partial sbyte* StringAt(@string* p0, uint p1)
 	{
 		if (p1 > *(uint*)((nint)p0 + 20))
 			_invalid_parameter_noinfo();
 		return (sbyte*)StrPtr(p0, 1) + p1;
 	}
 
-	public static unsafe partial uint StringLength(ag* p0)
+	public static unsafe partial uint StringLength(@string* p0)
 	{
 		return *(uint*)((nint)p0 + 20);
 	}
 
-	public static unsafe partial dd* WideStringConstruct(dd* p0)
+	public static unsafe partial wstring* WideStringConstruct(wstring* p0)
 	{
-		return (dd*)StrInit(p0, 2);
+		return (wstring*)StrInit(p0, 2);
 	}
 
-	public static unsafe partial dd* WideStringConstruct(dd* p0, dd* p1)
+	public static unsafe partial wstring* WideStringConstruct(wstring* p0, wstring* p1)
 	{
 		StrInit(p0, 2);
-		return (dd*)StrAppend(p0, 2, StrPtr(p1, 2), *(uint*)((nint)p1 + 20));
+		return (wstring*)StrAppend(p0, 2, StrPtr(p1, 2), *(uint*)((nint)p1 + 20));
 	}
 
-	public static unsafe partial void WideStringDestroy(dd* p0)
+	public static unsafe partial void WideStringDestroy(wstring* p0)
 	{
 		StrTidy(p0, 2);
 	}
 
-	public static unsafe partial char* WideStringCStr(dd* p0)
+	public static unsafe partial char* WideStringCStr(wstring* p0)
 	{
 		return (char*)StrPtr(p0, 2);
 	}
 
-	public static unsafe partial dd* WideStringAppend(dd* p0, char* p1)
+	public static unsafe partial wstring* WideStringAppend(wstring* p0, char* p1)
 	{
-		return (dd*)StrAppend(p0, 2, (byte*)p1, StrLen((byte*)p1, 2));
+		return (wstring*)StrAppend(p0, 2, (byte*)p1, StrLen((byte*)p1, 2));
 	}
 
-	public static unsafe partial dd* WideStringAppend(dd* p0, char p1)
+	public static unsafe partial wstring* WideStringAppend(wstring* p0, char p1)
 	{
-		return (dd*)StrAppend(p0, 2, (byte*)&p1, 1);
+		return (wstring*)StrAppend(p0, 2, (byte*)&p1, 1);
 	}
 
-	public static unsafe partial void WideStringClear(dd* p0)
+	public static unsafe partial void WideStringClear(wstring* p0)
 	{
 		StrSetSize(p0, 2, 0);
 	}
 
-	public static unsafe partial dd* WideStringAssign(dd* p0, dd* p1)
+	public static unsafe partial wstring* WideStringAssign(wstring* p0, wstring* p1)
 	{
 		if (p0 == p1)
 			return p0;
 		StrSetSize(p0, 2, 0);
-		return (dd*)StrAppend(p0, 2, StrPtr(p1, 2), *(uint*)((nint)p1 + 20));
+		return (wstring*)StrAppend(p0, 2, StrPtr(p1, 2), *(uint*)((nint)p1 + 20));
 	}
 
-	public static unsafe partial void WideStringSwap(dd* p0, dd* p1)
+	public static unsafe partial void WideStringSwap(wstring* p0, wstring* p1)
 	{
 		// Buffer or pointer, size and capacity move together; the aux slots stay.
 		for (int i = 1; i < 7; i++)

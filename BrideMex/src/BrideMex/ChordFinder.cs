@@ -79,7 +79,7 @@ namespace BrideMex
         {
             _rules[index].PropertyChanged -= RuleChanged;
             _rules.RemoveAt(index);
-            Module1.aqg(_chordColn, index);
+            Module1.Guitar_chord_coln_remove_predicate(_chordColn, index);
             if (_rules.Count == 0)
             {
                 InsertRule(0, new TopNoteClassChordRule());
@@ -121,11 +121,11 @@ namespace BrideMex
             {
                 rule.PropertyChanged -= RuleChanged;
             }
-            for (int i = 0; i < Module1.aqh(_chordColn); i++)
+            for (int i = 0; i < Module1.Guitar_chord_coln_get_num_predicates(_chordColn); i++)
             {
-                Module1.aqj(_chordColn, i, null);
+                Module1.Guitar_chord_coln_set_predicate(_chordColn, i, null);
             }
-            Module1.bjb(_chordColn);
+            Module1.Guitar_chord_coln_remove_null_predicates(_chordColn);
             _rules.SuppressNotifictions();
             _rules.Clear();
             foreach (ChordRule rule in rules)
@@ -141,7 +141,7 @@ namespace BrideMex
 
         void InsertRule(int index, ChordRule rule)
         {
-            Module1.PredicateVector_Insert((std.dt*)((nint)_chordColn + 16), (uint)index, null);
+            Module1.PredicateVector_Insert((std.PredicateVector*)((nint)_chordColn + 16), (uint)index, null);
             _rules.Insert(index, rule);
             rule.PropertyChanged += RuleChanged;
             rule.SetRuleInternal(index, _chordColn);
@@ -180,13 +180,13 @@ namespace BrideMex
                 if (_chordTypes == null)
                 {
                     _chordTypes = new List<ChordTypeInfo>();
-                    for (int i = 0; i < Module1.amg(_shapeMgr); i++)
+                    for (int i = 0; i < Module1.Chord_shape_mgr_get_num_shapes(_shapeMgr); i++)
                     {
-                        Chord_shape* shape = Module1.ark(Module1.amh(_shapeMgr, i));
+                        Chord_shape* shape = Module1.ShapePtr_Get(Module1.Chord_shape_mgr_get_shape(_shapeMgr, i));
                         ChordTypeInfo info = new ChordTypeInfo();
                         info.Name = new string(Module1.Chord_shape_get_shape_str(shape));
-                        info.Symbol = new string(Module1.amf(shape));
-                        info.Formula = new string(Module1.amd(shape));
+                        info.Symbol = new string(Module1.Chord_shape_get_sym_str(shape));
+                        info.Formula = new string(Module1.Chord_shape_get_orig_formula_str(shape));
                         _chordTypes.Add(info);
                     }
                 }
@@ -198,13 +198,13 @@ namespace BrideMex
         {
             Classical_guitar* guitar = Module1.Classical_guitar_construct((Classical_guitar*)Module1.@new(76u));
             int* tuning = null;
-            Module1.aps(guitar, &tuning);
+            Module1.Classical_guitar_get_standard_tuning(guitar, &tuning);
             List<int> result = new List<int>();
-            for (int i = 0; i < Module1.apk((Guitar*)guitar); i++)
+            for (int i = 0; i < Module1.Guitar_get_num_gstrings((Guitar*)guitar); i++)
             {
                 result.Add(tuning[i]);
             }
-            Module1.bij(guitar);
+            Module1.Classical_guitar_destroy(guitar);
             Module1.delete(guitar);
             return result;
         }
@@ -216,19 +216,19 @@ namespace BrideMex
         public void SetGuitar(List<int> pitches, int numberOfFrets, int capoFret, int chordMaxNumberOfFrets)
         {
             int* values = stackalloc int[7];
-            bool changed = pitches.Count != Module1.apk((Guitar*)_guitar);
+            bool changed = pitches.Count != Module1.Guitar_get_num_gstrings((Guitar*)_guitar);
             for (int i = 0; i < pitches.Count && i < 7; i++)
             {
                 changed = changed || ((int*)_guitar)[3 + i] != pitches[i];
                 values[i] = pitches[i];
             }
-            Module1.apl((Guitar*)_guitar, values, Math.Min(pitches.Count, 7));
-            Module1.apu(_generator, numberOfFrets);
-            Module1.apv(_generator, capoFret);
-            Module1.apy(_generator, chordMaxNumberOfFrets);
+            Module1.Guitar_set_tuning((Guitar*)_guitar, values, Math.Min(pitches.Count, 7));
+            Module1.Chord_generator_set_num_frets(_generator, numberOfFrets);
+            Module1.Chord_generator_set_capo(_generator, capoFret);
+            Module1.Chord_generator_set_max_chord_span(_generator, chordMaxNumberOfFrets);
             if (changed)
             {
-                Module1.bod(_generator);
+                Module1.Chord_generator_generate_chords(_generator);
             }
             UpdateSearchResults();
         }
@@ -251,17 +251,17 @@ namespace BrideMex
                 char* rest = text + length;
                 int best = -1;
                 char* best_end = null;
-                for (int i = 0; i < Module1.amg(_shapeMgr); i++)
+                for (int i = 0; i < Module1.Chord_shape_mgr_get_num_shapes(_shapeMgr); i++)
                 {
                     char* modifier;
-                    if (Module1.Chord_shape_find_symbol_in_map(Module1.ark(Module1.amh(_shapeMgr, i)), rest, &modifier) && modifier > best_end)
+                    if (Module1.Chord_shape_find_symbol_in_map(Module1.ShapePtr_Get(Module1.Chord_shape_mgr_get_shape(_shapeMgr, i)), rest, &modifier) && modifier > best_end)
                     {
                         best = i;
                         best_end = modifier;
                     }
                 }
                 byte* shape_ptr_buffer = stackalloc byte[8];
-                cm* shape_ptr = (cm*)shape_ptr_buffer;
+                ShapePtr* shape_ptr = (ShapePtr*)shape_ptr_buffer;
                 Tetra_chord_shape* shape = Module1.Tetra_chord_shape_construct((Tetra_chord_shape*)Module1.@new(264u), Module1.chord_types[best]);
                 Module1.ShapePtr_Construct(shape_ptr, (Chord_shape*)shape);
                 try
@@ -293,14 +293,14 @@ namespace BrideMex
                     }
                     Module1.Guitar_chord_coln_clear(_chordColn);
                     *(int*)((nint)_chordColn + 4) = root;
-                    Module1.ari((cm*)((nint)_chordColn + 8), shape_ptr);
+                    Module1.ShapePtr_Assign((ShapePtr*)((nint)_chordColn + 8), shape_ptr);
                 }
                 finally
                 {
-                    Module1.arj(shape_ptr);
+                    Module1.ShapePtr_Destruct(shape_ptr);
                 }
             }
-            Module1.bod(_generator);
+            Module1.Chord_generator_generate_chords(_generator);
             UpdateSearchResults();
         }
 
@@ -337,7 +337,7 @@ namespace BrideMex
             Module1.Guitar_chord_coln_destroy(_chordColn);
             Module1.delete(_chordColn);
             Module1.delete(_generator);
-            Module1.bij(_guitar);
+            Module1.Classical_guitar_destroy(_guitar);
             Module1.delete(_guitar);
             Module1.Chord_shape_mgr_delete_shapes(_shapeMgr);
             Module1.delete(_shapeMgr);
@@ -350,12 +350,12 @@ namespace BrideMex
 
         void UpdateSearchResults()
         {
-            std.cz* chords = Module1.aqe(_chordColn);
+            std.GuitarChordVector* chords = Module1.Guitar_chord_coln_get_chords(_chordColn);
             _searchResults.SuppressNotifictions();
             _searchResults.Clear();
-            for (uint i = 0; i < Module1.arn(chords); i++)
+            for (uint i = 0; i < Module1.GuitarChordVector_Size(chords); i++)
             {
-                _searchResults.Add(MakeGuitarChord(*Module1.ccv(chords, i)));
+                _searchResults.Add(MakeGuitarChord(*Module1.GuitarChordVector_At(chords, i)));
             }
             _searchResults.ResumeNotifications();
         }
@@ -369,7 +369,7 @@ namespace BrideMex
         {
             ChordFinder finder = s_lastFinder ?? new ChordFinder();
             Guitar* guitar = (Guitar*)finder._guitar;
-            int num_strings = Module1.apk(guitar);
+            int num_strings = Module1.Guitar_get_num_gstrings(guitar);
             string chord_text = text.Trim();
             string[] frets = chord_text.Contains("-") ? chord_text.Split('-') : chord_text.Select(ch => ch.ToString()).ToArray();
             error = null;
@@ -379,7 +379,7 @@ namespace BrideMex
                 return null;
             }
             byte* notes_buffer = stackalloc byte[7 * 8];
-            cy* notes = (cy*)notes_buffer;
+            NotePtr* notes = (NotePtr*)notes_buffer;
             int num_notes = 0;
             for (int s = 0; s < num_strings && error == null; s++)
             {
@@ -391,15 +391,15 @@ namespace BrideMex
                 int fret = frets[s].Length == 0 ? -1 : 0;
                 foreach (char ch in frets[s])
                 {
-                    fret = fret >= 0 && ch < 128 && Module1.bfy((sbyte)ch) ? fret * 10 + Module1.bfz((sbyte)ch) : -1;
+                    fret = fret >= 0 && ch < 128 && Module1.Is_digit_char((sbyte)ch) ? fret * 10 + Module1.Digit_char_value((sbyte)ch) : -1;
                 }
                 if (fret < 0)
                 {
                     error = string.Format("\"{0}\" is neither a fret nor X.", frets[s]);
                     break;
                 }
-                Guitar_chord_note* note = Module1.bgj((Guitar_chord_note*)Module1.@new(20u), null, Module1.bms(guitar, fret, s), fret, s);
-                Module1.bok((cy*)((nint)notes + num_notes++ * 8), note);
+                Guitar_chord_note* note = Module1.Guitar_chord_note_construct((Guitar_chord_note*)Module1.@new(20u), null, Module1.Guitar_get_pitch(guitar, fret, s), fret, s);
+                Module1.NotePtr_Construct((NotePtr*)((nint)notes + num_notes++ * 8), note);
             }
             if (error == null && num_notes == 0)
             {
@@ -416,15 +416,15 @@ namespace BrideMex
                 else
                 {
                     // The lowest note is taken for the root.
-                    Module1.bgk(Module1.cct(Module1.amm((Basic_guitar_chord*)chord)));
+                    Module1.Guitar_chord_note_set_is_root(Module1.NotePtr_Get(Module1.Basic_guitar_chord_get_bass_note((Basic_guitar_chord*)chord)));
                     result = finder.MakeGuitarChord(chord);
-                    Module1.amv(chord);
+                    Module1.Guitar_chord_destroy(chord);
                     Module1.delete(chord);
                 }
             }
             for (int i = 0; i < num_notes; i++)
             {
-                Module1.atu((cy*)((nint)notes + i * 8));
+                Module1.NotePtr_Release((NotePtr*)((nint)notes + i * 8));
             }
             return result;
         }
@@ -433,26 +433,26 @@ namespace BrideMex
         {
             Basic_guitar_chord* basic = (Basic_guitar_chord*)chord;
             GuitarChord result = new GuitarChord();
-            result.Notes = new GuitarChordNote[Module1.amt(basic)];
+            result.Notes = new GuitarChordNote[Module1.Basic_guitar_chord_get_num_notes(basic)];
             for (int i = 0; i < result.Notes.Length; i++)
             {
-                Guitar_chord_note* note = Module1.cct((cy*)((nint)chord + 8 + i * 8));
+                Guitar_chord_note* note = Module1.NotePtr_Get((NotePtr*)((nint)chord + 8 + i * 8));
                 result.Notes[i] = new GuitarChordNote();
-                result.Notes[i].GuitarString = Module1.ami(note);
-                result.Notes[i].Fret = Module1.amj(note);
-                result.Notes[i].Pitch = Module1.amc((Chord_note*)note);
-                result.Notes[i].IsRoot = Module1.amk(note);
+                result.Notes[i].GuitarString = Module1.Guitar_chord_note_get_gstring(note);
+                result.Notes[i].Fret = Module1.Guitar_chord_note_get_fret(note);
+                result.Notes[i].Pitch = Module1.Chord_note_get_pitch((Chord_note*)note);
+                result.Notes[i].IsRoot = Module1.Guitar_chord_note_is_root(note);
             }
-            std.ag* text = (std.ag*)((nint)chord + 108);
-            result.TextNotation = new string(Module1.cae(text), 0, (int)Module1.cav(text));
-            result.CapoFret = Module1.apw(_generator);
-            result.StartFret = Module1.amr(basic);
+            std.@string* text = (std.@string*)((nint)chord + 108);
+            result.TextNotation = new string(Module1.StringCStr(text), 0, (int)Module1.StringLength(text));
+            result.CapoFret = Module1.Chord_generator_get_capo(_generator);
+            result.StartFret = Module1.Basic_guitar_chord_get_start_fret(basic);
             // A chord above the capo is drawn from the fret below its start fret.
-            result.NumberOfFrets = Module1.ams(basic) - result.StartFret + (result.StartFret > result.CapoFret ? 1 : 0);
-            result.HasBarre = Module1.amo(basic);
-            result.BarreFret = Module1.amp(basic);
-            result.BarreStartString = Module1.amq(basic);
-            result.BarreEndString = Module1.apk((Guitar*)_guitar) - 1;
+            result.NumberOfFrets = Module1.Basic_guitar_chord_get_end_fret(basic) - result.StartFret + (result.StartFret > result.CapoFret ? 1 : 0);
+            result.HasBarre = Module1.Basic_guitar_chord_has_barre(basic);
+            result.BarreFret = Module1.Basic_guitar_chord_get_barre_fret(basic);
+            result.BarreStartString = Module1.Basic_guitar_chord_get_barre_gstring(basic);
+            result.BarreEndString = Module1.Guitar_get_num_gstrings((Guitar*)_guitar) - 1;
             return result;
         }
 

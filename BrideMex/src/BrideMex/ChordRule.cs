@@ -74,20 +74,20 @@ namespace BrideMex
         /// </summary>
         internal static unsafe void SetPredicate(int idx, Guitar_chord_coln* chord_coln, Chord_predicate_id id, int value1, int value2)
         {
-            Module1.aqj(chord_coln, idx, Module1.Chord_predicate_create(id, value1, value2));
+            Module1.Guitar_chord_coln_set_predicate(chord_coln, idx, Module1.Chord_predicate_create(id, value1, value2));
         }
 
         /// <summary>
-        /// The mutable predicate of the class in slot idx, to be changed in place (aqi marks the
+        /// The mutable predicate of the class in slot idx, to be changed in place (Guitar_chord_coln_get_mutable_predicate marks the
         /// filtered list stale); a new one when the slot holds none of that class.
         /// </summary>
         internal static unsafe Chord_predicate* GetPredicate(int idx, Guitar_chord_coln* chord_coln, Chord_predicate_id id)
         {
-            Chord_predicate* predicate = Module1.aqi(chord_coln, idx);
+            Chord_predicate* predicate = Module1.Guitar_chord_coln_get_mutable_predicate(chord_coln, idx);
             if (predicate == null || *(int*)predicate != (int)id)
             {
                 predicate = Module1.Chord_predicate_create(id, 0, 0);
-                Module1.aqj(chord_coln, idx, predicate);
+                Module1.Guitar_chord_coln_set_predicate(chord_coln, idx, predicate);
             }
             return predicate;
         }
@@ -128,7 +128,7 @@ namespace BrideMex
         internal override unsafe void SetRuleInternal(int idx, Guitar_chord_coln* chord_coln)
         {
             if (Inversion == InversionChoice.Any)
-                Module1.aqj(chord_coln, idx, null);
+                Module1.Guitar_chord_coln_set_predicate(chord_coln, idx, null);
             else
                 SetPredicate(idx, chord_coln, Chord_predicate_id.Id_chord_inversion, (int)Inversion, (int)Inversion);
         }
@@ -184,7 +184,7 @@ namespace BrideMex
         internal override unsafe void SetRuleInternal(int idx, Guitar_chord_coln* chord_coln)
         {
             if (SilentStrings == SilentStringsChoice.AllowSilent)
-                Module1.aqj(chord_coln, idx, null);
+                Module1.Guitar_chord_coln_set_predicate(chord_coln, idx, null);
             else
                 SetPredicate(idx, chord_coln, Chord_predicate_id.Id_allow_silent_gstrings, (int)SilentStrings, 0);
         }
@@ -317,8 +317,8 @@ namespace BrideMex
         {
             // The cast relies on PitchComparisonChoice and Note_pitch_predicate.Mode having the
             // same numeric values.
-            Module1.ani(predicate, (Note_pitch_predicate.Mode)this.PitchComparison);
-            Module1.ank(predicate, this.Pitch);
+            Module1.Note_pitch_predicate_set_mode(predicate, (Note_pitch_predicate.Mode)this.PitchComparison);
+            Module1.Note_pitch_predicate_set_ref_pitch(predicate, this.Pitch);
         }
         internal override unsafe void SetRuleInternal(int idx, Guitar_chord_coln* chord_coln)
         {
@@ -376,7 +376,7 @@ namespace BrideMex
         {
             bool top = this is TopNoteClassChordRule;
             if (Note == NoteClassChoice.Any)
-                Module1.aqj(chord_coln, idx, null);
+                Module1.Guitar_chord_coln_set_predicate(chord_coln, idx, null);
             else
                 SetPredicate(idx, chord_coln, top ? Chord_predicate_id.Id_top_note_predicate : Chord_predicate_id.Id_bass_note_predicate, top ? 0 : 1, (int)Note);
         }
@@ -440,8 +440,8 @@ namespace BrideMex
         {
             // The cast relies on FretComparisonChoice and Fret_predicate.Mode having the same
             // numeric values.
-            Module1.aot(predicate, (Fret_predicate.Mode)this.FretComparison);
-            Module1.aov(predicate, this.Fret);
+            Module1.Fret_predicate_set_mode(predicate, (Fret_predicate.Mode)this.FretComparison);
+            Module1.Fret_predicate_set_ref_fret(predicate, this.Fret);
         }
         internal override unsafe void SetRuleInternal(int idx, Guitar_chord_coln* chord_coln)
         {

@@ -22,13 +22,13 @@ namespace BrideMex
 	internal struct Guitar_chord_note { }
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
-	internal struct cm { }
+	internal struct ShapePtr { }
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
-	internal struct cy { }
+	internal struct NotePtr { }
 	[StructLayout(LayoutKind.Sequential, Size = 72)]
 	[NativeCppClass]
-	internal struct dq { }
+	internal struct Chord { }
 	[StructLayout(LayoutKind.Sequential, Size = 136)]
 	[NativeCppClass]
 	internal struct Basic_guitar_chord { }
@@ -151,7 +151,7 @@ namespace BrideMex
 			Not_less
 		}
 	}
-	// The class id that a predicate packs into the low byte of its id (amw).
+	// The class id that a predicate packs into the low byte of its id (Chord_predicate_make_id).
 	internal enum Chord_predicate_id
 	{
 		Id_complete_shape = 0,

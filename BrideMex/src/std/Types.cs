@@ -7,61 +7,61 @@ namespace std
 	// Module1 functions read and write the fields at byte offsets.
 	[StructLayout(LayoutKind.Sequential, Size = 28)]
 	[NativeCppClass]
-	internal struct ag { }
+	internal struct @string { }
 	[StructLayout(LayoutKind.Sequential, Size = 28)]
 	[NativeCppClass]
-	internal struct dd { }
+	internal struct wstring { }
 	[StructLayout(LayoutKind.Sequential, Size = 28)]
 	[NativeCppClass]
-	internal struct dz { }
+	internal struct OpaqueString { }
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct dn { }
+	internal struct WStringVector { }
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct dp { }
+	internal struct ShapePtrVector { }
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct dt { }
+	internal struct PredicateVector { }
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct cz { }
+	internal struct GuitarChordVector { }
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct dc { }
+	internal struct IntVector { }
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct ee { }
+	internal struct VectorValueBase { }
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct fd { }
+	internal struct VectorAuxBase { }
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
-	internal struct cq { }
+	internal struct WStringVectorConstIterator { }
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
-	internal struct fc { }
+	internal struct WStringVectorIterator { }
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
-	internal struct ib { }
+	internal struct ShapePtrVectorConstIterator { }
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
-	internal struct jg { }
+	internal struct ShapePtrVectorIterator { }
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
-	internal struct kd { }
+	internal struct GuitarChordVectorIterator { }
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
-	internal struct gl { }
+	internal struct WStringVectorIteratorBase { }
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
-	internal struct gm { }
+	internal struct WStringVectorIteratorAuxBase { }
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
-	internal struct jp { }
+	internal struct ShapePtrVectorIteratorBase { }
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
-	internal struct jq { }
+	internal struct ShapePtrVectorIteratorAuxBase { }
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
 	internal struct jl { }
@@ -91,49 +91,49 @@ namespace std
 	internal struct ff { }
 	[StructLayout(LayoutKind.Sequential, Size = 32)]
 	[NativeCppClass]
-	internal struct da { }
+	internal struct RootShapeMapHolder { }
 	[StructLayout(LayoutKind.Sequential, Size = 32)]
 	[NativeCppClass]
-	internal struct ej { }
+	internal struct RootShapeTreeValueBase { }
 	[StructLayout(LayoutKind.Sequential, Size = 32)]
 	[NativeCppClass]
-	internal struct ev { }
+	internal struct RootShapeTreeNodePtrBase { }
 	[StructLayout(LayoutKind.Sequential, Size = 32)]
 	[NativeCppClass]
-	internal struct ey { }
+	internal struct RootShapeMapTraits { }
 	[StructLayout(LayoutKind.Sequential, Size = 32)]
 	[NativeCppClass]
-	internal struct fn { }
+	internal struct RootShapeMapAuxBase { }
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct db { }
+	internal struct RootShapeQueue { }
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct dr { }
+	internal struct RootShapeDeque { }
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct ek { }
+	internal struct RootShapeDequeValueBase { }
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct ew { }
+	internal struct RootShapeDequeMapBase { }
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
 	[NativeCppClass]
-	internal struct fo { }
+	internal struct RootShapeDequeAuxBase { }
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
 	[NativeCppClass]
-	internal struct ga { }
+	internal struct RootShape { }
 	[StructLayout(LayoutKind.Sequential, Size = 16)]
 	[NativeCppClass]
-	internal struct ds { }
+	internal struct RootShapeMapEntry { }
 	[StructLayout(LayoutKind.Sequential, Size = 16)]
 	[NativeCppClass]
-	internal struct kh { }
+	internal struct RootShapeChordsPair { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct eb { }
+	internal struct WStringAllocator { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct it { }
+	internal struct ShapePtrAllocator { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
 	internal struct ef { }
@@ -145,16 +145,16 @@ namespace std
 	internal struct jj { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct fy { }
+	internal struct MapNodeAllocator { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct fx { }
+	internal struct AuxContAllocator { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
 	internal struct ig { }
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
 	[NativeCppClass]
-	internal struct el { }
+	internal struct CopyBackwardCategoryTag { }
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	[NativeCppClass]
 	internal struct _Container_base_aux { }
@@ -178,10 +178,10 @@ namespace std
 	internal struct ios_base { }
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	[NativeCppClass]
-	internal struct an { }
+	internal struct ostream { }
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	[NativeCppClass]
-	internal struct ii { }
+	internal struct ofstream { }
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
 	[NativeCppClass]
 	internal struct _Fac_node { }
@@ -206,7 +206,7 @@ namespace std
 	}
 	[StructLayout(LayoutKind.Sequential, Size = 32)]
 	[NativeCppClass]
-	internal struct ct
+	internal struct RootShapeMap
 	{
 		[StructLayout(LayoutKind.Sequential, Size = 8)]
 		[NativeCppClass]
@@ -217,7 +217,7 @@ namespace std
 	}
 	[StructLayout(LayoutKind.Sequential, Size = 32)]
 	[NativeCppClass]
-	internal struct ex
+	internal struct RootShapeTree
 	{
 		[StructLayout(LayoutKind.Sequential, Size = 32)]
 		[NativeCppClass]

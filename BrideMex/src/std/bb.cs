@@ -6,13 +6,13 @@ namespace std
 	[DebugInfoInPDB]
 	[Microsoft.VisualC.MiscellaneousBits(64)]
 	[NativeCppClass]
-	internal struct bb
+	internal struct CharBuffer
 	{
 		[SpecialName]
-		public static unsafe void cbj(bb* first, bb* second)
+		public static unsafe void MarshalCopy(CharBuffer* first, CharBuffer* second)
 		{
-			// Both pointers are passed straight through to akx.
-			Module1.akx(first, second);
+			// Both pointers are passed straight through to Buffer_CopyConstruct.
+			Module1.Buffer_CopyConstruct(first, second);
 		}
 	}
 }

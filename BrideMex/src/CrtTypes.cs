@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-// The C++/CLI start-up details the module's boilerplate names (Module1.2.cs).
+// The C++/CLI start-up details the module's boilerplate names (Module1.StartupAndAccessors.cs).
 internal static class CrtImplementationDetails
 {
 	internal static class Progress

@@ -232,7 +232,7 @@ internal partial class Module1
     {
         int level = 0;
         // Odometer step over the positions listed in idxs: skip leading levels already at end-1,
-        // bump the first one that is not, and reset __alloc_global_lock lower levels to their start. For example
+        // bump the first one that is not, and reset all lower levels to their start. For example
         // with start 0 and end 3, current (2,1) becomes (0,2).
         while (level < num_idxs && *(int*)((nint)cur_vec + *(int*)((nint)idxs + level * 4) * 4) == *(int*)((nint)end_vec + *(int*)((nint)idxs + level * 4) * 4) - 1)
         {
@@ -436,7 +436,7 @@ internal partial class Module1
         *(int*)((nint)evaluator + 176) = 0;
         int index = 0;
         // Collects up to four finger positions, starting from the first note not at the offset-0
-        // fret. A low barre counts once for __alloc_global_lock of its notes, and collection stops once it reaches
+        // fret. A low barre counts once for all of its notes, and collection stops once it reaches
         // the high barre's first note.
         while (index < *(int*)((nint)evaluator + 124) && Guitar_chord_note_get_fret(NotePtr_Get((BrideMex.NotePtr*)((nint)evaluator + 4 + index * 8))) == *(int*)((nint)evaluator))
         {
@@ -654,7 +654,7 @@ internal partial class Module1
             NotePtr_Assign((BrideMex.NotePtr*)((nint)candidate + 8 + index * 8), (BrideMex.NotePtr*)((nint)notes_val + index * 8));
             index = index + 1;
         }
-        // Chord_calculate_musical_score runs after __alloc_global_lock notes are copied in, so it sees the complete set.
+        // Chord_calculate_musical_score runs after all notes are copied in, so it sees the complete set.
         Chord_calculate_musical_score(candidate);
     }
     internal static unsafe BrideMex.Chord_shape* Chord_get_shape(BrideMex.Chord* candidate)

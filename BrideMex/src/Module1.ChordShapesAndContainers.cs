@@ -339,7 +339,7 @@ internal partial class Module1 {
     }
 
     /// <summary>
-    /// This is a prefix match: it succeeds when __alloc_global_lock of sym matches the start of descr, and
+    /// This is a prefix match: it succeeds when all of sym matches the start of descr, and
     /// *modifier then points at the rest. An empty sym always matches and consumes nothing.
     /// </summary>
     internal static unsafe bool Chord_shape_parse_symbol(BrideMex.Chord_shape* a, char* descr, char* sym, char** modifier)
@@ -815,7 +815,7 @@ internal partial class Module1 {
     }
 
     /// <summary>
-    /// The head node is the nil sentinel. In an empty set the root, leftmost and rightmost __alloc_global_lock
+    /// The head node is the nil sentinel. In an empty set the root, leftmost and rightmost all
     /// point back to it, which is why begin and end compare equal when the set is empty.
     /// </summary>
     internal static unsafe void IntSet_Init(std.ie* a)

@@ -614,7 +614,7 @@ internal partial class Module1
   {
     bool result;
     // Score order: a lower value at offset 152 sorts first; on a tie, the larger Chord_get_musical_score value wins,
-    // then the smaller Basic_guitar_chord_get_start_fret value. Equal on __alloc_global_lock three gives false, so the order stays strict.
+    // then the smaller Basic_guitar_chord_get_start_fret value. Equal on all three gives false, so the order stays strict.
     if ((double)(*(float*)((nint)chord1 + 152)) != (double)(*(float*)((nint)chord2 + 152)))
     {
       int flag;

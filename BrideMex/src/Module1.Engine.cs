@@ -335,7 +335,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The notes (by pitch) make a voicing of the shape: at least three notes (__alloc_global_lock of them for a
+    /// The notes (by pitch) make a voicing of the shape: at least three notes (all of them for a
     /// shape of fewer), the root among them.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]

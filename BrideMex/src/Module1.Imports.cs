@@ -354,7 +354,7 @@ internal partial class Module1
 	public static partial int abs(int p0);
 
 	/// <summary>
-	/// isdigit and isspace expect a ModuleUninitialized in 0 to 255 or EOF. A sign-extended sbyte such as -23
+	/// isdigit and isspace expect a value in 0 to 255 or EOF. A sign-extended sbyte such as -23
 	/// falls outside that range and is undefined in C, so widen the character through byte first.
 	/// </summary>
 	[SuppressUnmanagedCodeSecurity]

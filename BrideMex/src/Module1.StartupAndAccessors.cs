@@ -152,7 +152,7 @@ internal partial class Module1
     [PrePrepareMethod]
     internal static void LanguageSupport_DomainUnload(object source, EventArgs arguments)
     {
-        // Runs the Guitar_get_capo-exit callback at most once: ModuleInitialized must be set and the exchange lets only the
+        // Runs the app-exit callback at most once: ModuleInitialized must be set and the exchange lets only the
         // first caller through. The last module instance, by the instance counter, also runs LanguageSupport_UninitializeDefaultDomain.
         if (ModuleInitialized != 0 && Interlocked.Exchange(ref ModuleUninitialized, 1) == 0)
         {

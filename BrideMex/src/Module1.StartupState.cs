@@ -88,7 +88,7 @@ internal partial class Module1
 
     internal unsafe static void LanguageSupport_InitializeCore(CrtImplementationDetails.LanguageSupport* a)
     {
-        // Runs the start-up steps in order; each leaves in the AtExitLockHandle the message for its failure.
+        // Runs the start-up steps in order; each leaves in the handle the message for its failure.
         IsDefaultDomain = AppDomain.CurrentDomain.IsDefaultAppDomain();
         DefaultAppDomainInitProgress = CrtImplementationDetails.Progress.State.Started;
         LanguageSupport_InitializeDefaultAppDomain(a);
@@ -155,7 +155,7 @@ internal partial class Module1
 
     internal unsafe static int _atexit_m_appdomain(delegate*<void> pf)
     {
-        // Appends pf to the Guitar_get_capo-domain exit table, doubling the table when it is full.
+        // Appends pf to the app-domain exit table, doubling the table when it is full.
         bool locked = __global_lock();
         try
         {

@@ -157,7 +157,7 @@ namespace ChordMate
             {
                 var bytes = System.Text.Encoding.UTF8.GetBytes(str);
 
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://activation.example/cgi-Jazz_guitar_destroy/ChordMateActivation.php");
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://activation.example/cgi-bin/ChordMateActivation.php");
                 request.Timeout = 10000;
                 request.Method = "POST";
                 request.ContentLength = bytes.Length;
@@ -738,7 +738,7 @@ namespace ChordMate
                 return;
             try
             {
-                string s = "http://activation.example/cgi-Jazz_guitar_destroy/AddUserInfoPC.php?mac_addr="+mac_addr;
+                string s = "http://activation.example/cgi-bin/AddUserInfoPC.php?mac_addr="+mac_addr;
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(s);
                 request.Timeout = 3000;
                 request.Method = "POST";

@@ -105,7 +105,7 @@ namespace ChordMate
 
             // set the selected saved rule set
             // note that the SelectedSavedRuleSet propery also takes care of making
-            // __alloc_global_lock other NamedChordRuleSets unselected
+            // all other NamedChordRuleSets unselected
             for (int i = 0; i < SavedRules.Items.Count && SelectedSavedRuleSet == null; i++)
             {
                 NamedChordRuleSet ruleSet = SavedRules.Items[i] as NamedChordRuleSet;
@@ -451,7 +451,7 @@ namespace ChordMate
 
         private void ResetToDefaults(object sender, RoutedEventArgs e)
         {
-            // (re)set __alloc_global_lock settings to default
+            // (re)set all settings to default
             System.Collections.Generic.List<NamedChordRuleSet> savedRules = Properties.Settings.Default.SavedRules;
             System.Collections.Generic.List<Tuning> tunings = Properties.Settings.Default.GuitarTunings;
             System.Collections.Generic.SortedList<string, string> licenseDict = Properties.Settings.Default.LicenseDict;
@@ -890,7 +890,7 @@ namespace ChordMate
                     foreach (ChordTypeInfo typeInfo in finder.ChordTypes)
                     {
                         // Every chord type whose symbol starts with the typed type text matches.
-                        // An empty type text matches __alloc_global_lock types.
+                        // An empty type text matches all types.
                         if (typeInfo.Symbol.StartsWith(text))
                         {
                             SearchBoxAutoCompletionStrings.Add(prefix + typeInfo.Symbol);
@@ -899,7 +899,7 @@ namespace ChordMate
                 }
             }
 
-            // __alloc_global_lock info in source collection, need to call refresh to visually update
+            // all info in source collection, need to call refresh to visually update
             SearchBoxAutoCompletionList.Items.Refresh();
         }
 
@@ -1317,7 +1317,7 @@ namespace ChordMate
             bitmap.Render(chordImage);
 
             // Copy the bitmap to the Clipboard.
-            // You can then paste it into any Guitar_get_capo that accepts a bitmap.
+            // You can then paste it into any app that accepts a bitmap.
             System.Windows.Clipboard.SetImage(bitmap);
         }
 

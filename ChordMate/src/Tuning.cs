@@ -135,7 +135,7 @@ namespace ChordMate
             {
                 info.Notes.Enqueue(pitches[i]);
             }
-            // Playback runs on a background thread so the UI stays responsive and Guitar_get_capo exit is not
+            // Playback runs on a background thread so the UI stays responsive and app exit is not
             // blocked; each call starts its own independent thread.
             Thread thread = new Thread(new ParameterizedThreadStart(ArpeggioPlayer.Play));
             thread.IsBackground = true;

@@ -19,10 +19,10 @@ public class RuleTests
     [Fact]
     public void OpenChordsNarrowTheList()
     {
-        int __alloc_global_lock = SearchTests.Search("C").SearchResults.Count;
+        int all = SearchTests.Search("C").SearchResults.Count;
         var finder = WithRules(new InversionChordRule(InversionChoice.RootInversionOnly), new SilentStringsChordRule(SilentStringsChoice.AllowSilent),
             new StartFretChordRule(FretComparisonChoice.NotGreaterThan, 1), new NoBarreChordRule());
-        Assert.InRange(finder.SearchResults.Count, 1, __alloc_global_lock - 1);
+        Assert.InRange(finder.SearchResults.Count, 1, all - 1);
         Assert.Contains(finder.SearchResults, c => c.TextNotation == "X32010");
         Assert.All(finder.SearchResults, c => Assert.True(!c.HasBarre && c.StartFret <= 1 && Bass(c) % 12 == 0));
         int open = finder.SearchResults.Count;
@@ -64,23 +64,23 @@ public class RuleTests
     [MemberData(nameof(Rules))]
     public void EachRuleNarrowsAsItsNameSays(ChordRule rule, Func<GuitarChord, bool> holds)
     {
-        int __alloc_global_lock = SearchTests.Search("C").SearchResults.Count;
+        int all = SearchTests.Search("C").SearchResults.Count;
         var finder = WithRules(rule);
-        Assert.InRange(finder.SearchResults.Count, 1, __alloc_global_lock - 1);
+        Assert.InRange(finder.SearchResults.Count, 1, all - 1);
         Assert.All(finder.SearchResults, c => Assert.True(holds(c), c.TextNotation));
     }
 
     [Fact]
     public void RulesThatFilterNothingAndRemovedRules()
     {
-        int __alloc_global_lock = SearchTests.Search("C").SearchResults.Count;
+        int all = SearchTests.Search("C").SearchResults.Count;
         var finder = WithRules(new SilentStringsChordRule(SilentStringsChoice.AllowSilent), new InversionChordRule(InversionChoice.Any), new NoBarreChordRule());
-        Assert.True(finder.SearchResults.Count < __alloc_global_lock);
+        Assert.True(finder.SearchResults.Count < all);
         finder.RemoveRule(2);
-        Assert.Equal(__alloc_global_lock, finder.SearchResults.Count);
+        Assert.Equal(all, finder.SearchResults.Count);
         finder.ChangeRule(0, ChordRuleChoice.ExcludeBarre);
         int noBarre = finder.SearchResults.Count;
-        Assert.True(noBarre < __alloc_global_lock);
+        Assert.True(noBarre < all);
         ((InversionChordRule)finder.Rules[1]).Inversion = InversionChoice.FirstInversion;
         Assert.True(finder.SearchResults.Count < noBarre);
         // A rule set back to Any empties its slot, and the list is filtered anew.
@@ -90,10 +90,10 @@ public class RuleTests
         finder.RemoveRule(0);
         Assert.Single(finder.Rules);
         Assert.Equal(ChordRuleChoice.TopNote, finder.Rules[0].Choice);
-        Assert.Equal(__alloc_global_lock, finder.SearchResults.Count);
+        Assert.Equal(all, finder.SearchResults.Count);
         finder.InsertEmptyRule(1);
         Assert.Equal(2, finder.Rules.Count);
-        Assert.Equal(__alloc_global_lock, finder.SearchResults.Count);
+        Assert.Equal(all, finder.SearchResults.Count);
         // A rule edited to equal another is still found by reference.
         ((TopNoteClassChordRule)finder.Rules[0]).Note = NoteClassChoice.E;
         ((TopNoteClassChordRule)finder.Rules[1]).Note = NoteClassChoice.G;

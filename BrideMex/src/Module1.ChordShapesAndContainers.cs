@@ -487,19 +487,19 @@ internal partial class Module1 {
 
     internal static unsafe std.WStringVectorConstIterator* WStringVector_Begin(std.WStringVector* a, std.WStringVectorConstIterator* b)
     {
-        WStringVectorIterator_Construct(b, (std.wstring*)*(int*)((byte*)a + 12), (std._Container_base_aux*)a);
+        WStringVectorConstIterator_Construct(b, (std.wstring*)*(int*)((byte*)a + 12), (std._Container_base_aux*)a);
         return b;
     }
 
     internal static unsafe std.WStringVectorIterator* WStringVector_End(std.WStringVector* a, std.WStringVectorIterator* b)
     {
-        WStringVectorConstIterator_Construct(b, (std.wstring*)*(int*)((byte*)a + 16), (std._Container_base_aux*)a);
+        WStringVectorIterator_Construct(b, (std.wstring*)*(int*)((byte*)a + 16), (std._Container_base_aux*)a);
         return b;
     }
 
     internal static unsafe std.WStringVectorConstIterator* WStringVector_End(std.WStringVector* a, std.WStringVectorConstIterator* b)
     {
-        WStringVectorIterator_Construct(b, (std.wstring*)*(int*)((byte*)a + 16), (std._Container_base_aux*)a);
+        WStringVectorConstIterator_Construct(b, (std.wstring*)*(int*)((byte*)a + 16), (std._Container_base_aux*)a);
         return b;
     }
 
@@ -730,7 +730,7 @@ internal partial class Module1 {
 
     internal static unsafe std.WStringVectorIterator* WStringVector_Begin(std.WStringVector* a, std.WStringVectorIterator* b)
     {
-        WStringVectorConstIterator_Construct(b, (std.wstring*)*(int*)((byte*)a + 12), (std._Container_base_aux*)a);
+        WStringVectorIterator_Construct(b, (std.wstring*)*(int*)((byte*)a + 12), (std._Container_base_aux*)a);
         return b;
     }
 
@@ -925,7 +925,7 @@ internal partial class Module1 {
         return a;
     }
 
-    internal static unsafe std.WStringVectorConstIterator* WStringVectorIterator_Construct(std.WStringVectorConstIterator* a, std.wstring* _Ptr, std._Container_base_aux* _Pvector)
+    internal static unsafe std.WStringVectorConstIterator* WStringVectorConstIterator_Construct(std.WStringVectorConstIterator* a, std.wstring* _Ptr, std._Container_base_aux* _Pvector)
     {
         VectorIteratorBase_Construct((std.WStringVectorIteratorBase*)a);
         // The iterator's pointer must lie between first and last inclusive. Pointing exactly at
@@ -939,7 +939,7 @@ internal partial class Module1 {
         return a;
     }
 
-    internal static unsafe int WStringVectorIterator_Difference(std.WStringVectorConstIterator* a, std.WStringVectorConstIterator* _Right)
+    internal static unsafe int WStringVectorConstIterator_Difference(std.WStringVectorConstIterator* a, std.WStringVectorConstIterator* _Right)
     {
         if (!IteratorBaseAux_HasContainer((std._Iterator_base_aux*)a) || !IteratorBaseAux_SameContainer((std._Iterator_base_aux*)a, (std._Iterator_base_aux*)_Right))
         {
@@ -951,9 +951,9 @@ internal partial class Module1 {
         return difference;
     }
 
-    internal static unsafe std.WStringVectorIterator* WStringVectorConstIterator_Construct(std.WStringVectorIterator* a, std.wstring* _Ptr, std._Container_base_aux* _Pvector)
+    internal static unsafe std.WStringVectorIterator* WStringVectorIterator_Construct(std.WStringVectorIterator* a, std.wstring* _Ptr, std._Container_base_aux* _Pvector)
     {
-        WStringVectorIterator_Construct((std.WStringVectorConstIterator*)a, _Ptr, _Pvector);
+        WStringVectorConstIterator_Construct((std.WStringVectorConstIterator*)a, _Ptr, _Pvector);
         return a;
     }
 
@@ -963,7 +963,7 @@ internal partial class Module1 {
         return a;
     }
 
-    internal static unsafe int ShapePtrVectorIterator_Difference(std.ShapePtrVectorConstIterator* a, std.ShapePtrVectorConstIterator* _Right)
+    internal static unsafe int ShapePtrVectorConstIterator_Difference(std.ShapePtrVectorConstIterator* a, std.ShapePtrVectorConstIterator* _Right)
     {
         if (!IteratorBaseAux_HasContainer((std._Iterator_base_aux*)a) || !IteratorBaseAux_SameContainer((std._Iterator_base_aux*)a, (std._Iterator_base_aux*)_Right))
         {

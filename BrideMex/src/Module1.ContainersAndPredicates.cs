@@ -61,9 +61,9 @@ internal partial class Module1
       }
     }
   }
-  internal static unsafe std.WStringVectorIterator* WStringVectorConstIterator_AddAssign(std.WStringVectorIterator* self, int _Off)
+  internal static unsafe std.WStringVectorIterator* WStringVectorIterator_AddAssign(std.WStringVectorIterator* self, int _Off)
   {
-    WStringVectorIterator_AddAssign((std.WStringVectorConstIterator*)self, _Off);
+    WStringVectorConstIterator_AddAssign((std.WStringVectorConstIterator*)self, _Off);
     std.WStringVectorIterator* result = self;
     return result;
   }
@@ -155,7 +155,7 @@ internal partial class Module1
     std.ie.const_iterator* result = self;
     return result;
   }
-  internal static unsafe std.WStringVectorConstIterator* WStringVectorIterator_AddAssign(std.WStringVectorConstIterator* self, int _Off)
+  internal static unsafe std.WStringVectorConstIterator* WStringVectorConstIterator_AddAssign(std.WStringVectorConstIterator* self, int _Off)
   {
     if (!IteratorBaseAux_HasContainer((std._Iterator_base_aux*)self))
     {
@@ -177,7 +177,7 @@ internal partial class Module1
     {
       _invalid_parameter_noinfo();
     }
-    // Same bounds check as WStringVectorIterator_AddAssign, but for 8-byte elements.
+    // Same bounds check as WStringVectorConstIterator_AddAssign, but for 8-byte elements.
     if ((uint)(*(int*)((nint)self + 4) + _Off * 8) > (uint)(*(int*)((nint)IteratorBaseAux_GetContainer((std._Iterator_base_aux*)self) + 16)) || (uint)(*(int*)((nint)self + 4) + _Off * 8) < (uint)(*(int*)((nint)IteratorBaseAux_GetContainer((std._Iterator_base_aux*)self) + 12)))
     {
       _invalid_parameter_noinfo();
@@ -369,13 +369,13 @@ internal partial class Module1
   {
     ShapePtr_DestroyAt(_Ptr);
   }
-  internal static unsafe std.wstring* WStringVectorIterator_CheckedBase(std.WStringVectorConstIterator* _It)
+  internal static unsafe std.wstring* WStringVectorConstIterator_CheckedBase(std.WStringVectorConstIterator* _It)
   {
     std.wstring* result;
-    result = WStringVectorIterator_CheckedBaseImpl(_It, new std._Different_checked_iterator_base_type_tag());
+    result = WStringVectorConstIterator_CheckedBaseImpl(_It, new std._Different_checked_iterator_base_type_tag());
     return result;
   }
-  internal static unsafe std._Nonscalar_ptr_iterator_tag WStringVectorIterator_PtrCategory(std.WStringVectorConstIterator* source, std.wstring** dest)
+  internal static unsafe std._Nonscalar_ptr_iterator_tag WStringVectorConstIterator_PtrCategory(std.WStringVectorConstIterator* source, std.wstring** dest)
   {
     std._Nonscalar_ptr_iterator_tag tag;
     tag = default;
@@ -440,9 +440,9 @@ internal partial class Module1
     void* result = (void*)self;
     return result;
   }
-  internal static unsafe std.wstring* WStringVectorIterator_CheckedBaseImpl(std.WStringVectorConstIterator* _It, std._Different_checked_iterator_base_type_tag baseTag)
+  internal static unsafe std.wstring* WStringVectorConstIterator_CheckedBaseImpl(std.WStringVectorConstIterator* _It, std._Different_checked_iterator_base_type_tag baseTag)
   {
-    std.wstring* result = WStringVectorIterator_Ptr(_It);
+    std.wstring* result = WStringVectorConstIterator_Ptr(_It);
     return result;
   }
   internal static unsafe void WString_SwapAdl(std.wstring* _Left, std.wstring* _Right)
@@ -461,7 +461,7 @@ internal partial class Module1
     BrideMex.ShapePtr* result = _Dest;
     return result;
   }
-  internal static unsafe std.wstring* WStringVectorIterator_Ptr(std.WStringVectorConstIterator* self)
+  internal static unsafe std.wstring* WStringVectorConstIterator_Ptr(std.WStringVectorConstIterator* self)
   {
     std.wstring* result = (std.wstring*)*(int*)((nint)self + 4);
     return result;

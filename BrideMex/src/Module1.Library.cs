@@ -246,7 +246,7 @@ internal partial class Module1
 
     internal static unsafe wstring* WString_UninitializedCopy(WStringVectorConstIterator _First, WStringVectorConstIterator _Last, wstring* _Ptr, WStringAllocator* _Al)
     {
-        wstring* result = WString_UninitCopy(WStringVectorIterator_CheckedBase(&_First), WStringVectorIterator_CheckedBase(&_Last), _Ptr, _Al);
+        wstring* result = WString_UninitCopy(WStringVectorConstIterator_CheckedBase(&_First), WStringVectorConstIterator_CheckedBase(&_Last), _Ptr, _Al);
         return result;
     }
 

@@ -1009,13 +1009,13 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool Guitar_set_max_chord_span(Guitar* a, int idx)
+    internal unsafe static bool Guitar_set_max_chord_span(Guitar* a, int span)
     {
         bool result;
-        // Only an upper bound is checked; idx is stored as given otherwise.
-        if (idx < Guitar_get_num_frets(a))
+        // Only an upper bound is checked; span is stored as given otherwise.
+        if (span < Guitar_get_num_frets(a))
         {
-            ((int*)a)[2] = idx;
+            ((int*)a)[2] = span;
             result = true;
         }
         else
@@ -1069,12 +1069,12 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal unsafe static bool Chord_generator_set_max_chord_span(Chord_generator* a, int idx)
+    internal unsafe static bool Chord_generator_set_max_chord_span(Chord_generator* a, int span)
     {
         bool result;
-        // The tuning index is accepted only while below the fret count; on rejection the guitar is
+        // The span is accepted only while below the fret count; on rejection the guitar is
         // untouched and no regeneration happens.
-        if (Guitar_set_max_chord_span((Guitar*)((int*)a)[0], idx))
+        if (Guitar_set_max_chord_span((Guitar*)((int*)a)[0], span))
         {
             Chord_generator_generate_chords((Chord_generator*)a);
             result = true;

@@ -126,7 +126,7 @@ namespace BrideMex
                 Module1.Guitar_chord_coln_set_predicate(_chordColn, i, null);
             }
             Module1.Guitar_chord_coln_remove_null_predicates(_chordColn);
-            _rules.SuppressNotifictions();
+            _rules.SuppressNotifications();
             _rules.Clear();
             foreach (ChordRule rule in rules)
             {
@@ -351,7 +351,7 @@ namespace BrideMex
         void UpdateSearchResults()
         {
             std.GuitarChordVector* chords = Module1.Guitar_chord_coln_get_chords(_chordColn);
-            _searchResults.SuppressNotifictions();
+            _searchResults.SuppressNotifications();
             _searchResults.Clear();
             for (uint i = 0; i < Module1.GuitarChordVector_Size(chords); i++)
             {

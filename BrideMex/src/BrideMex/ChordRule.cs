@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Runtime.InteropServices;
 
 namespace BrideMex
 {
@@ -117,7 +116,6 @@ namespace BrideMex
                 OnPropertyChanged("Inversion");
             }
         }
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool Equals(object obj)
         {
             InversionChordRule other = obj as InversionChordRule;
@@ -137,7 +135,6 @@ namespace BrideMex
     [Serializable]
     public class CompleteChordRule : ChordRule
     {
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool Equals(object obj)
         {
             CompleteChordRule other = obj as CompleteChordRule;
@@ -175,7 +172,6 @@ namespace BrideMex
                 OnPropertyChanged("SilentStrings");
             }
         }
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool Equals(object obj)
         {
             SilentStringsChordRule other = obj as SilentStringsChordRule;
@@ -215,7 +211,6 @@ namespace BrideMex
                 OnPropertyChanged("NumberOfNotes");
             }
         }
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool Equals(object obj)
         {
             NumberOfNotesChordRule other = obj as NumberOfNotesChordRule;
@@ -255,7 +250,6 @@ namespace BrideMex
                 OnPropertyChanged("TopNoteDegree");
             }
         }
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool Equals(object obj)
         {
             TopNoteDegreeChordRule other = obj as TopNoteDegreeChordRule;
@@ -354,23 +348,13 @@ namespace BrideMex
                 OnPropertyChanged("Note");
             }
         }
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool Equals(object obj)
         {
-            bool result=false;
             // The exact type is compared, so a TopNoteClassChordRule never equals a
             // BassNoteClassChordRule with the same note.
             if (obj == null || obj.GetType() != this.GetType())
-                result = false;
-            else
-            {
-                NoteClassChordRule other = obj as NoteClassChordRule;
-                if (other==null)
-                    result =false;
-                else
-                    result=other.Note == this.Note;
-            }
-            return result;
+                return false;
+            return ((NoteClassChordRule)obj).Note == this.Note;
         }
         internal override unsafe void SetRuleInternal(int idx, Guitar_chord_coln* chord_coln)
         {
@@ -453,7 +437,6 @@ namespace BrideMex
     [Serializable]
     public class NoBarreChordRule : ChordRule
     {
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool Equals(object obj)
         {
             NoBarreChordRule other = obj as NoBarreChordRule;

@@ -1,7 +1,5 @@
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
-using System.Reflection;
-using System.Dynamic;
 
 namespace BrideMex
 {
@@ -9,7 +7,6 @@ namespace BrideMex
     /// This collection can hold back change events during bulk updates and then announce everything
     /// at once with a single Reset.
     /// </summary>
-    [DefaultMember("Item")]
     public class ObservableCollectionEx<T>:
     ObservableCollection<T>
     {
@@ -24,7 +21,7 @@ namespace BrideMex
         public ObservableCollectionEx():  base()
         {
         }
-        public void SuppressNotifictions()
+        public void SuppressNotifications()
         {
             _suppressNotifications = true;
         }

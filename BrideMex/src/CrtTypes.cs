@@ -14,7 +14,7 @@ internal static class CrtImplementationDetails
 		}
 	}
 
-	// Holds the handle slot (an i) that keeps the message of a failed module load.
+	// Holds the handle slot (a GcRoot) that keeps the message of a failed module load.
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	[NativeCppClass]
 	internal struct LanguageSupport { }

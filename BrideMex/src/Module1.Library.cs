@@ -77,7 +77,7 @@ internal partial class Module1
         return result;
     }
 
-    // cm: +0 Chord_shape*, +4 int* count.
+    // ShapePtr: +0 Chord_shape*, +4 int* count.
     internal static unsafe ShapePtr* ShapePtr_CopyConstruct(ShapePtr* a, ShapePtr* b)
     {
         *(int*)a = *(int*)b;
@@ -266,7 +266,7 @@ internal partial class Module1
         return _Ptr;
     }
 
-    // map<ga, vector<Guitar_chord*>*>: head +24, size +28, nodes as std.RootShapeTree._Node.
+    // map<RootShape, vector<Guitar_chord*>*>: head +24, size +28, nodes as std.RootShapeTree._Node.
     internal static unsafe RootShapeTree._Node* MapNode_Link(RootShapeTree._Node** slot)
     {
         RootShapeTree._Node* result = (RootShapeTree._Node*)*(int*)slot;
@@ -351,8 +351,8 @@ internal partial class Module1
         return a;
     }
 
-    // ga order: root pitch, then shape address.
-    internal static unsafe bool GaLess(RootShape* a, RootShape* b)
+    // RootShape order: root pitch, then shape address.
+    internal static unsafe bool RootShapeLess(RootShape* a, RootShape* b)
     {
         bool result = *(int*)a != *(int*)b ? *(int*)a < *(int*)b : (uint)*(int*)((nint)a + 4) < (uint)*(int*)((nint)b + 4);
         return result;
@@ -364,7 +364,7 @@ internal partial class Module1
         RootShapeTree._Node* where = (RootShapeTree._Node*)*(int*)((nint)a + 24);
         RootShapeTree._Node* node = MapNode_Link(RootShapeMap_Root(a));
         while (*RootShapeTreeNode_IsNil(node) == 0) {
-            if (GaLess(RootShapeTreeNode_Key(node), _Keyval)) {
+            if (RootShapeLess(RootShapeTreeNode_Key(node), _Keyval)) {
                 node = MapNode_Link(RootShapeTreeNode_Right(node));
             }
             else {
@@ -375,7 +375,7 @@ internal partial class Module1
         return where;
     }
 
-    // deque<ga> as a ring of 12-byte elements: +4 size, +12 buffer, +16 capacity, +20 first index.
+    // deque<RootShape> as a ring of 12-byte elements: +4 size, +12 buffer, +16 capacity, +20 first index.
     internal static unsafe void RootShapeDeque_Construct(RootShapeDeque* a)
     {
         VectorInit(a);
@@ -438,7 +438,7 @@ internal partial class Module1
         ((int*)a)[3] = ((int*)a)[4] = 0;
     }
 
-    // vector<Guitar_chord*> iterator (kd): +0 aux, +4 pointer.
+    // vector<Guitar_chord*> iterator: +0 aux, +4 pointer.
     internal static unsafe GuitarChordVectorIterator* GuitarChordVectorIterator_Construct(GuitarChordVectorIterator* a, Guitar_chord** _Ptr, _Container_base_aux* _Pvector)
     {
         IteratorBaseAux_Construct((_Iterator_base_aux*)a);
